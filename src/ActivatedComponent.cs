@@ -1,0 +1,7 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core]
+public class ActivatedComponent : IComponent
+{
+}

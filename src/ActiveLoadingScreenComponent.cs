@@ -1,0 +1,7 @@
+using Entitas;
+
+[Meta]
+public class ActiveLoadingScreenComponent : IComponent
+{
+    public LoadingScreenController controller;
+}

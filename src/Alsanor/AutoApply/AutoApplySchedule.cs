@@ -1,0 +1,10 @@
+namespace Alsanor.AutoApply
+{
+    
+    public enum AutoApplySchedule
+    {
+        OnStart,
+        OnAwake,
+        Never,
+    }
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Core, Entitas.CodeGenerator.SingleEntity]
+public class AnimatingComponent : IComponent
+{
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Core]
+public class AnimationDelayComponent : IComponent
+{
+    public float value;
+}

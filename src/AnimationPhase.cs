@@ -1,0 +1,23 @@
+public enum AnimationPhase
+{
+    Swap,
+    UndoSwap,
+    DeEmphasizing,
+    CompanionCharge,
+    CompanionAttack,
+    OilGrow,
+    OilSpawnFromBoss,
+    MoveItemLover,
+    EatSuperGemEater,
+    Score,
+    LastHurrah,
+    Despawn,
+    CompanionParty,
+    Trickle,
+    BringDown,
+    Shuffle,
+    Emphasizing,
+    CompanionDecharge,
+    MoveActiveArea,
+    CompanionGemPlacement,
+}

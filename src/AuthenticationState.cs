@@ -1,0 +1,6 @@
+public enum AuthenticationState
+{
+    NotAuthenticated,
+    Authenticating,
+    Authenticated
+}

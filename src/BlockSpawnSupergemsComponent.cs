@@ -1,0 +1,4 @@
+using Entitas;
+
+[Core, Entitas.CodeGenerator.CustomPrefix("does")]
+public class BlockSpawnSupergemsComponent : IComponent { }

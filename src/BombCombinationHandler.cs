@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using Entitas;
+
+
+public class BombCombinationHandler : ISupergemHandler
+{
+    public readonly Pool pool;
+    public readonly IntVector2 activationPosition;
+
+    public BombCombinationHandler(Pool pool, IntVector2 activationPosition)
+    {
+        this.pool = pool;
+        this.activationPosition = activationPosition;
+    }
+
+    public void Execute(Action<ScoreEvent> addScore)
+    {
+        var damaged = new HashSet<Entity>(EntityEqualityComparer.comparer);
+        SuperGemHelper.DamageLine(pool, damaged, activationPosition, new IntVector2(1, 0), 2);
+        SuperGemHelper.DamageLine(pool, damaged, activationPosition, new IntVector2(0, 1), 2);
+        SuperGemHelper.DamageLine(pool, damaged, activationPosition, new IntVector2(1, 1), 2);
+        SuperGemHelper.DamageLine(pool, damaged, activationPosition, new IntVector2(1, -1), 2);
+        SuperGemHelper.DamageLine(pool, damaged, activationPosition, new IntVector2(2, 1), 1);
+        SuperGemHelper.DamageLine(pool, damaged, activationPosition, new IntVector2(1, 2), 1);
+        SuperGemHelper.DamageLine(pool, damaged, activationPosition, new IntVector2(2, -1), 1);
+        SuperGemHelper.DamageLine(pool, damaged, activationPosition, new IntVector2(-1, 2), 1);
+
+        var damagerUid = DamagerUidGenerator.Next;
+        var count = 0;
+        foreach (var e in damaged)
+        {
+            if (e.gridPosition.position != activationPosition)
+            {
+                e.DamagedBy(new Damager { type = DamagerType.SuperGem, uid = damagerUid });
+                count++;
+            }
+        }
+
+        if (addScore != null) addScore(new ScoreEvent(ScoreEventType.BombPlusBomb, count));
+    }
+
+}

@@ -1,0 +1,8 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Meta]
+public class BonusActionComponent : IComponent
+{
+    public BonusActionType type;
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public struct BonusStyle
+{
+    [SerializeField] public BonusType bonusType;
+    [SerializeField] public Material styleMaterial;
+}

@@ -1,0 +1,6 @@
+public enum BossType
+{
+    Boss1,
+    Boss2,
+    Boss3
+}

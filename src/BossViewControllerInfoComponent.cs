@@ -1,0 +1,8 @@
+using UnityEngine;
+using Entitas;
+
+
+[Core]
+public class BossViewControllerInfoComponent : IComponent
+{
+}

@@ -1,0 +1,9 @@
+using System;
+
+public enum BridgeTileKind
+{
+    Top,
+    Middle,
+    Bottom,
+    Single
+}

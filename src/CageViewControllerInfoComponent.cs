@@ -1,0 +1,8 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+
+[Core]
+public class CageViewControllerInfoComponent : IComponent
+{
+}

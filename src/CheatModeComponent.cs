@@ -1,0 +1,5 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Meta, SingleEntity]
+public class CheatModeComponent : IComponent {}

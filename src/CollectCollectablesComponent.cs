@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core, SingleEntity]
+public class CollectCollectablesComponent : IComponent
+{
+    public Dictionary<CollectableType, int> collect;
+    public Dictionary<CollectableType, int> collected;
+}

@@ -1,0 +1,4 @@
+using Entitas;
+
+[Core]
+public class CollectedComponent : IComponent {}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Core]
+public class ColorBlobViewControllerInfoComponent : IComponent
+{
+	public SimpleColoredViewControllerInfo info;
+}

@@ -1,0 +1,9 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core]
+[SingleEntity]
+public class ColorWeightsComponent : IComponent
+{
+	public Weights weights;
+}

@@ -1,0 +1,11 @@
+/*
+ * Result carries a Status, and ResultCallback receives a typed Result once it is ready.
+ */
+namespace Com.Google.Android.Gms.Common.Api {
+	public interface Result {
+		Status getStatus ();
+	}
+	public interface ResultCallback<R> where R : Result {
+		void onResult (R arg_Result_1);
+	}
+}

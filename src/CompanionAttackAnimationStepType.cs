@@ -1,0 +1,16 @@
+using System;
+
+[Serializable]
+public enum CompanionAttackAnimationStepType
+{
+    Delay,
+    PlayAnimationImmediately,
+    TriggerAnimation,
+    MoveToPosition,
+    FlipTowardsTarget,
+    ScreenShake,
+    DamagePrimaryTarget,
+    DamageSecondaryTargets,
+    HideCompanion,
+    ShowImpactParticles
+}

@@ -1,0 +1,9 @@
+using Entitas;
+
+[Core]
+public class CompanionAttackComponent : IComponent
+{
+    public CompanionType companionType;
+    public Entity primaryTarget;
+    public Entity[] secondaryTargets;
+}

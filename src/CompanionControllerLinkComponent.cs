@@ -1,0 +1,8 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core, SingleEntity]
+public class CompanionControllerLinkComponent : IComponent
+{
+    public IOnBoardCompanionController controller;
+}

@@ -1,0 +1,5 @@
+public enum CompanionDialogPosition
+{
+    Worldspace,
+    ScreenOverlay
+}

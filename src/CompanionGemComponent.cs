@@ -1,0 +1,9 @@
+using UnityEngine;
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core]
+public class CompanionGemComponent : IComponent
+{
+    public CompanionType companionType;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core]
+public class CompanionGemViewControllerComponent : IComponent
+{
+    public ICompanionGemController viewController;
+}

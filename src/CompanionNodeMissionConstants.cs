@@ -1,0 +1,4 @@
+public static class CompanionNodeMissionConstants
+{
+    public const string COMPANION = "companion";
+}

@@ -1,0 +1,6 @@
+using Entitas.CodeGenerator;
+
+public class CoreAttribute : PoolAttribute {
+    public CoreAttribute() : base("Core")
+    {}
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Core, Entitas.CodeGenerator.CustomPrefix("has")]
+public class CustomDespawnAnimationComponent : IComponent
+{
+}

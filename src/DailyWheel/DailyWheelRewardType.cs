@@ -1,0 +1,8 @@
+namespace DailyWheel {
+    public enum DailyWheelRewardType {
+        FullLivesRefill,
+        Coins,
+        ExtraMove,
+        UnlimitedLives
+    }
+}

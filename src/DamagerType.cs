@@ -1,0 +1,11 @@
+public enum DamagerType
+{
+    Undefined,
+    ShapedMatch,
+    SuperGem,
+    Companion,
+    ItemLover,
+    Delayed,
+    CagedAndBanditOccupied,
+    Neighbour
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Core]
+public class DefinitionSymbolComponent : IComponent {
+  public char symbol;
+  public DefinitionLayer definitionLayer;
+}

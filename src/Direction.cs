@@ -1,0 +1,8 @@
+public enum Direction
+{
+	None,
+	Up,
+	Right,
+	Down,
+	Left
+}

@@ -1,0 +1,11 @@
+using Entitas;
+using UnityEngine;
+
+public class DismissCompanionAttackTutorialOnClick: MonoBehaviour {
+
+  public void HandleClick()
+  {
+    Pools.core.CreateEntity().isDismissCompanionAttackTutorial = true;
+  }
+
+}

@@ -1,0 +1,9 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core]
+[CustomPrefix ("should")]
+[SingleEntity]
+public class EmphasizePossibleMovesComponent : IComponent
+{
+}

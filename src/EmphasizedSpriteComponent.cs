@@ -1,0 +1,8 @@
+using Entitas;
+using UnityEngine;
+
+[Core]
+public class EmphasizedSpriteComponent : IComponent
+{
+    public GameObject gameObject;
+}

@@ -1,0 +1,11 @@
+using Entitas;
+using UnityEngine;
+
+[Core]
+public class OilCoverViewControllerInfoComponent : IComponent {}
+
+[Core]
+public class OilPuddleViewControllerInfoComponent : IComponent {}
+
+[Core]
+public class OilViewControllerInfoComponent : IComponent {}

@@ -1,0 +1,5 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Meta, CustomPrefix("should")]
+public class FadeOutMusicComponent : IComponent {}

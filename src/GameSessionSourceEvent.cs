@@ -1,0 +1,9 @@
+public enum GameSessionSourceEvent
+{
+    Unknown,
+    LevelNodeButton,
+    RestartLevel,
+    Automatic,
+    ShowMeButton,
+    PlayButton
+}

@@ -1,0 +1,6 @@
+public enum GameSessionState
+{
+    Uninitialized,
+    Open,
+    Close
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Core]
+public class GridPositionComponent : IComponent {
+	public IntVector2 position;
+}

@@ -1,0 +1,8 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[World]
+public class HabitatConfigComponent : IComponent
+{
+    public Habitat instance;
+}

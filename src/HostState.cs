@@ -1,0 +1,5 @@
+public enum HostState
+{
+    Occupied = 0,
+    SwappedStillOccupied = 1
+}

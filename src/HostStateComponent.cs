@@ -1,0 +1,7 @@
+using Entitas;
+
+[Core]
+public class HostStateComponent : IComponent
+{
+    public HostState value;
+}

@@ -1,0 +1,4 @@
+public interface IAnticipationController
+{
+    void HandleAnticipation();
+}

@@ -1,0 +1,6 @@
+public interface IBasePieceAnimatorViewController
+{
+    void TricklingStart();
+    void TricklingEnd();
+    void Hint(Direction direction);
+}

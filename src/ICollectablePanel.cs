@@ -1,0 +1,7 @@
+using UnityEngine.UI;
+
+public interface ICollectablePanel
+{
+    void Show();
+    Image GetIcon();
+}

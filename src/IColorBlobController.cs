@@ -1,0 +1,4 @@
+public interface IColorBlobController : IDamagableController, IHostController, IPieceController
+{
+    void SetColor(int color);
+}

@@ -1,0 +1,8 @@
+public interface ICompanionGemHostController
+{
+	void ApplyCompanionGem (ICompanionGemController companionGem);
+
+	ICompanionGemController companionGemController { get; }
+
+    void Charge();
+}

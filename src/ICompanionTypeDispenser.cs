@@ -1,0 +1,4 @@
+public interface ICompanionTypeDispenser
+{
+    CompanionType GetCompanionType(CompanionType[] companions, float random);
+}

@@ -1,0 +1,5 @@
+public interface IConnectorNode
+{
+    string nodeId { get; set; }
+    string[] nextNodeIds { get; set; }
+}

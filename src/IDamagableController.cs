@@ -1,0 +1,5 @@
+public interface IDamagableController
+{
+    void SetHealth(int health);
+    void Damage();
+}

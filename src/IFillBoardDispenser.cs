@@ -1,0 +1,6 @@
+using Entitas;
+
+public interface IFillBoardDispenser
+{
+    bool Apply(Entity entity, IntVector2 pos);
+}

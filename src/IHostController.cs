@@ -1,0 +1,4 @@
+public interface IHostController
+{
+    void SetState(HostAnimationState state);
+}

@@ -1,0 +1,6 @@
+public interface IHostControllerOLD
+{
+    void JumpOn();
+    void JumpOff();
+    void JumpSwap();
+}

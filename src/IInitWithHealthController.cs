@@ -1,0 +1,4 @@
+public interface IInitWithHealthController
+{
+    void Init(int health);
+}

@@ -1,0 +1,4 @@
+public interface IInitializeWithColor
+{
+    void InitializeWithColor(int color);
+}

@@ -1,0 +1,4 @@
+public interface IInitializeWithHealth
+{
+    void InitializeWithHealth(int health);
+}

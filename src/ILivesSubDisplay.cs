@@ -1,0 +1,9 @@
+using Entitas;
+using UnityEngine;
+
+public interface ILivesSubDisplay
+{
+    void UpdateLives(Pool pool);
+    void Show();
+    void Hide();
+}

@@ -1,0 +1,4 @@
+public interface ILocalNotificationProvider
+{
+	LocalNotificationData[] GetLocalNotificationData();
+}

@@ -1,0 +1,6 @@
+public interface ILocalNotificationService
+{
+    void RegisterLocalNotificationProvider(ILocalNotificationProvider provider);
+    void ScheduleNotifications();
+    void CancelNotifications();
+}

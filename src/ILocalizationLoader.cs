@@ -1,0 +1,4 @@
+public interface ILocalizationLoader
+{
+    string LoadLocalizationProperites(string crowdinCode);
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IPieceDefinitionsMap
+{
+    BasePieceDefinition GameBoardElementDefinitionForSymbol(char symbol, DefinitionLayer layer);
+}

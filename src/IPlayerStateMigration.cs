@@ -1,0 +1,4 @@
+public interface IPlayerStateMigration
+{
+    PlayerStateMigrationResult MigrateIfNeeded(string originalData, int formatVersion, out string migratedData);
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+public interface IPoolDataTrackerChangeHandler
+{
+    void RegisterForEntityAdded(Pool pool, IMatcher matcher, Group.GroupChanged changeHandler);
+    void Unregister(Pool pool, IMatcher matcher, Group.GroupChanged changeHandler);
+}

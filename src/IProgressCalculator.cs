@@ -1,0 +1,4 @@
+public interface IProgressCalculator
+{
+    void Setup(IWorldConfig config, PlayerState playerState);
+}

@@ -1,0 +1,15 @@
+public enum ProgressTaskType
+{
+    None,
+    FinishLevelStage,
+    FreeCompanion,
+    BuildBridge,
+    UpgradeHabitat
+}
+public interface IProgressTask
+{
+    string Id { get; set; }
+    ProgressTaskType Type { get; set; }
+
+    bool IsFinished { get; set; }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using Spine;
+
+public interface ISkeletonAnimation
+{
+    event UpdateBonesDelegate UpdateLocal;
+    event UpdateBonesDelegate UpdateWorld;
+    event UpdateBonesDelegate UpdateComplete;
+
+    void LateUpdate();
+
+    Skeleton Skeleton
+    {
+        get;
+    }
+
+}

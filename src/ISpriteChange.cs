@@ -1,0 +1,4 @@
+public interface ISpriteChange
+{
+    void HandleSpriteChange();
+}

@@ -1,0 +1,6 @@
+using System;
+
+public interface ISupergemActivator
+{
+    void Activate(ISupergemHandler handler, Action<ScoreEvent> addScoreHandler);
+}

@@ -1,0 +1,6 @@
+using System;
+
+public interface ISupergemHandler
+{
+    void Execute(Action<ScoreEvent> addScore);
+}

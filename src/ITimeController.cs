@@ -1,0 +1,7 @@
+using Entitas;
+
+public interface ITimeController
+{
+    void SetTimeScale(float timeScale);
+    float GetTimeScale();
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public interface ITimerNode : IWorldNode
+{
+    Dictionary<ResourceType, int> costs { get; set; }
+    int duration { get; set; }
+}

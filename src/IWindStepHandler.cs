@@ -1,0 +1,4 @@
+public interface IWindStepHandler
+{
+    void HandleWindStep();
+}

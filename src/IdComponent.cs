@@ -1,0 +1,6 @@
+using Entitas;
+
+[Core]
+public class IdComponent : IComponent {
+	public int value;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+using UnityEngine;
+
+[Core]
+public class ImmuneToOilComponent : IComponent {
+	public OilImmunity immunityType;
+}

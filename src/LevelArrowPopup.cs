@@ -1,0 +1,4 @@
+// ReSharper disable once CheckNamespace
+public class LevelArrowPopup : WorldUIPanel
+{
+} 

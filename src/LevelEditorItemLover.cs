@@ -1,0 +1,8 @@
+/*
+ * An empty component class with no fields, methods or Unity callbacks.
+ */
+using UnityEngine;
+
+public class LevelEditorItemLover : MonoBehaviour
+{
+}

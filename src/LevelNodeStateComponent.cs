@@ -1,0 +1,8 @@
+using Entitas;
+using UnityEngine;
+
+[World]
+public class LevelNodeStateComponent : IComponent
+{
+    public LevelNodeState nodeState;
+}

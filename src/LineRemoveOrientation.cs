@@ -1,0 +1,7 @@
+using Entitas;
+
+public enum LineRemoveOrientation
+{
+    Vertical,
+    Horizontal
+}

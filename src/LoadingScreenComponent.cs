@@ -1,0 +1,8 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Meta, SingleEntity]
+public class LoadingScreenComponent : IComponent
+{
+	public LoadingScreenController controller;
+}

@@ -1,0 +1,8 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core]
+public sealed class MegaGemComponent : IComponent
+{
+    public MegaGemType type;
+}

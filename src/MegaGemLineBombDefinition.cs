@@ -1,0 +1,11 @@
+using Entitas;
+
+public class MegaGemLineBombDefinition : BaseMegaGemDefinition
+{
+    public MegaGemLineBombDefinition() : base() {}
+
+    protected override void AddSuperGemComponents(Entity entity)
+    {
+        entity.AddMegaGem(MegaGemType.LineBomb);
+    }
+}

@@ -1,0 +1,6 @@
+using Entitas.CodeGenerator;
+
+public class MetaAttribute : PoolAttribute {
+    public MetaAttribute() : base("Meta")
+    {}
+}

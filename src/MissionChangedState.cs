@@ -1,0 +1,6 @@
+public enum MissionChangedState
+{
+    None,
+    Added,
+    Fulfilled
+}

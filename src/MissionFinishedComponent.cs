@@ -1,0 +1,6 @@
+using Entitas;
+
+[WorldAttribute]
+public class MissionFinishedComponent : IComponent
+{
+}

@@ -1,0 +1,9 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[World]
+[SingleEntity]
+public class MissionSliderComponent : IComponent
+{
+    public MissionSliderPanel controller;
+}

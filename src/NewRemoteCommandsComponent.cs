@@ -1,0 +1,6 @@
+[Entitas.CodeGenerator.SingleEntity]
+[Entitas.CodeGenerator.CustomPrefix("has")]
+[Meta]
+public class NewRemoteCommandsComponent : Entitas.IComponent
+{
+}

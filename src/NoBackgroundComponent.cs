@@ -1,0 +1,6 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core, CustomPrefix("has")]
+public class NoBackgroundComponent : IComponent {
+}

@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+[JsonConverter(typeof(StringEnumConverter))]
+public enum ObjectiveType
+{
+    None,
+    BringDown,
+    Collectables
+}

@@ -1,0 +1,5 @@
+public enum OilImmunity
+{
+    ImmuneToPuddleAndCover,
+    ImmuneToCoverOnly
+}

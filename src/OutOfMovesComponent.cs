@@ -1,0 +1,4 @@
+using Entitas;
+
+[Core, Entitas.CodeGenerator.SingleEntity]
+public class OutOfMovesComponent : IComponent {}

@@ -1,0 +1,8 @@
+public enum Outcome
+{
+    Won,
+    OutOfMoves,
+    QuitAfterFirstMove,
+    QuitBeforeFirstMove,
+    NoMovePossible
+}

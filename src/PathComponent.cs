@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using Entitas;
+
+[Core]
+public class PathComponent : IComponent {
+	public List<IntVector2> points;
+}

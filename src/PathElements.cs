@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum PathElements
+{
+    MainPathSegment,
+    SidePathSegment,
+    MainPathDeco,
+    SidePathDeco
+}

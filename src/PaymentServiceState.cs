@@ -1,0 +1,7 @@
+public enum PaymentServiceState
+{
+    Uninitialized,
+    Connecting,
+    Connected,
+    ConnectionFailed
+}

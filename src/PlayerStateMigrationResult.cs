@@ -1,0 +1,6 @@
+public enum PlayerStateMigrationResult
+{
+    NoChange,
+    MigratedOlderVersion,
+    UnableToMigrateBecauseVersionIsTooNew
+}

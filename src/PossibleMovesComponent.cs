@@ -1,0 +1,6 @@
+using Entitas;
+
+[Core, Entitas.CodeGenerator.SingleEntity]
+public class PossibleMovesComponent : IComponent {
+  public PossibleMove[] moves;
+}

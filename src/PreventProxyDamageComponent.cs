@@ -1,0 +1,7 @@
+using Entitas;
+
+[Core]
+public class PreventProxyDamageComponent : IComponent
+{
+    public DamagerType by;
+}

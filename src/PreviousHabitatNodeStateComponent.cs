@@ -1,0 +1,7 @@
+using Entitas;
+
+[World]
+public class PreviousHabitatNodeStateComponent : IComponent
+{
+    public HabitatNodeState nodeState;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[World]
+public class PreviousLevelNodeStateComponent : IComponent
+{
+    public LevelNodeState nodeState;
+}

@@ -1,0 +1,8 @@
+using Entitas;
+
+[World]
+public class PreviousTimerNodeStateComponent : IComponent
+{
+    public TimerNodeState.States state;
+    public bool locked;
+}

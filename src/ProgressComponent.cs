@@ -1,0 +1,9 @@
+using Entitas;
+
+[Meta]
+public class ProgressComponent : IComponent{
+
+    public float value;
+
+    public ProgressComponent() { }
+}

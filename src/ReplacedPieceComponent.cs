@@ -1,0 +1,6 @@
+using Entitas;
+
+[Core]
+public class ReplacedPieceComponent : IComponent {
+	public Entity replacedPiece;
+}

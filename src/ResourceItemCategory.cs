@@ -1,0 +1,7 @@
+public enum ResourceItemCategory
+{
+    Undefined = 0,
+    HabitatItems,
+    CompanionItems,
+    WorldExitItems
+}

@@ -1,0 +1,6 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core, SingleEntity]
+public class ResurrectedComponent : IComponent {
+}

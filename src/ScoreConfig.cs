@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+public class ScoreConfig : Dictionary<ScoreEventType, ScoreEventValue>,IConfig
+{
+}

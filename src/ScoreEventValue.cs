@@ -1,0 +1,5 @@
+public struct ScoreEventValue
+{
+    public int Base;
+    public int Unit;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+using UnityEngine;
+
+[Core, Entitas.CodeGenerator.SingleEntity]
+public class ScoreMultiplierComponent : IComponent {
+	public float multiplier;
+}

@@ -1,0 +1,4 @@
+public static class ScoreMultiplierConstants
+{
+    public const float LAST_HURRAH_MULTIPLIER = 2.5f;
+}

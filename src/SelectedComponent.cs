@@ -1,0 +1,5 @@
+using Entitas;
+
+[Core]
+public class SelectedComponent : IComponent {
+}

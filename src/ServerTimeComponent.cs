@@ -1,0 +1,8 @@
+using System;
+using Entitas.CodeGenerator;
+
+[Meta, SingleEntity]
+public class ServerTimeComponent : Entitas.IComponent
+{
+	public DateTime time;
+}

@@ -1,0 +1,8 @@
+using Entitas;
+
+[Core]
+[Entitas.CodeGenerator.SingleEntity]
+public class ShapedMatchesComponent : IComponent
+{
+    public ShapedMatch[] matches;
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class ShopConfig : List<ShopProduct>, IConfig
+{
+    
+}

@@ -1,0 +1,8 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[World]
+[SingleEntity]
+public class ShowWorldUnlockReminderComponent : IComponent
+{
+}

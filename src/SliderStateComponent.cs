@@ -1,0 +1,10 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[World]
+[SingleEntity]
+public class SliderStateComponent : IComponent
+{
+    public SliderState current;
+    public SliderCategory category;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Core]
+public class SoulDestinationComponent : IComponent {
+    public IntVector2 destination;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core, CustomPrefix("allows")]
+public class SpawnSupergemInShapedMatchComponent : IComponent
+{
+}

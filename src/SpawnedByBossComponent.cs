@@ -1,0 +1,6 @@
+using Entitas;
+
+[Core]
+public class SpawnedByBossComponent : IComponent {
+  public BossType bossId;
+}

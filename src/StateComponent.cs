@@ -1,0 +1,8 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core, SingleEntity]
+public class StateComponent : IComponent
+{
+    public State value;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StaticMeshCombiner : MonoBehaviour {
+
+	void Start () {
+		StaticBatchingUtility.Combine(gameObject);
+	}
+	
+}

@@ -1,0 +1,7 @@
+using Entitas;
+using UnityEngine.Scripting;
+
+[Core]
+public class StunnedComponent : IComponent {
+	public int moves;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+using Alsanor.Unity;
+
+[Core]
+public class SuperBombComponent : IComponent
+{
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class SupergemActivator : ISupergemActivator
+{
+    public void Activate(ISupergemHandler handler, Action<ScoreEvent> addScoreHandler)
+    {
+        handler.Execute(addScoreHandler);
+    }
+}

@@ -1,0 +1,6 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+[Core]
+public class TargetedByCompanionComponent : IComponent {
+}

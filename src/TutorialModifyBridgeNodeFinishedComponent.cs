@@ -1,0 +1,7 @@
+using Entitas;
+using Entitas.CodeGenerator;
+
+public class TutorialModifyBridgeNodeFinishedComponent : IComponent
+{
+    public TutorialModifyBridgeNodeFinished value;
+}

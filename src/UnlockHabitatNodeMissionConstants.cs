@@ -1,0 +1,3 @@
+public static class UnlockHabitatNodeMissionConstants {
+	public const string COMPANION = "companion";
+}

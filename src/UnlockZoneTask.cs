@@ -1,0 +1,4 @@
+public class UnlockZoneTask : ProgressTask 
+{
+    public UnlockZoneTask(string id) : base(id, ProgressTaskType.UnlockZone) { }
+}

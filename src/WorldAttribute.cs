@@ -1,0 +1,6 @@
+using Entitas.CodeGenerator;
+
+public class WorldAttribute : PoolAttribute {
+    public WorldAttribute() : base("World")
+    {}
+}

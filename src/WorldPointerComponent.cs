@@ -1,0 +1,12 @@
+using Entitas;
+using UnityEngine;
+
+[World, SingleEntity]
+public class WorldPointerComponent : IComponent {
+    public WorldNodeButton worldNodeButton;
+    public Vector2 offset;
+    public Vector2 size;
+    public float fadeTime;
+    public bool fadeOutOnInteraction;
+    public bool blockInteraction;
+}
