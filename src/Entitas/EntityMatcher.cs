@@ -410,7 +410,7 @@ namespace Entitas
         public PreviousTimerNodeStateComponent previousTimerNodeState { get { return (PreviousTimerNodeStateComponent)GetComponent(26); } }
         public bool hasPreviousTimerNodeState { get { return HasComponent(26); } }
 
-        public Entity AddPreviousTimerNodeState(TimerNodeState.States newState, bool newLocked) {
+        public Entity AddPreviousTimerNodeState(TimerNodeState.States newState, bool newLocked = default(bool)) {
             var component = this.CreateComponent<PreviousTimerNodeStateComponent>(26);
             component.state = newState;
             component.locked = newLocked;
