@@ -174,7 +174,7 @@ public abstract class AMissionPanelController
             view.highlighted = fulfilled;
             if (markChanges) {
                 onFulfilledChanged();
-                missionComponent.changed = fulfilled ? MissionChangedState.Finished : MissionChangedState.Begin;
+                missionComponent.changed = fulfilled ? MissionChangedState.Fulfilled : MissionChangedState.None;
             }
         }
 

@@ -26,7 +26,7 @@ public class AddColorBlobViewControllerSystem : ISetPool, IReactiveSystem, IReac
             blobController.SetHealth(e.health.value);
 
             var isHostingItemLover = GetItemLover(_pool, e.gridPosition.position) != null;
-            var state = isHostingItemLover ? HostAnimationState.Hosting : HostAnimationState.Idle;
+            var state = isHostingItemLover ? HostAnimationState.Occupied : HostAnimationState.Idle;
             blobController.SetState(state);
 
             var boardGO = _pool.gameboardView.gameboardViewsContainer;

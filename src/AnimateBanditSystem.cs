@@ -72,7 +72,7 @@ public class AnimateBanditSystem : ISetPool, IMultiReactiveSystem, IEnsureCompon
                             viewController.SetState(BanditViewState.Hidden);
                             viewController.Move(direction);
                         }, AnimationDurations.instance.banditMoveToHiddenDuration);
-                        anim.sound = bandit.isBanditDidOccupy ? SoundEffectName.BanditDidOccupy : SoundEffectName.BanditGotPickedOff;
+                        anim.sound = bandit.isBanditDidOccupy ? SoundEffectName.BanditSteal : SoundEffectName.BanditSqueeze;
                         _pool.QueueAnimation(anim);
                         delay = AnimationDurations.instance.banditMoveToHiddenDuration;
                     }

@@ -19,7 +19,7 @@ public class AnimateOccupiedHostSystem : IReactiveSystem, IEnsureComponents
                 {
                     hostViewController.JumpOff();
                 }
-                else if (entity.hostState.value == HostState.NotOccupied)
+                else if (entity.hostState.value == HostState.Occupied)
                 {
                     hostViewController.JumpOn();
                 }

@@ -47,7 +47,7 @@ public class ApplyDamageSystem : IReactiveSystem, IEnsureComponents, IExcludeCom
         {
             switch (damager.type)
             {
-                case DamagerType.Gem:
+                case DamagerType.Undefined:
                     break;
                 case DamagerType.Companion:
                     dmg += 1;

@@ -119,7 +119,7 @@ public class AudioPlayer : MonoBehaviour, IAudioPlayer
         var playingSourceWithClip = AudioSourcePlayingClip(soundClip);
         if (playingSourceWithClip != null)
         {
-            if (soundOverride == SoundEffectOverride.CancelNew)
+            if (soundOverride == SoundEffectOverride.IgnoreIfAlreadyPlaying)
             {
                 return null;
             }

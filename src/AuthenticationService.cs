@@ -13,7 +13,7 @@ using Alsanor.Services;
 using Alsanor.Services.Authentication;
 using Alsanor.Services.ErrorAnalytics;
 using Alsanor.Services.Identity;
-using Alsanor.Services.SBS;
+using static Alsanor.Services.SBS;
 using Alsanor.Tracking;
 using NLog;
 using Promises;

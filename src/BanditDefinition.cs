@@ -25,7 +25,7 @@ public class BanditDefinition : BasePieceDefinition
         entity.isActiveAreaAnchor = true;
         entity.isCageHost = true;
 
-        entity.ReplaceGridLayerPriority((int)GridLayerPriority.BanditBandit);
+        entity.ReplaceGridLayerPriority((int)GridLayerPriority.Bandit);
 
         entity.AddImmuneToOil(OilImmunity.ImmuneToCoverOnly);
     }

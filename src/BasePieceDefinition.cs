@@ -15,7 +15,7 @@ public abstract class BasePieceDefinition : BaseDefinition
 
         entity.AddGridPosition(new IntVector2(x, y));
         entity.AddDestroyAnimation( new DespawnAnimation( AnimationPhase.Despawn ) );
-        entity.AddGridLayerPriority((int) GameboardLayerPriority.Pieces);
+        entity.AddGridLayerPriority((int) GridLayerPriority.Gems);
         AddComponents(entity, properties);
     }
 

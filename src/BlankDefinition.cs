@@ -9,7 +9,7 @@ public class BlankDefinition : BasePieceDefinition
         protected override void AddComponents(Entity entity, GemProperties properties)
         {
             entity.AddPieceType(PieceType.Blank);
-            entity.AddPieceViewControllerInfo(new SimpleViewControllerInfo("assets/assetbundlesources/coregame/sprites/pieces/blank.png", DisplayPriorities.Blank));
+            entity.AddPieceViewControllerInfo(new SimpleViewControllerInfo("assets/assetbundlesources/coregame/sprites/pieces/blank.png"));
             entity.isLineRemoverBarrier = true;
             entity.isBlank = true;
             entity.hasNoBackground = true;

@@ -31,6 +31,14 @@ public class BossCollectablePanel : MonoBehaviour, ICollectablePanel
         return icon;
     }
 
+    /// <summary>
+    /// True until Show has revealed the icon and its animation has finished.
+    /// </summary>
+    public bool isAnimatingIcon
+    {
+        get { return !icon.gameObject.activeSelf || animation.isPlaying; }
+    }
+
     public void Show()
     {
         icon.gameObject.SetActive(true);

@@ -34,7 +34,7 @@ public class BridgeEndNodesSystem : ISetPool, IInitializeSystem
 				var nodeState = bridgeNodeEntity.hasPreviousTimerNodeState
 					? bridgeNodeEntity.previousTimerNodeState.state
 					: bridgeNodeEntity.timerNodeState.nodeState.current;
-            	if (nodeState >= NodeStateComponent.States.Unlocked)
+            	if (nodeState >= TimerNodeState.States.Unlocked)
 				{
 					bool NotEqualBridgeNodeId(Entity e) => e.bridgeNode.instance.nodeId != bridgeNodeEntity.bridgeNode.instance.nodeId;
 					var otherBridgeNodeEntities = bridgeNodesFromEndNode.Where(NotEqualBridgeNodeId);
@@ -84,7 +84,7 @@ public class BridgeEndNodesSystem : ISetPool, IInitializeSystem
         {
             if (triggerEntity.timerNodeState.nodeState.current > otherBridgeNodeEntity.timerNodeState.nodeState.current)
             {
-                if (triggerEntity.timerNodeState.nodeState.current >= NodeStateComponent.States.Unlocked)
+                if (triggerEntity.timerNodeState.nodeState.current >= TimerNodeState.States.Unlocked)
                 {
                     otherBridgeNodeEntity.ReplaceTimerNodeState(
                         new TimerNodeState(triggerEntity.timerNodeState.nodeState));

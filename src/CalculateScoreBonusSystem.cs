@@ -22,7 +22,7 @@ public class CalculateScoreBonusSystem : IReactiveSystem, ISetPool {
 	public void Execute (List<Entity> entities) {
 
 		var gameOver = entities.SingleEntity ().gameOver;
-		if (gameOver.outcome == GameOutcome.Win && _scoreMultiplier != 1f) {
+		if (gameOver.outcome == Outcome.Won && _scoreMultiplier != 1f) {
 
 			// get score without bonus
 			var originalScore = _corePool.score.value;

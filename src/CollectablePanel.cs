@@ -38,6 +38,14 @@ public class CollectablePanel : MonoBehaviour, ICollectablePanel
         return icon;
     }
 
+    /// <summary>
+    /// True until Show has revealed the icon and its animation has finished.
+    /// </summary>
+    public bool isAnimatingIcon
+    {
+        get { return !icon.gameObject.activeSelf || animation.isPlaying; }
+    }
+
     public void Collect()
     {
         _amount = Mathf.Max(0, _amount - 1);

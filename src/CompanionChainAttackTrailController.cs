@@ -57,7 +57,7 @@ public class CompanionChainAttackTrailController : TrailController, ICompanionCh
             if (mapping.pieceType == type)
                 return mapping.material;
 
-            if (type == PieceType.Base)
+            if (type == PieceType.Gem)
                 animated = true;
         }
 

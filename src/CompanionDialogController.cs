@@ -51,7 +51,7 @@ public class CompanionDialogController : UIScreen
 
     public HighLightMaskRender highLightMaskRender;
 
-    public void StartDialog(CompanionDialog dialog, float offset, float delay = 0, Size size = Size.Default, CompanionDialogDisplayOptions options = null)
+    public void StartDialog(CompanionDialog dialog, float offset = 0, float delay = 0, Size size = Size.Default, CompanionDialogDisplayOptions options = null)
     {
         _popupAnimationClip = size == Size.Default ? popupAnimationClip : popupAnimationClipSmall;
         _closeAnimationClip = size == Size.Default ? closeAnimationClip : closeAnimationClipSmall;

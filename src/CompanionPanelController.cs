@@ -162,7 +162,7 @@ public class CompanionPanelController : MonoBehaviour, IOnBoardCompanionControll
         CompanionType controllerType = entity.companion.type;
         CompanionController companionController = _companionController[controllerType];
         CompanionState companionState = entity.isCompanionCharging ?
-            CompanionState.CoreReady : entity.companionState.state;
+            CompanionState.Charge : entity.companionState.state;
         companionController.TriggerExclusively(companionState);
     }
 }

@@ -15,7 +15,7 @@ public class CompanionPartyWhenWonSystem : ISetPool, IReactiveSystem {
 
 	public void Execute(System.Collections.Generic.List<Entity> entities) {
 		var gameOverEntity = entities.SingleEntity();
-		if (gameOverEntity.gameOver.outcome != GameOverOutcome.Won) {
+		if (gameOverEntity.gameOver.outcome != Outcome.Won) {
 			return;
 		}
 		ErrorAnalytics.AddBreadcrumb("Companions partying");

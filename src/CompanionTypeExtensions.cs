@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Alsanor.Foundation.Assets;
 using UnityEngine;
+using WorldMap;
 
 public static class CompanionTypeExtensions
 {

@@ -159,7 +159,7 @@ public class CoreDataTracker : IPoolDataTrackerChangeHandler
 
         AddPossibleMoves(result);
 
-        if (outcome != Outcome.Win)
+        if (outcome != Outcome.Won)
         {
             AddBlockerLayersWithItem(result);
         }

@@ -63,8 +63,8 @@ public class CoreGameObjectiveScreenController : UIScreen {
     public IEnumerator ShowObjectivesImmediateRoutine() {
         ObjectiveHUDController hudController = UIScreenLoader.LoadOnTop<CoreGameHUDTopBarController>().objectiveHud;
 
-        Dictionary<CollectableType, CollectablePanel> normalPanels = hudController.collectablePanels;
-        Dictionary<CollectableType, BossCollectablePanel> bossPanels = hudController.bossCollectablePanels;
+        Dictionary<CollectableType, CollectablePanel> normalPanels = hudController.GetCollectablePanels();
+        Dictionary<CollectableType, BossCollectablePanel> bossPanels = hudController.GetBossCollectablePanels();
 
         foreach (KeyValuePair<CollectableType, SimpleImageContainer> entry in _objectivePanels) {
             CollectableType collectableType = entry.Key;
@@ -90,8 +90,8 @@ public class CoreGameObjectiveScreenController : UIScreen {
 
         ObjectiveHUDController hudController = UIScreenLoader.LoadOnTop<CoreGameHUDTopBarController>().objectiveHud;
 
-        Dictionary<CollectableType, CollectablePanel> normalPanels = hudController.collectablePanels;
-        Dictionary<CollectableType, BossCollectablePanel> bossPanels = hudController.bossCollectablePanels;
+        Dictionary<CollectableType, CollectablePanel> normalPanels = hudController.GetCollectablePanels();
+        Dictionary<CollectableType, BossCollectablePanel> bossPanels = hudController.GetBossCollectablePanels();
 
         foreach (KeyValuePair<CollectableType, SimpleImageContainer> entry in _objectivePanels) {
             CollectableType collectableType = entry.Key;

@@ -132,7 +132,7 @@ public class CoreGamePauseMenuController : UIScreen
 
         ClosePopup ();
 
-		var outcome = pool.hasMovesCount && pool.HasUserMoved() ? Outcome.OutOfMoves : Outcome.Aborted;
+		var outcome = pool.hasMovesCount && pool.HasUserMoved() ? Outcome.OutOfMoves : Outcome.QuitBeforeFirstMove;
 		pool.SetGameOver (outcome);
 		pool.state.value = State.WaitForInput;
 	}

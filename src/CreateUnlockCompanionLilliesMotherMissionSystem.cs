@@ -114,7 +114,7 @@ public class CreateUnlockCompanionLilliesMotherMissionSystem : ACreateMissionSys
     }
 
     base.CreateMission(e, existingCrossWorldMissions);
-    worldPool.CreateEntity().AddSliderAction(SliderAction.OPEN, true, null);
+    worldPool.CreateEntity().AddSliderAction(0, true, null);
 
     yield return new WaitForSeconds(1.0f);
 

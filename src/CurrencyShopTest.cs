@@ -14,32 +14,32 @@ public class CurrencyShopTest : MonoBehaviour
 			new ShopProduct {
 				// iconId runs 1 to 5 in offer order; popular and bestPrice are each set on one
 				// offer only.
-				productId = "com.example.SagaAdventure.currency.140",
+				productId = new PlatformSpecificString { Android = "com.example.SagaAdventure.currency.140", iOS = "com.example.SagaAdventure.currency.140" },
 				iconId = 1,
 				amount = 140
 			},
 			new ShopProduct
 			{
-				productId = "com.example.SagaAdventure.currency.700",
+				productId = new PlatformSpecificString { Android = "com.example.SagaAdventure.currency.700", iOS = "com.example.SagaAdventure.currency.700" },
 				iconId = 2,
 				amount = 800,
 				popular = true
 			},
 			new ShopProduct
 			{
-				productId = "com.example.SagaAdventure.currency.1400",
+				productId = new PlatformSpecificString { Android = "com.example.SagaAdventure.currency.1400", iOS = "com.example.SagaAdventure.currency.1400" },
 				iconId = 3,
 				amount = 1700
 			},
 			new ShopProduct
 			{
-				productId = "com.example.SagaAdventure.currency.3500",
+				productId = new PlatformSpecificString { Android = "com.example.SagaAdventure.currency.3500", iOS = "com.example.SagaAdventure.currency.3500" },
 				iconId = 4,
 				amount = 4500
 			},
 			new ShopProduct
 			{
-				productId = "com.example.SagaAdventure.currency.7000",
+				productId = new PlatformSpecificString { Android = "com.example.SagaAdventure.currency.7000", iOS = "com.example.SagaAdventure.currency.7000" },
 				iconId = 5,
 				amount = 9500,
 				bestPrice = true

@@ -7,6 +7,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using DailyWheel;
 
 public class DailyWheelController : UIScreen
 {

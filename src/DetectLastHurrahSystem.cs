@@ -19,7 +19,7 @@ public class DetectLastHurrahSystem : ISetPool, IReactiveSystem
     public void Execute(System.Collections.Generic.List<Entity> entities)
     {
         var outcome = entities.SingleEntity().gameOver.outcome;
-        if (outcome == GameOutcome.Win)
+        if (outcome == Outcome.Won)
         {
             var movesLeft = _pool.MovesLeft();
             var supergemsLeft = _pool.GetEntities(Matcher.AnyOf(CoreMatcher.SuperGem)).Length;

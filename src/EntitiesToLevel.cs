@@ -75,8 +75,8 @@ public class EntitiesToLevel
                 info.Add(
                     idChar,
                     new BossInfo(
-                        interval: entity.boss.childSpawnInterval.ToString(),
-                        health: entity.boss.childHealth.ToString()
+                        childSpawnInterval: entity.boss.childSpawnInterval.ToString(),
+                        childHealth: entity.boss.childHealth.ToString()
                     )
                 );
             }

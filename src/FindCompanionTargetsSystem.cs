@@ -86,7 +86,7 @@ public class FindCompanionTargetsSystem : ISetPool, IReactiveSystem {
 
 			Entity addedEntity = topGrid[localPosition];
 			addedEntity.isTargetedByCompanion = true;
-			if (addedEntity.hasPieceType && addedEntity.pieceType.value == PieceType.None) {
+			if (addedEntity.hasPieceType && addedEntity.pieceType.value == PieceType.Gem) {
 				var modifiersOnCell = grid[localPosition];
 				if (modifiersOnCell != null) {
 					Entity bcm = modifiersOnCell.FirstOrDefault(e => e != null && (e.pieceType.value == PieceType.Frost || e.isOilPuddle));

@@ -20,7 +20,7 @@ public class FrostingDefinition : BasePieceDefinition
             entity.AddPieceType(PieceType.Frost);
             entity.AddPieceViewControllerInfo( new SimplePrefabViewControllerInfo("assets/assetbundlesources/coregame/frosting.prefab"));
             entity.isActiveAreaAnchor = true;
-            entity.ReplaceGridLayerPriority((int) GameboardLayerPriority.Frosting);
+            entity.ReplaceGridLayerPriority((int) GridLayerPriority.Frost);
 
             entity.AddImmuneToOil(OilImmunity.ImmuneToPuddleAndCover);
         }

@@ -20,14 +20,14 @@ public class GameSessionSystem : ISetPool, IInitializeSystem, IClearReactiveSyst
     public void SaveGameSession(Entitas.Group group, Entitas.Entity entity, int index, Entitas.IComponent component)
     {
         var gameSession = entity.gameSession;
-        if (gameSession.state == GameSessionState.None)
+        if (gameSession.state == GameSessionState.Uninitialized)
         {
             OpenSession(gameSession.levelNode.levelId, gameSession.levelNode.nodeId);
         }
         else if (gameSession.state == GameSessionState.Open && CanCloseSession(gameSession))
         {
             var outcome = gameSession.result.outcome;
-            if (outcome == Outcome.Win)
+            if (outcome == Outcome.Won)
             {
                 var playerState = _metaPool.playerStateService.instance.GetPlayerState();
                 var worldConfig = _metaPool.currentWorldConfig.config;

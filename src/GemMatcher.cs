@@ -309,14 +309,14 @@ public static class GemMatcher
 					var is5Match = match.entities.Length > 4 || otherMatch.entities.Length > 4;
 					if(firstEntityInMatch) {
 						if(firstEntityInOtherMatch) {
-							type = is5Match ? ShapedMatchType.T5_1 : ShapedMatchType.T4;
+							type = is5Match ? ShapedMatchType.BigL : ShapedMatchType.L;
 						} else {
-							type = is5Match ? ShapedMatchType.L5_1 : ShapedMatchType.L1;
+							type = is5Match ? ShapedMatchType.BigT : ShapedMatchType.T;
 						}
 					} else if(firstEntityInOtherMatch) {
-						type = is5Match ? ShapedMatchType.L5_1 : ShapedMatchType.L1;
+						type = is5Match ? ShapedMatchType.BigT : ShapedMatchType.T;
 					} else {
-						type = is5Match ? ShapedMatchType.T5_3 : ShapedMatchType.T3;
+						type = is5Match ? ShapedMatchType.BigPlus : ShapedMatchType.Plus;
 					}
 					var newEntities = new Entity[match.entities.Length + otherMatch.entities.Length];
 

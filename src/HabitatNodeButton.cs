@@ -8,6 +8,7 @@ using UnityEngine;
 using Alsanor.Foundation.Json;
 using UnityEngine.Events;
 using Alsanor.Services.ErrorAnalytics;
+using Log = NLog.Log;
 
 [RequireComponent(typeof(HabitatNodeButtonView))]
 public class HabitatNodeButton : WorldNodeButton
@@ -445,7 +446,7 @@ public class HabitatNodeButton : WorldNodeButton
 		_worldPool.isAnimationFlowRunning = true;
 
 		var tabModifier = _worldPool.CreateEntity()
-			.AddSliderCategoryModifier(ModifyDirection.Backward);
+			.AddSliderCategoryModifier(-1, true, false);
 		_worldPool.CreateEntity()
 			.AddSliderAction(0);
 

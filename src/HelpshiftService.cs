@@ -7,7 +7,7 @@ using Helpshift;
 using Alsanor.Services;
 using System.Collections.Generic;
 using UnityEngine;
-using Alsanor.Services.SBS;
+using static Alsanor.Services.SBS;
 using NLog;
 
 public class HelpshiftService

@@ -4,4 +4,5 @@ public interface ICollectablePanel
 {
     void Show();
     Image GetIcon();
+    bool isAnimatingIcon { get; }
 }

@@ -4,7 +4,8 @@ public enum ProgressTaskType
     FinishLevelStage,
     FreeCompanion,
     BuildBridge,
-    UpgradeHabitat
+    UpgradeHabitat,
+    UnlockZone
 }
 public interface IProgressTask
 {

@@ -11,6 +11,7 @@ public interface ITracker
     void TrackFunnel(string stepname);
     void TrackCheater();
     void TrackEvent(string eventName, string value, string additionalParam = null);
+    void TrackLevelFeedback(float difficulty, FeedbackPopupController.FeedbackEmotions emotion, string feedback);
     void TrackSessionStart();
     CoreDataTracker CoreData();
     IFunnelTracker FunnelTracker();

@@ -14,9 +14,9 @@ public class InitLevelProgressViewSystem : ISetPool, IInitializeSystem {
     public void Initialize() {
         // Rooms take priority when both apply; with neither, no indicator is added.
         if (this._pool.hasRooms && this._pool.rooms.dividers.Length > 0) {
-            this.AddIndicator().InitForRooms(this._pool);
+            this.AddIndicator().InitForRooms();
         } else if (this._pool.activeArea.yOffset > 0) {
-            this.AddIndicator().InitForDigging(this._pool);
+            this.AddIndicator().InitForDigging();
         }
     }
 

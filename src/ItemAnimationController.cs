@@ -85,7 +85,7 @@ public class ItemAnimationController : UIScreen
         {
             // close
             _worldPool.CreateEntity().AddSliderAction(0, false);
-            while (!(_worldPool.hasSliderState && _worldPool.sliderState.current == SliderState.Closed))
+            while (!(_worldPool.hasSliderState && _worldPool.sliderState.current == SliderState.Close))
             {
                 yield return null;
             }

@@ -25,7 +25,7 @@ public class ItemLoverDefinition : BasePieceDefinition
         entity.isItemLoverViewControllerInfo = true;
         entity.isActiveAreaAnchor = true;
 
-        entity.ReplaceGridLayerPriority((int)GridLayerPriority.BanditItem);
+        entity.ReplaceGridLayerPriority((int)GridLayerPriority.Itemlover);
 
         entity.isLevelEditorBanditHost = true;
         entity.AddImmuneToOil(OilImmunity.ImmuneToCoverOnly);

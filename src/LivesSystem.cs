@@ -38,11 +38,11 @@ public class LivesSystem : ISetPool, IInitializeSystem
         bool livesFull = clampedLives >= state.maxLives;
 
         _metaPool.SetLives(
-            value: clampedLives,
-            max: state.maxLives,
-            nextRefillTime: state.nextLiveRefillTime,
-            unlimitedLivesEndTime: state.unlimitedLivesEndTime,
-            isFull: livesFull
+            clampedLives,
+            state.maxLives,
+            state.nextLiveRefillTime,
+            state.unlimitedLivesEndTime,
+            livesFull
         );
     }
 }

@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using Entitas.Serialization.Configuration;
+using KingWordGame.Localization;
 using UnityEngine;
 
 /// <summary>

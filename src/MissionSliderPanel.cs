@@ -117,7 +117,7 @@ public class MissionSliderPanel : ASliderContentPanel
                 SetMissionActive(panelToRemove);
             }
             bool noAction = _worldPool.GetEntities(WorldMatcher.SliderAction).IsNullOrEmptyEnumerable();
-            if(_worldPool.hasSliderState && _worldPool.sliderState.current == SliderState.Open && !_worldPool.hasSliderTransitionState && _worldPool.sliderState.category == SliderCategoryValue.Standard)
+            if(_worldPool.hasSliderState && _worldPool.sliderState.current == SliderState.Open && !_worldPool.hasSliderTransitionState && _worldPool.sliderState.category == SliderCategory.Missions)
             {
                 if(noAction)
                 {
@@ -136,7 +136,7 @@ public class MissionSliderPanel : ASliderContentPanel
             controller.view.gameObject.SetActive(false);
             _missionsToAdd.Add(controller);
             bool noAction = _worldPool.GetEntities(WorldMatcher.SliderAction).IsNullOrEmptyEnumerable();
-            if(_worldPool.hasSliderState && _worldPool.sliderState.current == SliderState.Open && !_worldPool.hasSliderTransitionState && _worldPool.sliderState.category == SliderCategoryValue.Standard)
+            if(_worldPool.hasSliderState && _worldPool.sliderState.current == SliderState.Open && !_worldPool.hasSliderTransitionState && _worldPool.sliderState.category == SliderCategory.Missions)
             {
                 if(noAction)
                 {
@@ -250,7 +250,7 @@ public class MissionSliderPanel : ASliderContentPanel
         {
             AMissionPanelController element = _missionsToRemove[0];
 
-            Tracker.instance.TrackEvent(evt_type: "end_mission", evt_id: element.missionComponent.id);
+            Tracker.instance.TrackEvent("end_mission", element.missionComponent.id);
 
             _animatedPanel = element.view;
             UpdateInteractableState();
@@ -281,7 +281,7 @@ public class MissionSliderPanel : ASliderContentPanel
             {
                 string missionId = _missionsToAdd[0].missionComponent.observedWorldNodeId;
                 Tracker.instance.FunnelTracker().TrackMissionBridge("mission_{bridge}_start", missionId);
-                Tracker.instance.TrackEvent(evt_type: "start_mission", evt_id: missionId);
+                Tracker.instance.TrackEvent("start_mission", missionId);
 
                 _animatedPanel = _missionsToAdd[0].view;
                 _missionsToAdd[0].missionComponent.changed = MissionChangedState.None;
@@ -311,7 +311,7 @@ public class MissionSliderPanel : ASliderContentPanel
         {
             if(playedAniamtions && _interactable == false)
             {
-                _worldPool.CreateEntity().AddSliderAction(SliderAction.Open, false, null);
+                _worldPool.CreateEntity().AddSliderAction(0, false, null);
             }
         }
 

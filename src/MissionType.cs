@@ -8,5 +8,8 @@ public enum MissionType
     UnlockCompanionNode,
     FinishBridgeNode,
     FinishExitNode,
-    WinLevelNodesWithResource
+    WinLevelNodesWithResource,
+    // Kept by the unlock-mission systems; appended so saved numbers of the types above stay.
+    UnlockHabitatNode,
+    UnlockExitNode
 }

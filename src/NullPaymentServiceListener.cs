@@ -1,3 +1,5 @@
+using Alsanor.PaymentService;
+
 class NullPaymentServiceListener : IPaymentServiceListener
 {
 	public void OnPaymentServiceStateChanged(PaymentServiceState state)

@@ -38,6 +38,10 @@ public class NullTracker: ITracker
     {
     }
 
+    public void TrackLevelFeedback(float difficulty, FeedbackPopupController.FeedbackEmotions emotion, string feedback)
+    {
+    }
+
     public void TrackSessionStart()
     {
     }

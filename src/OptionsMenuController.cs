@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using TMPro;
-using Alsanor.Services.SBS;
+using static Alsanor.Services.SBS;
 
 public class OptionsMenuController : UIScreen
 {

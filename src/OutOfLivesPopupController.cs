@@ -7,8 +7,6 @@ using System.Linq;
 using DG.Tweening;
 using TMPro;
 
-using Tracker = Alsanor.Services.Tracking.Tracker;
-
 public class OutOfLivesPopupController : UIScreen
 {
 	public Button addLivesButton;
@@ -166,13 +164,15 @@ public class OutOfLivesPopupController : UIScreen
 		metaPool.SpendCurrency(
 			 _refillPrice,
 			 Tracker.HCT.Lives,
-			 sku: "lives+" + metaPool.lives.max,
-			 livesBought: amount,
-			 openCurrencyShop: () =>
+			 hci: "lives+" + metaPool.lives.max,
+			 amountOfItem: amount,
+			 iid: string.Empty,
+			 addModifier: false,
+			 failedCallback: () =>
 			 {
 				 UIScreenShop.Open("lives+", Tracker.HCT.Lives);
 			 },
-			 onSuccess: () =>
+			 successCallback: () =>
 			 {
 				 metaPool.AddSoundEffect(SoundEffectName.PurchaseSpendCoins);
 				 metaPool.AddSoundEffect(SoundEffectName.RefillLives);

@@ -189,10 +189,10 @@ public class PossibleSupergemMoveWatcherSystem : ISetPool, IMultiReactiveSystem,
         var gridPos = e.gridPosition.position;
 
         Entity[] boardEntities = new Entity[4];
-        boardEntities[0] = e.boardContext.neighbours[(int)OtherGemRelation.Top];
-        boardEntities[1] = e.boardContext.neighbours[(int)OtherGemRelation.Bottom];
-        boardEntities[2] = e.boardContext.neighbours[(int)OtherGemRelation.Left];
-        boardEntities[3] = e.boardContext.neighbours[(int)OtherGemRelation.Right];
+        boardEntities[0] = e.boardContext.neighbours[(int)OtherGemRelation.FromAbove];
+        boardEntities[1] = e.boardContext.neighbours[(int)OtherGemRelation.FromBelow];
+        boardEntities[2] = e.boardContext.neighbours[(int)OtherGemRelation.FromLeft];
+        boardEntities[3] = e.boardContext.neighbours[(int)OtherGemRelation.FromRight];
 
         for (int i = 0; i < boardEntities.Length; i++)
         {

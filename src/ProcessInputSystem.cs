@@ -47,7 +47,7 @@ public class ProcessInputSystem : IReactiveSystem, ISetPool
             }
         }
 
-        inputEntity.FlagDestroy();
+        inputEntity.FlagDestroy(true);
     }
 
     private void EmitSwap(InputComponent input, Entity pieceFrom, Entity pieceTo, Grid grid, FlatGrid flatGrid)
@@ -126,7 +126,7 @@ public class ProcessInputSystem : IReactiveSystem, ISetPool
                 move1 = move1 || (move.from == input.to && move.to == input.from);
                 if (move1)
                 {
-                    mmEntity.FlagDestroy();
+                    mmEntity.FlagDestroy(true);
                     return true;
                 }
             }

@@ -177,12 +177,12 @@ public class ResourceAnimationController : UIScreen
         {
             case ResourceType.Resource1:
             {
-                sound = isEarning ? SoundEffectName.SellItem : SoundEffectName.BuyItem;
+                sound = isEarning ? SoundEffectName.ResourceEarnWood : SoundEffectName.ResourceSpendWood;
                 break;
             }
             case ResourceType.Resource2:
             {
-                sound = isEarning ? SoundEffectName.SellItem2 : SoundEffectName.BuyItem2;
+                sound = isEarning ? SoundEffectName.ResourceEarnStone : SoundEffectName.ResourceSpendStone;
                 break;
             }
         }

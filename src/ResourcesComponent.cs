@@ -41,7 +41,7 @@ public static class ResourcesComponentExtension
                 {
                     failedCallback?.Invoke();
                 }
-            }, successCallback);
+            }, successCallback, amountOfItem);
     }
 
     public static void AddCurrency(this Pool pool, int amount)
@@ -69,10 +69,10 @@ public static class ResourcesComponentExtension
             pool.AddResourceModification(resources.ToDictionary(kv => kv.Key, kv => -kv.Value));
     }
 
-    public static void SubtractResources(this Pool pool, Dictionary<ResourceType, int> resources, Tracker.HCT transactionCallType, string transActionItem, string iid, bool addModifier, Action<Dictionary<ResourceType, int>> failCallback, Action successCallback = null)
+    public static void SubtractResources(this Pool pool, Dictionary<ResourceType, int> resources, Tracker.HCT transactionCallType, string transActionItem, string iid, bool addModifier, Action<Dictionary<ResourceType, int>> failCallback, Action successCallback = null, int amountOfItem = 1)
     {
         if (resources.ContainsKey(ResourceType.Currency))
-            Tracker.instance.TrackTransaction(transActionItem, resources[ResourceType.Currency], transactionCallType, iid);
+            Tracker.instance.TrackTransaction(transActionItem, resources[ResourceType.Currency], transactionCallType, iid, amountOfItem);
         SubtractResources(pool, resources, addModifier, failCallback, successCallback);
     }
 

@@ -88,6 +88,17 @@ public class SbsTracker : ITracker
         Alsanor.Tracking.Tracking.Track("event", obj);
     }
 
+    public void TrackLevelFeedback(float difficulty, FeedbackPopupController.FeedbackEmotions emotion, string feedback)
+    {
+        Alsanor.Tracking.Tracking.Track("feedback", new Dictionary<string, object>
+        {
+            {"lvl", Pools.meta.playerStateService.instance.GetPlayerState().lastPlayedLevelId},
+            {"dif", difficulty},
+            {"emo", emotion.ToString()},
+            {"fb", feedback}
+        });
+    }
+
     private void AddObjectiveData(Pool corePool, Dictionary<string, object> data)
     {
         var objective_progress = 0;

@@ -409,7 +409,7 @@ public class SceneLoader : MonoBehaviour
 			var seed = GameRandom.meta.RandomInt(0, int.MaxValue);
 			var worldConfig = _metaPool.currentWorldConfig.config;
 
-			var levelNode = worldConfig.nodes.Values.FirstOrDefault(n => n.type == WorldNodeType.Level && ((LevelNode) n).levelId == levelId) as LevelNode;
+			var levelNode = worldConfig.nodes.Values.FirstOrDefault(n => n.type == WorldNodeType.LevelNode && ((LevelNode) n).levelId == levelId) as LevelNode;
 			if (levelNode != null)
 			{
 				var levelNodeStates = _metaPool.playerStateService.instance.GetPlayerState().levelNodeStates;
@@ -436,8 +436,8 @@ public class SceneLoader : MonoBehaviour
 				
 				_metaPool.ReplaceGameSession(GameSessionState.Uninitialized, level,
 					levelNode, companionLevelUnlocksSet.ToArray(), configuredButTrappedCompanions.ToArray(),
-					nextLevelNodeState: null, nextLevelNodeIds:nextLevels, rewards:rewards,
-					previousLevelNodeState: new LevelNodeState(levelNodeState), seed:seed, source:source);
+					null, nextLevels, rewards,
+					new LevelNodeState(levelNodeState), seed, source);
 			}
 		}
 	}

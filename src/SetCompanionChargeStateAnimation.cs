@@ -10,7 +10,7 @@ public class SetCompanionChargeStateAnimation : TweenAnimation
 	private CompanionType[] _affectedCompanions;
 
 	public SetCompanionChargeStateAnimation(bool shouldCharge, CompanionType[] affectedCompanions, Pool pool)
-		: base(shouldCharge ? AnimationPhase.CompanionGemCharging : AnimationPhase.CompanionGemUncharging)
+		: base(shouldCharge ? AnimationPhase.CompanionCharge : AnimationPhase.CompanionDecharge)
 	{
 		_shouldCharge = shouldCharge;
 		_pool = pool;

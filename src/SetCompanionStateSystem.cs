@@ -46,7 +46,7 @@ public class SetCompanionStateSystem : ISetPool, IInitializeSystem, IMultiReacti
 			var companionState = CompanionState.Idle;
 			if (currentLine != null) {
 				companionState = currentLine.emotion;
-			} else if (_corePool.hasGameOver && _corePool.gameOver.outcome == GameOverOutcome.Won) {
+			} else if (_corePool.hasGameOver && _corePool.gameOver.outcome == Outcome.Won) {
 				companionState = CompanionState.Party;
 			} else if (_corePool.HasNoMovesLeft()) {
 				companionState = CompanionState.Sad;

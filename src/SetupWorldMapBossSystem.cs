@@ -31,7 +31,7 @@ public class SetupWorldMapBossSystem : ISetPool, IInitializeSystem
                 entity.AddWorldMapBoss(boss);
             }
 
-            boss.UpdateState(disableAll:true, showTakeOver:false);
+            boss.UpdateState(checkPreviousLevelNodeState:true, playTransition:false);
         }
     }
 }

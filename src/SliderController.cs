@@ -261,7 +261,7 @@ public class SliderController : UIScreen {
         IsAnimating = true;
         _isOpening = open;
 
-        _worldPool.ReplaceSliderTransitionState(open ? SliderTransitionState.SliderOpening : SliderTransitionState.SliderClosing);
+        _worldPool.ReplaceSliderTransitionState(open ? SliderTransitionState.Opening : SliderTransitionState.Closing);
 
         contentPanels[tabId].SetTinySlider(open && tinySlider != null);
 
@@ -368,7 +368,7 @@ public class SliderController : UIScreen {
             contentPanels[tabId].absoluteScrollPosition = 0f;
         }
 
-        _worldPool.ReplaceSliderState(_isOpen ? SliderState.SliderOpened : SliderState.SliderClosed, (SliderCategory)_activeTab);
+        _worldPool.ReplaceSliderState(_isOpen ? SliderState.Open : SliderState.Close, (SliderCategory)_activeTab);
 
         if (_worldPool.hasSliderTransitionState) {
             _worldPool.RemoveSliderTransitionState();

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cmd;
 using Entitas;
 using Log = NLog.Log;
 
@@ -31,7 +30,7 @@ public static class SpawnBossChildOil
 															.Where(s => s.score > (int)Score.None)
 															.GroupBy(s => s.score)
 															.OrderByDescending(g => g.Key)
-															.Select(grp => new qt<ScoreData[]>(grp.ToArray()))
+															.Select(grp => new { positions = grp.ToArray() })
 															.FirstOrDefault();
 		if (bestScoredPositions != null)
 		{

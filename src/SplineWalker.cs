@@ -1,11 +1,11 @@
 /*
- * Moves its object along a BezierSpline: each frame, a 0 to 1 progress value advances by deltaTime
+ * Moves its object along a BezierCurve: each frame, a 0 to 1 progress value advances by deltaTime
  * over duration, and the object can be turned to face along the spline.
  */
 using UnityEngine;
 
 public class SplineWalker : MonoBehaviour {
-	public BezierSpline spline;
+	public BezierCurve spline;
 
 	public float duration;
 

@@ -27,7 +27,7 @@ public class SuperGemEaterDefinition : BasePieceDefinition
         entity.isCompanionTarget7 = true;
         entity.isSuperGemEaterViewControllerInfo = true;
         entity.isActiveAreaAnchor = true;
-        entity.ReplaceGridLayerPriority((int)GridLayerPriority.BanditSuperGemEater);
+        entity.ReplaceGridLayerPriority((int)GridLayerPriority.Gems);
         entity.AddImmuneToOil(OilImmunity.ImmuneToCoverOnly);
 
         entity.isLevelEditorBanditHost = true;

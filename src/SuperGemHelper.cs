@@ -46,7 +46,7 @@ public static class SuperGemHelper
                             var currentGlobal = target.gridPosition.position;
                             var distance = UnityEngine.Vector3.Distance(origin, currentGlobal);
                             var destroyAnim = target.destroyAnimation.value as PieceAnimation;
-                            if(destroyAnim)
+                            if(destroyAnim != null)
                             {
                                 var delay = initialDelay + distance * AnimationDurations.instance.despawnDelayFactor;
                                 target.ReplaceAnimationDelay(delay);
@@ -99,7 +99,7 @@ public static class SuperGemHelper
                         var currentGlobal = target.gridPosition.position;
                         var distance = UnityEngine.Vector3.Distance(origin, currentGlobal);
                         var destroyAnim = target.destroyAnimation.value as PieceAnimation;
-                        if(destroyAnim)
+                        if(destroyAnim != null)
                         {
                             var delay = initialDelay + distance * AnimationDurations.instance.despawnDelayFactor;
                             target.ReplaceAnimationDelay(delay);

@@ -12,11 +12,11 @@ public class SwapAnimation : PieceAnimation
     private readonly float _duration;
 
     public SwapAnimation(IntVector2 toPosition, IPieceController viewController,
-        AnimationPhase animationPhase, bool isUndo, float delay, float duration) : base(animationPhase)
+        AnimationPhase animationPhase, bool restore, float duration, float delay = 0f) : base(animationPhase)
     {
         this.viewController = viewController;
         _toPosition = toPosition;
-        _isUndo = isUndo;
+        _isUndo = restore;
         this.delay = delay; //unity delay is in seconds
         _duration = duration;
     }

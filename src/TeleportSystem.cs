@@ -56,7 +56,7 @@ public class TeleportSystem : ISetPool, IReactiveSystem, IReactiveExecuteSystem
 
 		// use this when we have no remaining pieces of the same color
 		if (inactiveTeleportables.Count > 0) {
-			ErrorAnalytics.ErrorAnalytics.AddBreadcrumb ("Teleporting");
+			Alsanor.Services.ErrorAnalytics.ErrorAnalytics.AddBreadcrumb ("Teleporting");
 		}
 		foreach (Entity entity in inactiveTeleportables) {
 			// if we have no pieces left to replace then dont teleport

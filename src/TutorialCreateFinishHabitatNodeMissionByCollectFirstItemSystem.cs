@@ -146,7 +146,7 @@ public class TutorialCreateFinishHabitatNodeMissionByCollectFirstItemSystem : II
 		var entity = _worldPool.CreateEntity();
 		entity.AddMission(mission, MissionChangedState.Added, 0, isCrossWorldMission);
 
-		bool habitatIsAtStartClosed = habitatEntity.habitatNodeState.nodeState.current == HabitatNodeState.States.Narrative1;
+		bool habitatIsAtStartClosed = habitatEntity.habitatNodeState.nodeState.current == HabitatNodeState.States.Locked;
 		if (habitatIsAtStartClosed)
 		{
 			_playerState.GetSyncedPlayerState().habitatNodeStates.AddOrSet(nodeId, habitatEntity.habitatNodeState.nodeState);

@@ -46,7 +46,7 @@ public class TutorialModifyBridgeNodeFinished : ISetPool, IReactiveSystem, IEnsu
                 var modification = _modifications[entity.GetWorldNode().nodeId];
 
                 InterruptAnimationFlow();
-                Promises.Promise.WithCoroutine(() => AnimationFlowRoutine(entity, modification));
+                Promises.Promise.WithCoroutine<bool>(() => AnimationFlowRoutine(entity, modification));
             }
         }
     }
@@ -93,7 +93,7 @@ public class TutorialModifyBridgeNodeFinished : ISetPool, IReactiveSystem, IEnsu
         yield return new WaitWhile(() => _worldPool.missionSlider.controller.isAnimating);
         
         _worldPool.CreateEntity().AddSliderAction(0, false);
-        while (!_worldPool.hasSliderState || _worldPool.sliderState.current != SliderState.Closed)
+        while (!_worldPool.hasSliderState || _worldPool.sliderState.current != SliderState.Close)
         {
             yield return null;
         }

@@ -73,7 +73,7 @@ public class TutorialModifyBridgeUnlockFlowSystem : ISetPool, IReactiveSystem
         {
             InterruptAnimationFlow();
             _modification = _modifications[_unlockedBridgeNodeEntity.bridgeNode.instance.nodeId];
-            Promises.Promise.WithCoroutine((() =>
+            Promises.Promise.WithCoroutine<bool>((() =>
                 UnlockBridgeRoutine(_unlockedBridgeNodeEntity, _modification)));
             _unlockedBridgeNodeEntity = null;
         }
@@ -81,7 +81,7 @@ public class TutorialModifyBridgeUnlockFlowSystem : ISetPool, IReactiveSystem
                  _worldPool.worldMapAnimationState.queue.Peek() == WorldMapAnimationState.ShowMissionSlider)
         {
             InterruptAnimationFlow();
-            Promises.Promise.WithCoroutine((() =>
+            Promises.Promise.WithCoroutine<bool>((() =>
                 ShowMapDialogRoutine(_modification)));
             _modification = null;
         }

@@ -218,8 +218,8 @@ public class TutorialModifyCompanionUnlockFlowSystem : AWorldMapAnimationStepSys
 			Tracker.HCT.Unlock, 
 			"companion", 
 			companionNodeEntity.companionNode.instance.nodeId,
-            muteModifiyResourceChange: false,
-            present: missingResources =>
+            addModifier: false,
+            failCallback: missingResources =>
 		    {
 		        // Called with the missing resources; only missing currency opens the shop.
 		        if( missingResources.ContainsKey( ResourceType.Currency ) )
@@ -240,11 +240,11 @@ public class TutorialModifyCompanionUnlockFlowSystem : AWorldMapAnimationStepSys
 	{
 		var companionNodes	= worldPool.GetEntities( WorldMatcher.CompanionNode );
 
-		// Picks the first SpendCurrency mission whose observed node is a configured companion node
+		// Picks the first UnlockCompanionNode mission whose observed node is a configured companion node
 		// and whose full cost the meta pool holds. Any runs before First, so First inside the
 		// predicate always finds a node.
 		missionEntity = worldPool.GetEntities( WorldMatcher.Mission )
-			.FirstOrDefault( e => e.mission.type == MissionType.SpendCurrency && _modifications.ContainsKey( e.mission.observedWorldNodeId ) &&
+			.FirstOrDefault( e => e.mission.type == MissionType.UnlockCompanionNode && _modifications.ContainsKey( e.mission.observedWorldNodeId ) &&
 				companionNodes.Any( c => c.companionNode.instance.nodeId == e.mission.observedWorldNodeId ) &&
 				metaPool.HasResources( companionNodes.First( c => c.companionNode.instance.nodeId == e.mission.observedWorldNodeId ).companionNode.instance.costs ) );
 

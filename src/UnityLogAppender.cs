@@ -1,5 +1,6 @@
 using NLog;
 using Alsanor.Services.ErrorAnalytics;
+using Log = Alsanor.Services.ErrorAnalytics.Log;
 
 public static class UnityLogAppender
 {

@@ -97,7 +97,7 @@ public class UnlockCompanionFlowSystem : ISetPool, IReactiveSystem, IReactiveExe
         {
             while (!_worldPool.hasSliderState || (_worldPool.sliderState.current != SliderState.Open || _worldPool.sliderState.category != SliderCategory.Missions))
             {
-                if (_worldPool.hasSliderState && _worldPool.sliderState.current == SliderState.Closed)
+                if (_worldPool.hasSliderState && _worldPool.sliderState.current == SliderState.Close)
                 {
                     _worldPool.CreateEntity().AddSliderAction(0, true);
                 }
@@ -112,7 +112,7 @@ public class UnlockCompanionFlowSystem : ISetPool, IReactiveSystem, IReactiveExe
     protected Entity GetFinishedMissionEntity(Pool metaPool)
     {
         return metaPool.GetEntities(Matcher.AllOf(WorldMatcher.Mission, WorldMatcher.MissionFinished)).FirstOrDefault(
-            e => e.mission.type == MissionType.DiscoverCompanion && e.mission.observedWorldNodeId == _nodeId
+            e => e.mission.type == MissionType.UnlockCompanionNode && e.mission.observedWorldNodeId == _nodeId
         );
     }
 

@@ -26,7 +26,7 @@ public class UpdateLivesSystem : ISetPool, IMultiReactiveSystem
     {
         if (_corePool.hasGameOver)
         {
-			if (_corePool.gameOver.outcome == GameOutcome.Win) {
+			if (_corePool.gameOver.outcome == Outcome.Won) {
 				_metaPool.AddLivesDelta (1);
 			}
         } else if (_corePool.hasMovesCount && _corePool.movesCount.made == 1)

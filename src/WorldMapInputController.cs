@@ -259,7 +259,7 @@ public class WorldMapInputController : UIScreen, IBeginDragHandler, IDragHandler
     // created and timer node popups are collapsed.
     if ((!_worldPool.hasSlider || !_worldPool.slider.controller.IsAnimating) && (!_worldPool.hasMissionSlider || !_worldPool.missionSlider.controller.isAnimating))
     {
-      Pools.world.CreateEntity().AddSliderAction(SliderAction.Types.Out, false, null);
+      Pools.world.CreateEntity().AddSliderAction(0, false, null);
 
       Entity[] uiScreens = Pools.meta.GetEntities(MetaMatcher.UIScreen);
       foreach (Entity eScreen in uiScreens)

@@ -222,7 +222,7 @@ public class WorldMapUnlockSet
         // get all habitat nodes with zone id = value
         IEnumerable<Entity> habitatNodes = world.GetEntities(WorldMatcher.HabitatNode).Where(e => e.habitatNode.instance.zoneId == value);
         // Example: a habitat node at upgradeLevel 0 keeps the set locked, whatever its state.
-        return habitatNodes.All(e => (!e.hasPreviousHabitatNodeState || e.previousHabitatNodeState.nodeState.current != HabitatNodeState.States.Idle) && e.habitatNodeState.nodeState.current != HabitatNodeState.States.Idle && e.habitatNodeState.nodeState.upgradeLevel > 0);
+        return habitatNodes.All(e => (!e.hasPreviousHabitatNodeState || e.previousHabitatNodeState.nodeState.current != HabitatNodeState.States.Locked) && e.habitatNodeState.nodeState.current != HabitatNodeState.States.Locked && e.habitatNodeState.nodeState.upgradeLevel > 0);
 
       default: return false;
     }

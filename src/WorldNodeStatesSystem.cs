@@ -20,7 +20,7 @@ public class WorldNodeStatesSystem : ISetPool, IInitializeSystem
 		// When the last played level is won then this level node's state was deserialized
 		// as LevelNodeState.States.Unlocked, but we want it to be LevelNodeState.States.Won, in order to
 		// to acknowledge the visual change, even though we must not require the user to watch this change.
-		if (gameSessionComponent != null && gameSessionComponent.result != null && gameSessionComponent.result.outcome == GameSessionOutcome.Won) {
+		if (gameSessionComponent != null && gameSessionComponent.result != null && gameSessionComponent.result.outcome == Outcome.Won) {
 			_unlockedWorldNodeIds = gameSessionComponent.nextNodeIds;
 			_previousLevelNodeState = gameSessionComponent.previousLevelNodeState;
 			_lastWonLevelNodeId = gameSessionComponent.levelNode.nodeId;

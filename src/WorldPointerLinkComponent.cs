@@ -1,4 +1,5 @@
 using Entitas;
+using Entitas.CodeGenerator;
 using UnityEngine;
 
 [World, SingleEntity]

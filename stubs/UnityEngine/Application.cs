@@ -1,0 +1,70 @@
+// Stand-in for Unity's UnityEngine.Application, Screen, SleepTimeout, LayerMask, Social and the
+// enums they use. This is a desktop player without network: data paths come from EngineLoop.Setup.
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+	public enum SystemLanguage { English = 10, French = 14, German = 15, Italian = 21, Spanish = 34 }
+
+	public static class Application
+	{
+		public static int targetFrameRate { get; set; } = -1;
+		public static string persistentDataPath { get { return EngineLoop.persistentDataPath; } }
+		public static string streamingAssetsPath { get { return Path.Combine(EngineLoop.projectRoot, "Assets", "StreamingAssets"); } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+		public static string bundleIdentifier { get; set; } = "";
+
+		public static bool CanStreamedLevelBeLoaded(string levelName) { return SceneManagement.SceneManager.HasBuilder(levelName); }
+
+		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+
+		public static void Quit()
+		{
+			if (EngineLoop.quitRequested)
+				return;
+			EngineLoop.SendApplicationQuit();
+			PlayerPrefs.Save();
+			EngineLoop.quitRequested = true;
+		}
+	}
+
+	public static class Screen
+	{
+		public static int width { get { return 1080; } }
+		public static int height { get { return 1920; } }
+		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public struct LayerMask
+	{
+		static readonly string[] _builtinLayers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+
+		public int value;
+
+		public static implicit operator int(LayerMask mask) { return mask.value; }
+		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
+
+		public static int NameToLayer(string layerName) { return System.Array.IndexOf(_builtinLayers, layerName); }
+	}
+
+	public static class Social
+	{
+		public static void ReportProgress(string achievementID, double progress, System.Action<bool> callback)
+		{
+			callback?.Invoke(false);
+		}
+	}
+}

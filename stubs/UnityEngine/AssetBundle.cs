@@ -1,0 +1,123 @@
+// Stand-in for Unity's UnityEngine.AssetBundle and WWW. A bundle is a text file listing the asset
+// paths it holds, one per line (Assets/StreamingAssets/<name>.hd); loading an asset gives a blank
+// placeholder of the requested type named after the asset (a GameObject is an inactive template that
+// Instantiate clones). WWW reads file:// URLs; any other URL fails with "no network".
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class AssetBundle : Object
+	{
+		readonly string[] _assetNames;
+		readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
+
+		AssetBundle(string name, string listing)
+		{
+			this.name = name;
+			_assetNames = listing.Split('\n').Select(l => l.Trim().ToLowerInvariant()).Where(l => l.Length > 0 && !l.StartsWith("#")).ToArray();
+		}
+
+		public static AssetBundle LoadFromFile(string path)
+		{
+			return File.Exists(path) ? new AssetBundle(Path.GetFileName(path), File.ReadAllText(path)) : null;
+		}
+
+		public string[] GetAllAssetNames() { return (string[])_assetNames.Clone(); }
+
+		// As in Unity, an asset is found by its path or by its file name, in any case.
+		string Find(string assetName)
+		{
+			var wanted = assetName.ToLowerInvariant();
+			return _assetNames.FirstOrDefault(a => a == wanted || Path.GetFileNameWithoutExtension(a) == wanted || Path.GetFileName(a) == wanted);
+		}
+
+		public bool Contains(string assetName) { return Find(assetName) != null; }
+
+		public T LoadAsset<T>(string assetName) where T : Object { return (T)LoadAsset(assetName, typeof(T)); }
+
+		public Object LoadAsset(string assetName, Type type)
+		{
+			var path = Find(assetName);
+			if (path == null)
+				return null;
+			var key = path + "|" + type.FullName;
+			Object asset;
+			if (!_loaded.TryGetValue(key, out asset) || asset == null)
+			{
+				var name = Path.GetFileNameWithoutExtension(path);
+				if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+				{
+					var prefab = Resources.BuildPrefab(name, typeof(Component).IsAssignableFrom(type) ? new[] { ".: " + type.FullName } : new string[0]);
+					asset = type == typeof(GameObject) ? (Object)prefab : prefab.GetComponent(type);
+				}
+				else
+					asset = Resources.Placeholder(type, name);
+				_loaded[key] = asset;
+			}
+			return asset;
+		}
+
+		public T[] LoadAssetWithSubAssets<T>(string assetName) where T : Object
+		{
+			var asset = LoadAsset<T>(assetName);
+			return asset != null ? new[] { asset } : new T[0];
+		}
+
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			if (unloadAllLoadedObjects)
+				foreach (var asset in _loaded.Values.Where(a => a != null))
+					DestroyImmediate(asset is Component c ? c.gameObject : asset);
+			_loaded.Clear();
+			DestroyImmediate(this);
+		}
+	}
+
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		readonly byte[] _bytes;
+		readonly string _path;
+		AssetBundle _assetBundle;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			responseHeaders = new Dictionary<string, string>();
+			if (url.StartsWith("file://"))
+			{
+				_path = url.Substring("file://".Length);
+				if (File.Exists(_path))
+					_bytes = File.ReadAllBytes(_path);
+				else
+					error = "Couldn't open file " + _path;
+			}
+			else
+				error = "no network";
+		}
+
+		public string url { get; private set; }
+		public string error { get; private set; }
+		public bool isDone { get { return true; } }
+		public float progress { get { return 1f; } }
+		public Dictionary<string, string> responseHeaders { get; private set; }
+		public byte[] bytes { get { return _bytes ?? new byte[0]; } }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public override bool keepWaiting { get { return false; } }
+
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				if (_assetBundle == null && _bytes != null)
+					_assetBundle = AssetBundle.LoadFromFile(_path);
+				return _assetBundle;
+			}
+		}
+
+		public void Dispose() { }
+	}
+}

@@ -1,0 +1,183 @@
+// Stand-in for Unity's UnityEngine.Resources, TextAsset and ScriptableObject. Resources.Load reads
+// <projectRoot>/Assets/Resources/<path> with one of these files:
+//   <path>.prefab   a prefab: lines "objectPath: TypeA, TypeB" ("." is the root; "a/b" a child of
+//                   child a; types by simple or full class name; '#' starts a comment). Loading builds
+//                   an inactive template outside any scene, with blank serialized fields filled;
+//                   Instantiate gives active clones.
+//   <path>.asset    a ScriptableObject: first line its type name, then optionally a JSON object with
+//                   values for its public fields; blank serialized fields are filled.
+//   <path>.txt/.json/.properties/.bytes or no extension   a TextAsset.
+// Other asset types (Sprite, Material, AudioClip, ...) have no files: they load as blank placeholders
+// named after the path.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		readonly byte[] _bytes;
+
+		public TextAsset() : this("") { }
+		public TextAsset(string text) { _bytes = Encoding.UTF8.GetBytes(text); }
+		internal TextAsset(byte[] bytes, string name) { _bytes = bytes; this.name = name; }
+
+		public string text { get { return Encoding.UTF8.GetString(_bytes); } }
+		public byte[] bytes { get { return _bytes; } }
+		public override string ToString() { return text; }
+	}
+
+	public class ScriptableObject : Object
+	{
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
+	}
+
+	public static class Resources
+	{
+		static readonly string[] _textExtensions = { ".txt", ".json", ".properties", ".bytes", "" };
+		static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
+		static Dictionary<string, Type> _typesByName;
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+		public static Object Load(string path, Type type)
+		{
+			Object asset;
+			if (!_loaded.TryGetValue(path, out asset) || asset == null)
+			{
+				asset = LoadFile(path);
+				if (asset != null)
+					_loaded[path] = asset;
+			}
+			if (asset is GameObject prefab && typeof(Component).IsAssignableFrom(type))
+				return prefab.GetComponent(type);
+			if (asset != null)
+				return type.IsInstanceOfType(asset) ? asset : null;
+			if (type == typeof(Object) || type == typeof(GameObject) || type == typeof(TextAsset) || typeof(Component).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type))
+				return null;
+			var key = path + "|" + type.FullName;
+			if (!_loaded.TryGetValue(key, out asset) || asset == null)
+				_loaded[key] = asset = Placeholder(type, Path.GetFileName(path));
+			return asset;
+		}
+
+		static Object LoadFile(string path)
+		{
+			var file = Path.Combine(EngineLoop.projectRoot, "Assets", "Resources", path);
+			var name = Path.GetFileName(path);
+			if (File.Exists(file + ".prefab"))
+				return BuildPrefab(name, File.ReadAllLines(file + ".prefab"));
+			if (File.Exists(file + ".asset"))
+				return BuildScriptableObject(name, File.ReadAllText(file + ".asset"));
+			var textFile = _textExtensions.Select(ext => file + ext).FirstOrDefault(File.Exists);
+			return textFile != null ? new TextAsset(File.ReadAllBytes(textFile), name) : null;
+		}
+
+		// A blank asset of an art type (no parameterless constructor: none).
+		internal static Object Placeholder(Type type, string name)
+		{
+			if (type.IsAbstract || type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+				return null;
+			var asset = (Object)Activator.CreateInstance(type, true);
+			asset.name = name;
+			return asset;
+		}
+
+		internal static GameObject BuildPrefab(string name, IEnumerable<string> lines)
+		{
+			EngineLoop.BeginBuild();
+			try
+			{
+				var root = new GameObject(name) { _isPrefab = true, _activeSelf = false, _sceneHandle = 0 };
+				foreach (var raw in lines)
+				{
+					var line = raw.Split('#')[0].Trim();
+					if (line.Length == 0)
+						continue;
+					var colon = line.IndexOf(':');
+					var objectPath = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+					var target = objectPath == "." ? root : Child(root, objectPath);
+					if (colon < 0)
+						continue;
+					foreach (var typeName in line.Substring(colon + 1).Split(',').Select(t => t.Trim()).Where(t => t.Length > 0))
+						target.AddComponent(TypeNamed(typeName));
+				}
+				EngineLoop.FillBlankFields(root);
+				return root;
+			}
+			finally
+			{
+				EngineLoop.EndBuild();
+			}
+		}
+
+		static GameObject Child(GameObject root, string path)
+		{
+			var current = root.transform;
+			foreach (var part in path.Split('/').Where(p => p.Length > 0))
+			{
+				var next = current.Find(part);
+				if (next == null)
+				{
+					next = new GameObject(part).transform;
+					next.SetParent(current, false);
+				}
+				current = next;
+			}
+			return current.gameObject;
+		}
+
+		static ScriptableObject BuildScriptableObject(string name, string text)
+		{
+			var lines = text.Split('\n').Where(l => !l.TrimStart().StartsWith("#")).ToArray();
+			var typeLine = lines.First(l => l.Trim().Length > 0);
+			var asset = ScriptableObject.CreateInstance(TypeNamed(typeLine.Trim()));
+			asset.name = name;
+			var json = string.Join("\n", lines.SkipWhile(l => l != typeLine).Skip(1)).Trim();
+			if (json.Length > 0)
+				JsonConvert.PopulateObject(json, asset);
+			EngineLoop.FillBlankFields(asset);
+			return asset;
+		}
+
+		// A type by full name, or by simple name among the loaded assemblies' types.
+		internal static Type TypeNamed(string typeName)
+		{
+			if (_typesByName == null)
+			{
+				_typesByName = new Dictionary<string, Type>();
+				foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					Type[] types;
+					try { types = assembly.GetTypes(); }
+					catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+					foreach (var t in types.Where(t => typeof(Object).IsAssignableFrom(t)))
+					{
+						_typesByName[t.FullName] = t;
+						if (!_typesByName.ContainsKey(t.Name))
+							_typesByName[t.Name] = t;
+					}
+				}
+			}
+			Type type;
+			if (!_typesByName.TryGetValue(typeName, out type))
+				throw new ArgumentException("No engine object type named " + typeName);
+			return type;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+
+		internal static void Clear()
+		{
+			_loaded.Clear();
+			_typesByName = null;
+		}
+	}
+}

@@ -1,0 +1,126 @@
+// Stand-in for Unity's UnityEngine.UI.Selectable, Button, Toggle, ToggleGroup, Slider and InputField.
+// A click sent by the host (EventSystem.PointerClick) presses a Button, invoking onClick, and flips a
+// Toggle, when the control is active and interactable (its own flag and every parent CanvasGroup's).
+// A toggle that is on in a group stays on when clicked, and turning one on turns the group's others
+// off. A slider's value is clamped to its range.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	[RequireComponent(typeof(RectTransform))]
+	public class Selectable : UIBehaviour
+	{
+		Graphic _targetGraphic;
+
+		public bool interactable { get; set; } = true;
+
+		// Unity's editor wires the graphic on the same object when the component is added.
+		public Graphic targetGraphic
+		{
+			get { return _targetGraphic != null ? _targetGraphic : _targetGraphic = GetComponent<Graphic>(); }
+			set { _targetGraphic = value; }
+		}
+
+		public Image image
+		{
+			get { return targetGraphic as Image; }
+			set { targetGraphic = value; }
+		}
+
+		public virtual bool IsInteractable() { return interactable && CanvasGroup.AllowInteraction(gameObject); }
+	}
+
+	public class Button : Selectable, IPointerClickHandler
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+
+		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (IsActive() && IsInteractable())
+				onClick.Invoke();
+		}
+	}
+
+	public class Toggle : Selectable, IPointerClickHandler
+	{
+		public class ToggleEvent : UnityEvent<bool> { }
+
+		bool _isOn;
+		ToggleGroup _group;
+
+		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+
+		public ToggleGroup group
+		{
+			get { return _group; }
+			set
+			{
+				_group?._toggles.Remove(this);
+				_group = value;
+				_group?._toggles.Add(this);
+				if (_isOn)
+					_group?.TurnOthersOff(this);
+			}
+		}
+
+		public bool isOn
+		{
+			get { return _isOn; }
+			set
+			{
+				if (_isOn == value)
+					return;
+				_isOn = value;
+				if (value)
+					_group?.TurnOthersOff(this);
+				onValueChanged.Invoke(value);
+			}
+		}
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (IsActive() && IsInteractable() && !(_isOn && _group != null))
+				isOn = !isOn;
+		}
+	}
+
+	public class ToggleGroup : UIBehaviour
+	{
+		internal readonly List<Toggle> _toggles = new List<Toggle>();
+
+		internal void TurnOthersOff(Toggle on)
+		{
+			foreach (var toggle in _toggles.ToArray())
+				if (toggle != on)
+					toggle.isOn = false;
+		}
+
+		public IEnumerable<Toggle> ActiveToggles() { return _toggles.Where(t => t != null && t.isOn); }
+
+		public bool AnyTogglesOn() { return ActiveToggles().Any(); }
+	}
+
+	public class Slider : Selectable
+	{
+		float _value;
+
+		public float minValue { get; set; } = 0f;
+		public float maxValue { get; set; } = 1f;
+
+		public float value
+		{
+			get { return _value; }
+			set { _value = Mathf.Clamp(value, minValue, maxValue); }
+		}
+	}
+
+	public class InputField : Selectable
+	{
+		public string text { get; set; } = "";
+	}
+}
