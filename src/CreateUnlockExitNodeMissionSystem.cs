@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Entitas;
 
 public class CreateUnlockExitNodeMissionSystem : ACreateMissionSystem {
     string _startNodeId;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Entitas;
-using LocalPosition;
+using static LocalPosition;
 
 public class Grid : InternalGrid
 {

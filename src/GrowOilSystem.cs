@@ -35,8 +35,8 @@ public class GrowOilSystem : ISetPool, IReactiveSystem {
             return;
         }
 
-        LevelEntity level = _corePool.level.instance;
-        ActiveArea activeArea = _corePool.activeArea;
+        Level level = _corePool.level.instance;
+        ActiveAreaComponent activeArea = _corePool.activeArea;
         var gridEntities = _corePool.GetEntities(CoreMatcher.GridPosition);
 
         Grid grid = Grid.CreateGridForActiveArea(gridEntities, level, activeArea, GridFillOption.IgnoreDestroyed);

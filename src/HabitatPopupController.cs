@@ -325,7 +325,7 @@ public class HabitatPopupController : UIScreen
             _metaPool.AddSoundEffect(SoundEffectName.PurchaseSpendCoins);
             _habitatNodeEntity.ReplaceHabitatNodeState(state);
 
-            ResourceAnimationController resourceAnimationController = UIScreenLoader.Load<ResourceAnimationController>(AssetTable.uiScreens.ResourceAnimation);
+            ResourceAnimationController resourceAnimationController = UIScreenLoader.Load<ResourceAnimationController>(ResourceAnimation);
             Camera cam = Pools.meta.uIRoot.camera;
             Vector2 screenPoint = RectTransformUtility.WorldToScreenPoint(cam, skipTimerButton.transform.position);
             resourceAnimationController.Animate(ResourceType.Currency, screenPoint, AnimationDurations.instance.spendResourceDuration, true);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Entitas;
-using LocalPosition;
 
 public class ItemLoverGotDestroyedSystem : IReactiveSystem, ISetPool, IEnsureComponents {
     private Pool _pool;

@@ -1,5 +1,4 @@
 using Entitas;
-using LocalPosition;
 
 [Core]
 public class ItemLoverHostComponent : IComponent

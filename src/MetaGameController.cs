@@ -27,7 +27,7 @@ public class MetaGameController : MonoBehaviour
 		var metaGameSeed = seed.Next();
 		GameRandom.meta = new Rand(metaGameSeed);
 
-		if (BundleInfo.trackingEnvironment != TrackingEnvironment.Release)
+		if (BundleInfo.trackingEnvironment != Alsanor.Tracking.Parameters.Environment.Release)
 		{
 			LoggerFactory.globalLogLevel = LogLevel.On;
 			LoggerFactory.AddAppender(UnityLogAppender.LogAll);

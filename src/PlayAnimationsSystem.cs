@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Entitas;
+using DG.Tweening;
 using NLog;
 
 public class PlayAnimationsSystem : ISetPool, IReactiveSystem

@@ -23,14 +23,16 @@
  *       A press also sends OnMouseDown to the behaviours of the collider under the pointer.
  *   EngineLoop.FillBlankFields(root)                   gives every null serialized field (public or
  *       [SerializeField]) of the game's components under root a blank value, as the editor's
- *       wiring would: engine objects get a blank one (a Component on a new child GameObject named
- *       after the field, a GameObject as such a child, an asset as a blank instance), strings "",
+ *       wiring would: engine objects get a blank one (a Component of that type on the same object,
+ *       other than its Transform, else one on a new child GameObject named after the field, a
+ *       GameObject as such a child, an asset as a blank instance), strings "",
  *       arrays and lists empty, [Serializable] classes a new instance. Prefabs get it on load.
  *   EngineLoop.SendApplicationPause(paused)            OnApplicationPause(bool) to all behaviours.
  *   EngineLoop.quitRequested                           set by Application.Quit (after
  *       OnApplicationQuit); the host stops then.
  *   EngineLoop.Reset()                                 destroys everything and clears scenes,
- *       builders, time, input, loaded resources and PlayerPrefs' memory (for tests).
+ *       builders, time, frame rate, input, random seed and loaded resources; PlayerPrefs are read
+ *       again from the persistent folder (for tests).
  */
 using System;
 using System.Collections;
@@ -136,6 +138,7 @@ namespace UnityEngine
 			Time.Clear();
 			Input.Clear();
 			Random.Reset();
+			Application.targetFrameRate = -1;
 			PlayerPrefs.Reload();
 		}
 
@@ -501,8 +504,8 @@ namespace UnityEngine
 
 		static Object CreateInstance(Type type) { return (Object)Activator.CreateInstance(type, true); }
 
-		// Fields Unity serializes: the game's public or [SerializeField] fields, and the engine
-		// stand-ins' own state; not the object model's bookkeeping.
+		// Fields Unity serializes: the game's public or [SerializeField] fields that are not readonly,
+		// and the engine stand-ins' own state; not the object model's bookkeeping ([NonSerialized]).
 		static FieldInfo[] SerializedFields(Type type)
 		{
 			FieldInfo[] fields;
@@ -511,8 +514,8 @@ namespace UnityEngine
 				var list = new List<FieldInfo>();
 				for (var t = type; t != null && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 					foreach (var f in t.GetFields(InstanceMembers | BindingFlags.DeclaredOnly))
-						if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType)
-							&& (IsEngineType(t) || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+						if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType)
+							&& (IsEngineType(t) || !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))))
 							list.Add(f);
 				fields = list.ToArray();
 				_serializedFields[type] = fields;
@@ -524,7 +527,8 @@ namespace UnityEngine
 
 		static bool IsSerializableClass(Type t)
 		{
-			return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t);
+			return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly
+				&& !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t);
 		}
 
 		static void CopyFields(object source, object target, Dictionary<Object, Object> map, int depth)
@@ -532,17 +536,18 @@ namespace UnityEngine
 			foreach (var f in SerializedFields(source.GetType()))
 			{
 				object value;
-				if (CopyValue(f.GetValue(source), f.FieldType, map, depth, out value))
+				if (CopyValue(f.GetValue(source), map, depth, IsEngineType(f.DeclaringType), out value))
 					f.SetValue(target, value);
 			}
 		}
 
 		// Copies a serialized value as Unity does: references into the cloned hierarchy point to the
-		// clones, arrays, lists and [Serializable] classes are copied; other values are not serialized.
-		static bool CopyValue(object value, Type type, Dictionary<Object, Object> map, int depth, out object copy)
+		// clones, arrays, lists and [Serializable] classes (and the engine's own dictionaries) are
+		// copied; other values are not serialized.
+		static bool CopyValue(object value, Dictionary<Object, Object> map, int depth, bool engine, out object copy)
 		{
 			copy = value;
-			if (value == null || type.IsValueType || value is string)
+			if (value == null || value is ValueType || value is string)
 				return true;
 			if (value is Object o)
 			{
@@ -553,30 +558,44 @@ namespace UnityEngine
 			}
 			if (depth > 7)
 				return false;
-			if (value is Array array)
+			var valueType = value.GetType();
+			if (value is Array array && array.Rank == 1)
 			{
-				var elementType = type.GetElementType() ?? typeof(object);
-				var newArray = Array.CreateInstance(elementType, array.Length);
+				var newArray = Array.CreateInstance(valueType.GetElementType(), array.Length);
 				for (var i = 0; i < array.Length; i++)
 				{
 					object element;
-					if (CopyValue(array.GetValue(i), elementType, map, depth + 1, out element))
-						newArray.SetValue(element, i);
+					if (!CopyValue(array.GetValue(i), map, depth + 1, engine, out element))
+						return false;
+					newArray.SetValue(element, i);
 				}
 				copy = newArray;
 				return true;
 			}
-			var valueType = value.GetType();
 			if (valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(List<>))
 			{
-				var elementType = valueType.GetGenericArguments()[0];
 				var newList = (IList)Activator.CreateInstance(valueType);
 				foreach (var item in (IList)value)
 				{
 					object element;
-					newList.Add(CopyValue(item, elementType, map, depth + 1, out element) ? element : null);
+					if (!CopyValue(item, map, depth + 1, engine, out element))
+						return false;
+					newList.Add(element);
 				}
 				copy = newList;
+				return true;
+			}
+			if (engine && valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+			{
+				var newDictionary = (IDictionary)Activator.CreateInstance(valueType);
+				foreach (DictionaryEntry entry in (IDictionary)value)
+				{
+					object element;
+					if (!CopyValue(entry.Value, map, depth + 1, engine, out element))
+						return false;
+					newDictionary[entry.Key] = element;
+				}
+				copy = newDictionary;
 				return true;
 			}
 			if (IsSerializableClass(valueType))
@@ -626,7 +645,7 @@ namespace UnityEngine
 		{
 			if (type == typeof(string))
 				return "";
-			if (type.IsArray)
+			if (type.IsArray && type.GetArrayRank() == 1)
 				return Array.CreateInstance(type.GetElementType(), 0);
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Activator.CreateInstance(type);
@@ -636,6 +655,9 @@ namespace UnityEngine
 			{
 				if (owner == null)
 					return null;
+				var own = typeof(Transform).IsAssignableFrom(type) ? null : owner.GetComponent(type);
+				if (own != null)
+					return own;
 				var child = new GameObject(name);
 				child.transform.SetParent(owner.transform, false);
 				if (type == typeof(GameObject))

@@ -14,9 +14,9 @@ namespace UnityEngine
 		internal int _sceneHandle;
 		internal bool _isPrefab;
 		Transform _transform;
-		string _tag = "Untagged";
 
 		public int layer;
+		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 
@@ -29,24 +29,12 @@ namespace UnityEngine
 			EngineLoop.Register(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (var type in components)
-				AddComponent(type);
-		}
-
 		public Transform transform { get { return _transform; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return _activeSelf; } }
 		public bool activeInHierarchy { get { return _activeSelf && !_destroyed && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); } }
 
-		public string tag
-		{
-			get { return _tag; }
-			set { _tag = value; }
-		}
-
-		public bool CompareTag(string tag) { return _tag == tag; }
+		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SetActive(bool value)
 		{
@@ -67,9 +55,8 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-					if (required != null && GetComponent(required) == null)
-						AddComponent(required);
+				if (GetComponent(require.m_Type0) == null)
+					AddComponent(require.m_Type0);
 			if (componentType == typeof(RectTransform))
 				return GetComponent<RectTransform>() ?? ReplaceTransform();
 			var component = (Component)Activator.CreateInstance(componentType, true);
@@ -150,7 +137,7 @@ namespace UnityEngine
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			return EngineLoop.LiveGameObjects().FirstOrDefault(go => go._tag == tag && go.activeInHierarchy);
+			return EngineLoop.LiveGameObjects().FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
 		}
 	}
 }

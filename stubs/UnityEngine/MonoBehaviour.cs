@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		[NonSerialized] internal bool _started;
-		internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
+		[NonSerialized] internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{

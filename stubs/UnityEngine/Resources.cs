@@ -1,9 +1,13 @@
 // Stand-in for Unity's UnityEngine.Resources, TextAsset and ScriptableObject. Resources.Load reads
 // <projectRoot>/Assets/Resources/<path> with one of these files:
 //   <path>.prefab   a prefab: lines "objectPath: TypeA, TypeB" ("." is the root; "a/b" a child of
-//                   child a; types by simple or full class name; '#' starts a comment). Loading builds
-//                   an inactive template outside any scene, with blank serialized fields filled;
-//                   Instantiate gives active clones.
+//                   child a; types by simple or full class name; '#' starts a comment), and animation
+//                   events "objectPath @State: MethodA, MethodB": when the object's Animator enters
+//                   State (by Play or a trigger of that name, or, for a state written "@State*", its
+//                   default, whenever the object is enabled) it sends the methods to the object's
+//                   behaviours on the next frame (the Animator is added if the line names none).
+//                   Loading builds an inactive template outside any scene, with blank serialized
+//                   fields filled; Instantiate gives active clones.
 //   <path>.asset    a ScriptableObject: first line its type name, then optionally a JSON object with
 //                   values for its public fields; blank serialized fields are filled.
 //   <path>.txt/.json/.properties/.bytes or no extension   a TextAsset.
@@ -103,11 +107,20 @@ namespace UnityEngine
 						continue;
 					var colon = line.IndexOf(':');
 					var objectPath = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+					var at = objectPath.IndexOf('@');
+					var state = at < 0 ? null : objectPath.Substring(at + 1).Trim();
+					if (at >= 0)
+						objectPath = objectPath.Substring(0, at).Trim();
 					var target = objectPath == "." ? root : Child(root, objectPath);
 					if (colon < 0)
 						continue;
-					foreach (var typeName in line.Substring(colon + 1).Split(',').Select(t => t.Trim()).Where(t => t.Length > 0))
-						target.AddComponent(TypeNamed(typeName));
+					foreach (var entry in line.Substring(colon + 1).Split(',').Select(t => t.Trim()).Where(t => t.Length > 0))
+					{
+						if (state == null)
+							target.AddComponent(TypeNamed(entry));
+						else
+							(target.GetComponent<Animator>() ?? target.AddComponent<Animator>()).AddEvent(state.TrimEnd('*'), entry, state.EndsWith("*"));
+					}
 				}
 				EngineLoop.FillBlankFields(root);
 				return root;

@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class Transform : Component, IEnumerable
 	{
 		[NonSerialized] internal Transform _parent;
-		internal readonly List<Transform> _children = new List<Transform>();
+		[NonSerialized] internal readonly List<Transform> _children = new List<Transform>();
 		Vector3 _localPosition;
 		Quaternion _localRotation = Quaternion.identity;
 		Vector3 _localScale = Vector3.one;

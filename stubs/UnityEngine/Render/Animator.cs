@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -37,6 +38,17 @@ namespace UnityEngine
 		readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
 		readonly List<string> _parameterOrder = new List<string>();
 		AnimatorStateInfo _state;
+		string[] _events;
+		string _defaultState;
+		[NonSerialized] string _pendingState;
+		[NonSerialized] int _pendingFrame;
+		[NonSerialized] bool _wasActive;
+
+		static readonly List<Animator> _animators = new List<Animator>();
+
+		static Animator() { EngineLoop.afterUpdate += RunEvents; }
+
+		public Animator() { _animators.Add(this); }
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public bool applyRootMotion { get; set; }
@@ -64,6 +76,53 @@ namespace UnityEngine
 			var shortName = dot < 0 ? stateName : stateName.Substring(dot + 1);
 			var fullPath = dot < 0 ? GetLayerName(Math.Max(layer, 0)) + "." + stateName : stateName;
 			_state = new AnimatorStateInfo(StringToHash(fullPath), StringToHash(shortName));
+			_pendingState = shortName;
+			_pendingFrame = Time.frameCount;
+			_wasActive |= isActiveAndEnabled;
+		}
+
+		// Declares that entering the state sends the method; isDefault makes it the state entered on enabling.
+		internal void AddEvent(string state, string method, bool isDefault)
+		{
+			_events = (_events ?? new string[0]).Append(state + ":" + method).ToArray();
+			if (isDefault)
+				_defaultState = state;
+		}
+
+		static void RunEvents()
+		{
+			_animators.RemoveAll(a => a._destroyed);
+			foreach (var animator in _animators.Where(a => a._events != null).ToArray())
+				animator.RunEvents(animator.isActiveAndEnabled);
+		}
+
+		void RunEvents(bool active)
+		{
+			if (active && !_wasActive && _defaultState != null)
+				Play(_defaultState, 0);
+			_wasActive = active;
+			if (!active || _pendingState == null || _pendingFrame >= Time.frameCount)
+				return;
+			var prefix = _pendingState + ":";
+			_pendingState = null;
+			foreach (var method in _events.Where(e => e.StartsWith(prefix)).Select(e => e.Substring(prefix.Length)))
+				SendEvent(method);
+		}
+
+		void SendEvent(string method)
+		{
+			var received = false;
+			foreach (var behaviour in gameObject.GetComponents<MonoBehaviour>())
+			{
+				var target = behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				if (target == null)
+					continue;
+				received = true;
+				try { target.Invoke(behaviour, null); }
+				catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			}
+			if (!received)
+				Debug.LogError("AnimationEvent '" + method + "' on '" + name + "' has no receiver");
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

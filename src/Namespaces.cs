@@ -1,0 +1,14 @@
+/*
+ * The game's own namespaces that some files import, while the types they held stand in the global
+ * namespace in this version: declared here so those using lines compile.
+ */
+namespace FabulousMatch {}
+namespace FabulousMatch.Debug {}
+namespace FabulousMatch.EntitasCode {}
+namespace FabulousMatch.Sound {}
+namespace FabulousMatch.UI {}
+namespace FabulousMatch.UI.Panels {}
+namespace FabulousMatch.Util {}
+namespace Game.Core {}
+namespace Game.Core.Audio {}
+namespace Game.PuzzleScreen.Core.CoreGameScreen {}
