@@ -76,6 +76,11 @@ public struct IntVector2 : IEquatable<IntVector2>
 		return v.ToVector3();
 	}
 
+	public static explicit operator Vector2(IntVector2 v)
+	{
+		return new Vector2(v.x, v.y);
+	}
+
 	/// <summary>
 	/// The cell a point lies on: each coordinate rounded to the nearest integer.
 	/// </summary>

@@ -125,7 +125,7 @@ public struct LocalPosition
 
 		public IntVector2 LocalToGlobal(LocalPosition position)
 		{
-			return new IntVector2(position._x, position._y);
+			return new IntVector2(position._x, position._y + _yOffset);
 		}
 
 		/// <summary>

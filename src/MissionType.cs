@@ -8,8 +8,5 @@ public enum MissionType
     UnlockCompanionNode,
     FinishBridgeNode,
     FinishExitNode,
-    WinLevelNodesWithResource,
-    // Kept by the unlock-mission systems; appended so saved numbers of the types above stay.
-    UnlockHabitatNode,
-    UnlockExitNode
+    WinLevelNodesWithResource
 }

@@ -32,7 +32,7 @@ public class SwapAnimation : PieceAnimation
             .SetDelay(delay)
             .OnStart(() =>
             {
-                Pools.meta.AddSoundEffect(_isUndo ? SoundEffectName.UndoSwap : SoundEffectName.NormalSwap);
+                Pools.meta.AddSoundEffect(_isUndo ? SoundEffectName.SwapFail : SoundEffectName.Swap);
             });
         return tween;
     }

@@ -3,10 +3,12 @@
  * parent (templates are often kept hidden, so the copy is switched on) and returns the copy's
  * component. InstantiatePfx creates each effect prefab of a list at a position; ApplyMaterial then
  * gives the created effects (or the given objects) a material through their ApplyColorMaterial
- * components.
+ * components. GetTextMesh finds the label text of a button.
  */
 using System.Collections.Generic;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class UnityObjectExtensions
 {
@@ -15,6 +17,11 @@ public static class UnityObjectExtensions
         var copy = Object.Instantiate(template.gameObject, template.transform.parent, worldPositionStays);
         copy.SetActive(true);
         return copy.GetComponent<T>();
+    }
+
+    public static TextMeshProUGUI GetTextMesh(this Button button)
+    {
+        return button.GetComponentInChildren<TextMeshProUGUI>(true);
     }
 
     public static List<GameObject> InstantiatePfx(this GameObject[] effectPrefabs, Vector3 position)

@@ -1,7 +1,9 @@
 // Stand-in for Unity's UnityEngine.AssetBundle and WWW. A bundle is a text file listing the asset
 // paths it holds, one per line (Assets/StreamingAssets/<name>.hd); loading an asset gives a blank
 // placeholder of the requested type named after the asset (a GameObject is an inactive template that
-// Instantiate clones). WWW reads file:// URLs; any other URL fails with "no network".
+// Instantiate clones). A line "path: TypeA, TypeB" gives a prefab asset's root those components, as
+// a prefab's "." line does, and the indented lines after it are further lines of that prefab (see
+// Resources). WWW reads file:// URLs; any other URL fails with "no network".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,13 +14,24 @@ namespace UnityEngine
 {
 	public class AssetBundle : Object
 	{
-		readonly string[] _assetNames;
+		readonly List<string> _assetNames = new List<string>();
+		readonly Dictionary<string, List<string>> _prefabLines = new Dictionary<string, List<string>>();
 		readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 
 		AssetBundle(string name, string listing)
 		{
 			this.name = name;
-			_assetNames = listing.Split('\n').Select(l => l.Trim().ToLowerInvariant()).Where(l => l.Length > 0 && !l.StartsWith("#")).ToArray();
+			foreach (var line in listing.Split('\n').Select(l => l.TrimEnd()).Where(l => l.Trim().Length > 0 && !l.Trim().StartsWith("#")))
+			{
+				if (char.IsWhiteSpace(line[0]) && _assetNames.Count > 0)
+				{
+					_prefabLines[_assetNames.Last()].Add(line.Trim());
+					continue;
+				}
+				var path = line.Split(':')[0].Trim().ToLowerInvariant();
+				_assetNames.Add(path);
+				_prefabLines[path] = line.Contains(':') ? new List<string> { "." + line.Substring(line.IndexOf(':')) } : new List<string>();
+			}
 		}
 
 		public static AssetBundle LoadFromFile(string path)
@@ -26,7 +39,7 @@ namespace UnityEngine
 			return File.Exists(path) ? new AssetBundle(Path.GetFileName(path), File.ReadAllText(path)) : null;
 		}
 
-		public string[] GetAllAssetNames() { return (string[])_assetNames.Clone(); }
+		public string[] GetAllAssetNames() { return _assetNames.ToArray(); }
 
 		// As in Unity, an asset is found by its path or by its file name, in any case.
 		string Find(string assetName)
@@ -51,7 +64,10 @@ namespace UnityEngine
 				var name = Path.GetFileNameWithoutExtension(path);
 				if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 				{
-					var prefab = Resources.BuildPrefab(name, typeof(Component).IsAssignableFrom(type) ? new[] { ".: " + type.FullName } : new string[0]);
+					var lines = _prefabLines[path].ToList();
+					if (typeof(Component).IsAssignableFrom(type) && !lines.Where(l => l.StartsWith(".:")).SelectMany(l => l.Substring(2).Split(',')).Any(t => t.Trim() == type.Name || t.Trim() == type.FullName))
+						lines.Add(".: " + type.FullName);
+					var prefab = Resources.BuildPrefab(name, lines);
 					asset = type == typeof(GameObject) ? (Object)prefab : prefab.GetComponent(type);
 				}
 				else

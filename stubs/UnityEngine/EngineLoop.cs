@@ -24,9 +24,12 @@
  *   EngineLoop.FillBlankFields(root)                   gives every null serialized field (public or
  *       [SerializeField]) of the game's components under root a blank value, as the editor's
  *       wiring would: engine objects get a blank one (a Component of that type on the same object,
- *       other than its Transform, else one on a new child GameObject named after the field, a
- *       GameObject as such a child, an asset as a blank instance), strings "",
- *       arrays and lists empty, [Serializable] classes a new instance. Prefabs get it on load.
+ *       other than its Transform, else one on the nearest object below named after the field, or
+ *       on a new child so named; a GameObject field gets that object; an asset a blank instance),
+ *       strings "", arrays of components or GameObjects the children of the object named after
+ *       the field, other arrays and lists empty, [Serializable] classes a new instance; the sprite an
+ *       engine component shows (an Image's) is a blank one, as its art is missing. Prefabs get it
+ *       on load.
  *   EngineLoop.SendApplicationPause(paused)            OnApplicationPause(bool) to all behaviours.
  *   EngineLoop.quitRequested                           set by Application.Quit (after
  *       OnApplicationQuit); the host stops then.
@@ -615,6 +618,9 @@ namespace UnityEngine
 				foreach (var c in go._components.ToArray())
 					if (!IsEngineType(c.GetType()))
 						FillFields(c, go, new List<Type> { c.GetType() }, 0);
+					else
+						foreach (var f in SerializedFields(c.GetType()).Where(f => f.FieldType == typeof(Sprite) && f.GetValue(c) == null))
+							f.SetValue(c, new Sprite { name = go.name });
 		}
 
 		internal static void FillBlankFields(ScriptableObject asset) { FillFields(asset, null, new List<Type> { asset.GetType() }, 0); }
@@ -641,12 +647,34 @@ namespace UnityEngine
 			}
 		}
 
+		// The nearest object named so below root (breadth first), or null.
+		static GameObject Descendant(GameObject root, string name)
+		{
+			var level = root.transform._children.ToList();
+			while (level.Count > 0)
+			{
+				var found = level.FirstOrDefault(t => t.name == name);
+				if (found != null)
+					return found.gameObject;
+				level = level.SelectMany(t => t._children).ToList();
+			}
+			return null;
+		}
+
 		static object Blank(Type type, string name, GameObject owner, List<Type> chain, int depth)
 		{
 			if (type == typeof(string))
 				return "";
 			if (type.IsArray && type.GetArrayRank() == 1)
-				return Array.CreateInstance(type.GetElementType(), 0);
+			{
+				var element = type.GetElementType();
+				var container = owner != null && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element)) ? Descendant(owner, name) : null;
+				var items = container == null ? new object[0] : container.transform._children
+					.Select(t => element == typeof(GameObject) ? t.gameObject : (object)t.gameObject.GetComponent(element)).Where(i => i != null).ToArray();
+				var array = Array.CreateInstance(element, items.Length);
+				Array.Copy(items, array, items.Length);
+				return array;
+			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Activator.CreateInstance(type);
 			if (depth > 6 || type.IsAbstract || chain.Any(type.IsAssignableFrom))
@@ -658,8 +686,12 @@ namespace UnityEngine
 				var own = typeof(Transform).IsAssignableFrom(type) ? null : owner.GetComponent(type);
 				if (own != null)
 					return own;
-				var child = new GameObject(name);
-				child.transform.SetParent(owner.transform, false);
+				var child = Descendant(owner, name);
+				if (child == null)
+				{
+					child = new GameObject(name);
+					child.transform.SetParent(owner.transform, false);
+				}
 				if (type == typeof(GameObject))
 					return child;
 				var component = child.GetComponent(type) ?? child.AddComponent(type);

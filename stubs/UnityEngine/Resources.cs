@@ -5,9 +5,11 @@
 //                   events "objectPath @State: MethodA, MethodB": when the object's Animator enters
 //                   State (by Play or a trigger of that name, or, for a state written "@State*", its
 //                   default, whenever the object is enabled) it sends the methods to the object's
-//                   behaviours on the next frame (the Animator is added if the line names none).
-//                   Loading builds an inactive template outside any scene, with blank serialized
-//                   fields filled; Instantiate gives active clones.
+//                   behaviours on the next frame (the Animator is added if the line names none),
+//                   and field values "objectPath TypeA = {json}" for that component. Loading builds
+//                   an inactive template outside any scene, with blank serialized fields filled
+//                   (an array of components or GameObjects gets the children of the object named
+//                   after the field); Instantiate gives active clones.
 //   <path>.asset    a ScriptableObject: first line its type name, then optionally a JSON object with
 //                   values for its public fields; blank serialized fields are filled.
 //   <path>.txt/.json/.properties/.bytes or no extension   a TextAsset.
@@ -105,6 +107,16 @@ namespace UnityEngine
 					var line = raw.Split('#')[0].Trim();
 					if (line.Length == 0)
 						continue;
+					var equals = line.IndexOf('=');
+					if (equals >= 0)
+					{
+						var left = line.Substring(0, equals).Trim();
+						var space = left.LastIndexOf(' ');
+						var owner = left.Substring(0, space).Trim() == "." ? root : Child(root, left.Substring(0, space).Trim());
+						var type = TypeNamed(left.Substring(space + 1));
+						JsonConvert.PopulateObject(line.Substring(equals + 1), owner.GetComponent(type) ?? owner.AddComponent(type));
+						continue;
+					}
 					var colon = line.IndexOf(':');
 					var objectPath = (colon < 0 ? line : line.Substring(0, colon)).Trim();
 					var at = objectPath.IndexOf('@');

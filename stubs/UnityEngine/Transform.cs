@@ -143,6 +143,12 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
+		// Rotates by the Euler angles about the object's own axes (Space.Self).
+		public void Rotate(float xAngle, float yAngle, float zAngle)
+		{
+			localRotation = _localRotation * Quaternion.Euler(new Vector3(xAngle, yAngle, zAngle));
+		}
+
 		public Vector3 lossyScale { get { return _parent != null ? Vector3.Scale(_parent.lossyScale, _localScale) : _localScale; } }
 
 		public Vector3 right { get { return rotation * Vector3.right; } }

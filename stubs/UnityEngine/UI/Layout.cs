@@ -1,6 +1,7 @@
-// Stand-in for Unity's UnityEngine.UI.ScrollRect, LayoutElement, LayoutRebuilder and
-// GraphicRaycaster. There is no layout pass: a scroll rect keeps its normalized scroll position,
-// a layout element its sizes, and rebuilding does nothing. A disabled GraphicRaycaster stops the
+// Stand-in for Unity's UnityEngine.UI.ScrollRect, LayoutElement, VerticalLayoutGroup, LayoutRebuilder
+// and GraphicRaycaster, and UnityEngine.RectOffset. There is no layout pass: a scroll rect keeps its
+// normalized scroll position, a layout element its sizes, a layout group its padding, and
+// rebuilding does nothing. A disabled GraphicRaycaster stops the
 // EventSystem's host-facing pointer events below it (see EventSystem.cs).
 using UnityEngine.EventSystems;
 
@@ -20,6 +21,12 @@ namespace UnityEngine.UI
 		public float minHeight { get; set; } = -1f;
 	}
 
+	[RequireComponent(typeof(RectTransform))]
+	public class VerticalLayoutGroup : UIBehaviour
+	{
+		public RectOffset padding { get; set; } = new RectOffset();
+	}
+
 	public static class LayoutRebuilder
 	{
 		public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
@@ -29,5 +36,16 @@ namespace UnityEngine.UI
 
 	public class GraphicRaycaster : UIBehaviour
 	{
+	}
+}
+
+namespace UnityEngine
+{
+	public class RectOffset
+	{
+		public int left { get; set; }
+		public int right { get; set; }
+		public int top { get; set; }
+		public int bottom { get; set; }
 	}
 }

@@ -1,0 +1,6 @@
+/*
+ * The view of a bring-down piece, which opens when it reaches the bottom.
+ */
+public interface IBringdownPieceController : IPieceController
+{
+}

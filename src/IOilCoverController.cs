@@ -1,0 +1,6 @@
+/*
+ * The view of an oil cover: a piece with health.
+ */
+public interface IOilCoverController : IDamagableControllerOLD, IInitWithHealthController, IPieceController
+{
+}

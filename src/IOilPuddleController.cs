@@ -1,0 +1,6 @@
+/*
+ * The view of an oil puddle: a piece with health.
+ */
+public interface IOilPuddleController : IDamagableControllerOLD, IInitWithHealthController, IPieceController
+{
+}

@@ -1,0 +1,33 @@
+/*
+ * World map animation flow step: the nodes still showing the state they had before (a won level's
+ * next nodes, a newly unlocked start node) drop that state, so their buttons play the change to
+ * their current state.
+ */
+using System.Collections;
+using Entitas;
+
+public class ShowWorldNodesUnlockAnimationSystem : AWorldMapAnimationRoutineSystem
+{
+	public ShowWorldNodesUnlockAnimationSystem(Pool metaPool) : base(metaPool)
+	{
+	}
+
+	public override WorldMapAnimationState animationStep => WorldMapAnimationState.ShowWorldNodesUnlockAnimation;
+
+	protected override IEnumerator Play()
+	{
+		foreach (var e in worldPool.GetEntities(WorldMatcher.PreviousLevelNodeState))
+		{
+			e.RemovePreviousLevelNodeState();
+		}
+		foreach (var e in worldPool.GetEntities(WorldMatcher.PreviousTimerNodeState))
+		{
+			e.RemovePreviousTimerNodeState();
+		}
+		foreach (var e in worldPool.GetEntities(WorldMatcher.PreviousHabitatNodeState))
+		{
+			e.RemovePreviousHabitatNodeState();
+		}
+		yield break;
+	}
+}
