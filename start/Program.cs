@@ -11,6 +11,7 @@
  *     key NAME                press a key (a KeyCode name, e.g. Escape)
  *     screen                  print the open UI screens with their texts and buttons
  *     quit                    close the game
+ * Text after a # is a comment.
  * The game's log goes to standard output. At the end of the input the game is closed as an app
  * is (paused, then quit), so it saves its state.
  */
@@ -48,7 +49,7 @@ static class Program
 		string line;
 		while (!EngineLoop.quitRequested && (line = Console.ReadLine()) != null)
 		{
-			var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			var words = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;
 			if (words[0] == "quit") break;
 			try

@@ -23,13 +23,13 @@
  *       A press also sends OnMouseDown to the behaviours of the collider under the pointer.
  *   EngineLoop.FillBlankFields(root)                   gives every null serialized field (public or
  *       [SerializeField]) of the game's components under root a blank value, as the editor's
- *       wiring would: engine objects get a blank one (a Component of that type on the same object,
- *       other than its Transform, else one on the nearest object below named after the field, or
- *       on a new child so named; a GameObject field gets that object; an asset a blank instance),
- *       strings "", arrays of components or GameObjects the children of the object named after
- *       the field, other arrays and lists empty, [Serializable] classes a new instance; the sprite an
- *       engine component shows (an Image's) is a blank one, as its art is missing. Prefabs get it
- *       on load.
+ *       wiring would: engine objects get a blank one (a Component on the nearest object below
+ *       named after the field, else one of that type on the same object other than its Transform,
+ *       else one on a new child so named; a GameObject field gets that object; an asset a blank
+ *       instance), strings "", arrays of components or GameObjects the children of the object
+ *       named after the field, other arrays and lists empty, [Serializable] classes a new
+ *       instance; the sprite an engine component shows (an Image's) is a blank one, as its art is
+ *       missing. Prefabs get it on load.
  *   EngineLoop.SendApplicationPause(paused)            OnApplicationPause(bool) to all behaviours.
  *   EngineLoop.quitRequested                           set by Application.Quit (after
  *       OnApplicationQuit); the host stops then.
@@ -683,10 +683,10 @@ namespace UnityEngine
 			{
 				if (owner == null)
 					return null;
-				var own = typeof(Transform).IsAssignableFrom(type) ? null : owner.GetComponent(type);
+				var child = Descendant(owner, name);
+				var own = child != null || typeof(Transform).IsAssignableFrom(type) ? null : owner.GetComponent(type);
 				if (own != null)
 					return own;
-				var child = Descendant(owner, name);
 				if (child == null)
 				{
 					child = new GameObject(name);

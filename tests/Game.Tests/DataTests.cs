@@ -56,6 +56,7 @@ public class DataTests
         foreach (var levelNode in Worlds().SelectMany(w => w.nodes.Values.OfType<LevelNode>()))
         {
             var level = Level.CreateLevelFromJson(ConfigService.GetUncachedConfigJson("level_" + levelNode.levelId));
+            GameRandom.core = new Rand(1);
             Definitions.Initialize(level.colorWeights);
             var pool = new Pool(CoreComponentIds.TotalComponents, 0, new PoolMetaData("Core Pool", CoreComponentIds.componentNames, CoreComponentIds.componentTypes));
 

@@ -62,6 +62,9 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
+		// As in Unity, a sprite renderer starts with the default sprite material.
+		public SpriteRenderer() { sharedMaterial = new Material { name = "Sprites-Default" }; }
+
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 	}
