@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Entitas;
 
-public class MatchWatcherSystem : ISetPool, IMultiReactiveSystem
+public class MatchWatcherSystem : ISetPool, IMultiReactiveSystem, IEnsureComponents, IExcludeComponents
 {
 	Pool _core;
 

@@ -3,7 +3,9 @@
 // placeholder of the requested type named after the asset (a GameObject is an inactive template that
 // Instantiate clones). A line "path: TypeA, TypeB" gives a prefab asset's root those components, as
 // a prefab's "." line does, and the indented lines after it are further lines of that prefab (see
-// Resources). WWW reads file:// URLs; any other URL fails with "no network".
+// Resources); for a ScriptableObject asset, "path: Type" and indented lines holding a JSON object
+// give it that type and those field values. WWW reads file:// URLs; any other URL fails with "no
+// network".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,6 +72,8 @@ namespace UnityEngine
 					var prefab = Resources.BuildPrefab(name, lines);
 					asset = type == typeof(GameObject) ? (Object)prefab : prefab.GetComponent(type);
 				}
+				else if (typeof(ScriptableObject).IsAssignableFrom(type) && _prefabLines[path].Count > 0)
+					asset = Resources.BuildScriptableObject(name, _prefabLines[path][0].Substring(2) + "\n" + string.Join("\n", _prefabLines[path].Skip(1)));
 				else
 					asset = Resources.Placeholder(type, name);
 				_loaded[key] = asset;

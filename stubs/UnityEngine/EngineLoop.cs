@@ -28,8 +28,9 @@
  *       else one on a new child so named; a GameObject field gets that object; an asset a blank
  *       instance), strings "", arrays of components or GameObjects the children of the object
  *       named after the field, other arrays and lists empty, [Serializable] classes a new
- *       instance; the sprite an engine component shows (an Image's) is a blank one, as its art is
- *       missing. Prefabs get it on load.
+ *       instance; of an engine component, the sprite it shows (an Image's) is a blank one, as its
+ *       art is missing, and the RectTransform it works on (a ScrollRect's content) is found or made
+ *       as for the game's fields. Prefabs get it on load.
  *   EngineLoop.SendApplicationPause(paused)            OnApplicationPause(bool) to all behaviours.
  *   EngineLoop.quitRequested                           set by Application.Quit (after
  *       OnApplicationQuit); the host stops then.
@@ -619,8 +620,14 @@ namespace UnityEngine
 					if (!IsEngineType(c.GetType()))
 						FillFields(c, go, new List<Type> { c.GetType() }, 0);
 					else
-						foreach (var f in SerializedFields(c.GetType()).Where(f => f.FieldType == typeof(Sprite) && f.GetValue(c) == null))
-							f.SetValue(c, new Sprite { name = go.name });
+						FillEngineFields(c, go);
+		}
+
+		// An engine component's sprite (its missing art) and the RectTransform it works on.
+		static void FillEngineFields(Component c, GameObject go)
+		{
+			foreach (var f in SerializedFields(c.GetType()).Where(f => (f.FieldType == typeof(Sprite) || f.FieldType == typeof(RectTransform)) && f.GetValue(c) == null))
+				f.SetValue(c, Blank(f.FieldType, f.Name.StartsWith("<") ? f.Name.Substring(1, f.Name.IndexOf('>') - 1) : f.Name, go, new List<Type> { c.GetType() }, 0));
 		}
 
 		internal static void FillBlankFields(ScriptableObject asset) { FillFields(asset, null, new List<Type> { asset.GetType() }, 0); }
@@ -677,14 +684,15 @@ namespace UnityEngine
 			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Activator.CreateInstance(type);
-			if (depth > 6 || type.IsAbstract || chain.Any(type.IsAssignableFrom))
+			if (depth > 6 || type.IsAbstract || !IsEngineType(type) && chain.Any(type.IsAssignableFrom))
 				return null;
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				if (owner == null)
 					return null;
 				var child = Descendant(owner, name);
-				var own = child != null || typeof(Transform).IsAssignableFrom(type) ? null : owner.GetComponent(type);
+				var own = child != null || typeof(Transform).IsAssignableFrom(type) ? null
+					: owner._components.FirstOrDefault(c => type.IsInstanceOfType(c) && !chain.Contains(c.GetType()));
 				if (own != null)
 					return own;
 				if (child == null)
@@ -697,6 +705,8 @@ namespace UnityEngine
 				var component = child.GetComponent(type) ?? child.AddComponent(type);
 				if (!IsEngineType(type))
 					FillFields(component, child, chain.Append(type).ToList(), depth + 1);
+				else
+					FillEngineFields(component, child);
 				return component;
 			}
 			if (typeof(Object).IsAssignableFrom(type))

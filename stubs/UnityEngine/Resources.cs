@@ -159,7 +159,7 @@ namespace UnityEngine
 			return current.gameObject;
 		}
 
-		static ScriptableObject BuildScriptableObject(string name, string text)
+		internal static ScriptableObject BuildScriptableObject(string name, string text)
 		{
 			var lines = text.Split('\n').Where(l => !l.TrimStart().StartsWith("#")).ToArray();
 			var typeLine = lines.First(l => l.Trim().Length > 0);
