@@ -1,6 +1,6 @@
 /*
- * One point of a Bézier path segment (PathSegment.bezPoints): the point and its two control
- * handles, kept aligned or mirrored as the mode says.
+ * One point of a Bézier path segment (PathSegment.bezPoints): the point, its two control handles
+ * and how the handles are tied to each other (free, aligned or mirrored).
  */
 using System;
 using UnityEngine;

@@ -1,7 +1,7 @@
 /*
- * Helpers on collections: an emptiness check that also accepts null, list helpers (add once, take
- * out by index, pick or shuffle with a given random source) and dictionary helpers (set, add to a counted
- * value, append to a list value).
+ * Extension methods on collections: an emptiness check that also accepts null, list methods (add
+ * once, take out by index, pick or shuffle with a given random source) and dictionary methods (set,
+ * add to a counted value, append to a list value).
  */
 using System.Collections.Generic;
 using System.Linq;

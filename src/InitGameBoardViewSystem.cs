@@ -2,8 +2,8 @@
  * Creates the containers the board's views are put in and stores them in the core pool's
  * GameboardView: a board root holding the piece views and the background tiles, the mask container
  * on the main camera (the mask is placed in the camera's space and follows it), and the extras
- * container for markers and hovering souls. CoreGameController destroys the first three when the
- * level is left but only empties the extras container, so an existing one is used again.
+ * container for markers and hovering souls. CoreGameController destroys all but the extras
+ * container when the level is left and only empties that one, so an existing one is used again.
  */
 using Entitas;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Entitas;
 
-public class MatchMergerSystem : ISetPool, IReactiveSystem
+public class MatchMergerSystem : ISetPool, IReactiveSystem, IEnsureComponents, IExcludeComponents
 {
 	Pool _core;
 

@@ -1,5 +1,5 @@
 /*
- * A task shown in the world map's mission slider: which world and node it watches, what it asks
+ * A goal shown in the world map's mission slider: which world and node it watches, what it asks
  * for and data for its panel (e.g. "habitatId", "upgrade_level", "companion"). Cross-world missions
  * are saved in the player state as JSON, with the type as its number.
  */

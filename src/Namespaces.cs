@@ -1,6 +1,6 @@
 /*
- * The game's own namespaces that some files import, while the types they held stand in the global
- * namespace in this version: declared here so those using lines compile.
+ * The game's own namespaces that some files import, while the types they name are in the global
+ * namespace: declared empty so those using lines compile.
  */
 namespace FabulousMatch {}
 namespace FabulousMatch.Debug {}

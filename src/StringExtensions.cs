@@ -1,5 +1,5 @@
 /*
- * String helpers called as extension methods: a null-or-empty check and a case-blind comparison.
+ * String extension methods: a null-or-empty check and a case-blind comparison.
  */
 using System;
 

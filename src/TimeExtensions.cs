@@ -1,6 +1,6 @@
 /*
- * Time helpers: seconds since the Unix epoch for a date, and a short countdown text for a span
- * ("1d 4h 30m"), showing at most the given number of units from the largest non-zero one.
+ * Time extension methods: seconds since the Unix epoch for a date, and a short countdown text for
+ * a span ("1d 4h 30m"), showing at most the given number of units from the largest non-zero one.
  */
 using System;
 using System.Collections.Generic;

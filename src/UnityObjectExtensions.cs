@@ -1,5 +1,5 @@
 /*
- * Helpers on engine objects. CloneInHierarchy copies a template component's object under the same
+ * Extension methods on engine objects. CloneInHierarchy copies a template component's object under the same
  * parent (templates are often kept hidden, so the copy is switched on) and returns the copy's
  * component. InstantiatePfx creates each effect prefab of a list at a position; ApplyMaterial then
  * gives the created effects (or the given objects) a material through their ApplyColorMaterial

@@ -22,8 +22,6 @@ namespace Promises
         public delegate void Progressed(float progress);
 
         public PromiseState state { get { return _state; } }
-        public T result { get { return _result; } }
-        public Exception error { get { return _error; } }
         public float progress { get { return _progress; } }
 
         protected PromiseState _state;
@@ -112,11 +110,6 @@ namespace Promises
             };
             OnFailed += deferred.Fail;
             return deferred.promise;
-        }
-
-        public override string ToString()
-        {
-            return GetType().Name + "(" + _state + ", progress: " + _progress + ")";
         }
     }
 }

@@ -3,11 +3,7 @@
  * then holds the player state loaded at start and the current world, the first one the configs
  * name, with its progress.
  */
-using System;
-using System.IO;
 using System.Linq;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("Engine")]
@@ -16,19 +12,7 @@ public class StartTests
     [Fact]
     public void StartLoadsThePlayerStateAndTheFirstWorld()
     {
-        var projectRoot = SceneBuilders.FindProjectRoot();
-        EngineLoop.Reset();
-        EngineLoop.Setup(projectRoot, Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N")));
-        Pools.meta = null;
-        Pools.world = null;
-        Pools.core = null;
-        SceneBuilders.Register(projectRoot);
-
-        SceneManager.LoadScene(Scenes.GetSceneName(Scenes.Init));
-        for (var i = 0; i < 150; i++)
-        {
-            EngineLoop.RunFrame();
-        }
+        GameStart.Start(GameStart.NewSaveFolder());
 
         var metaPool = Pools.meta;
         var firstWorld = ConfigService.GetConfig<WorldUnlocksConfig>().Keys.First();
