@@ -63,14 +63,17 @@ namespace Alsanor.Services.ConfigService
 			return _loader.LoadBundled(name);
 		}
 
+		// A fetch asks the backend, so it settles later, on the main thread's dispatcher.
 		public Promise<SbsConfigLoader.FetchResult> FetchAsync()
 		{
 			var deferred = new Deferred<SbsConfigLoader.FetchResult>();
-			if (_initialized)
-				deferred.Fulfill(new SbsConfigLoader.FetchResult(0));
-			else
-				deferred.Fail(new InvalidOperationException("Config service used before Init"));
-			return deferred.promise;
+			deferred.action = () =>
+			{
+				if (!_initialized)
+					throw new InvalidOperationException("Config service used before Init");
+				return new SbsConfigLoader.FetchResult(0);
+			};
+			return deferred.RunAsync();
 		}
 	}
 }

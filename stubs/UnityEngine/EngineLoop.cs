@@ -34,7 +34,8 @@
  *   EngineLoop.SendApplicationPause(paused)            OnApplicationPause(bool) to all behaviours.
  *   EngineLoop.quitRequested                           set by Application.Quit (after
  *       OnApplicationQuit); the host stops then.
- *   EngineLoop.Reset()                                 destroys everything and clears scenes,
+ *   EngineLoop.Reset()                                 destroys every object but prefab templates
+ *       (assets) and clears scenes,
  *       builders, time, frame rate, input, random seed and loaded resources; PlayerPrefs are read
  *       again from the persistent folder (for tests).
  */
@@ -126,8 +127,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// Loaded prefab templates are assets, which outlive scenes, so a bundle's cache keeps them.
 			foreach (var go in _gameObjects.ToArray())
-				if (go.transform.parent == null)
+				if (go.transform.parent == null && !go._isPrefab)
 					DestroyNow(go);
 			_gameObjects.Clear();
 			_behaviours.Clear();
