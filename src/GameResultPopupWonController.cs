@@ -1,6 +1,6 @@
 /*
  * The popup the world map opens after a won level: the stars the score earned, appearing one after
- * another with their hurrah, a panel for each reward, and the level's first companion. The continue
+ * another with their hurrah, a panel for each reward, and the level's companion. The continue
  * button, the background and the back button close it. The reward-screen tutorial switches these
  * clicks off while it runs, sends the companion down to its dialog and moves the panel of the item
  * reward (the first habitat or world exit item, as the tutorial picks it) to the companion's place,
@@ -56,9 +56,11 @@ public class GameResultPopupWonController : UIScreen
             }
         }
 
-        if (!gameSession.companions.IsNullOrEmptyEnumerable())
+        // The level's first companion that helped, else the first one still trapped.
+        var companions = (gameSession.companions ?? new CompanionType[0]).Concat(gameSession.trappedCompanions ?? new CompanionType[0]).ToArray();
+        if (companions.Length > 0)
         {
-            _companionController = gameSession.companions[0].LoadCompanionController();
+            _companionController = companions[0].LoadCompanionController();
             _companionController.transform.SetParent(companionContainer, false);
             _companionController.transform.localPosition = Vector3.zero;
             _companionController.transform.localScale = Vector3.one;

@@ -3,7 +3,8 @@
  * the exit. While such a node is unlocked or its timer runs, a TimerNodePopup hangs over it with
  * the costs and a confirm button, or the time left. Confirming with the items at hand pays
  * (PayResources, which subclasses may replace); the base pays and starts the timer. Once the time
- * is up the popup offers to finish, or the node finishes at once when no popup is shown.
+ * is up the popup offers to finish, or the node finishes at once when no popup is shown; a finished
+ * bridge opens the nodes beyond it.
  */
 using System;
 using System.Collections;
@@ -263,7 +264,31 @@ public abstract class TimerNodeButton : WorldNodeButton
 
 		PlayFinishTimerNodeSound();
 		OnMissionFinished();
+		var connector = worldNodeEntity.GetWorldNode() as IConnectorNode;
+		if (connector == null)
+		{
+			SetTimerNodeState(TimerNodeState.States.Finished);
+			return;
+		}
+
+		// A built bridge opens its next nodes; the map's animation flow then shows it built and them
+		// unlocked.
+		worldNodeEntity.ReplacePreviousTimerNodeState(TimerNodeState.States.TimerRunning, false);
 		SetTimerNodeState(TimerNodeState.States.Finished);
+		var worldConfig = metaPool.currentWorldConfig.config;
+		var unlock = new UnlockWorldNodes(worldPool, metaPool.playerStateService.instance.GetPlayerState().worldProgresses[worldConfig.worldId]);
+		foreach (var nodeId in connector.nextNodeIds)
+		{
+			unlock.UnlockNextNode(worldConfig.nodes[nodeId]);
+		}
+		worldPool.ReplaceWorldMapAnimationState(new Queue<WorldMapAnimationState>(new[]
+		{
+			WorldMapAnimationState.StartWorldMapAnimationFlow,
+			WorldMapAnimationState.FocusUnlockedWorldNodeWithHighestPriority,
+			WorldMapAnimationState.ShowWorldNodesUnlockAnimation,
+			WorldMapAnimationState.ShowMissionSlider,
+			WorldMapAnimationState.FinishWorldMapAnimationFlow
+		}));
 	}
 
 	private void SetTimerNodeState(TimerNodeState.States state)

@@ -101,6 +101,7 @@ public static class SceneBuilders
 			if (button is BridgeNodeButton bridge)
 			{
 				bridge.bridgeView = Child(buttonObject.transform, "BridgeView").AddComponent<PhysicalBridgeView>();
+				buttonObject.AddComponent<BridgeNodeButtonHelperBehaviour>();
 			}
 			if (button is CompanionNodeButton companionButton)
 			{

@@ -6,7 +6,8 @@
 //                   State (by Play or a trigger of that name, or, for a state written "@State*", its
 //                   default, whenever the object is enabled) it sends the methods to the object's
 //                   behaviours on the next frame (the Animator is added if the line names none),
-//                   and field values "objectPath TypeA = {json}" for that component. Loading builds
+//                   and field values "objectPath TypeA = {json}" for that component (a reference
+//                   given as null stays None, as the editor allows). Loading builds
 //                   an inactive template outside any scene, with blank serialized fields filled
 //                   (an array of components or GameObjects gets the children of the object named
 //                   after the field); Instantiate gives active clones.
@@ -102,6 +103,7 @@ namespace UnityEngine
 			try
 			{
 				var root = new GameObject(name) { _isPrefab = true, _activeSelf = false, _sceneHandle = 0 };
+				var noneFields = new List<KeyValuePair<Component, string>>();
 				foreach (var raw in lines)
 				{
 					var line = raw.Split('#')[0].Trim();
@@ -114,7 +116,10 @@ namespace UnityEngine
 						var space = left.LastIndexOf(' ');
 						var owner = left.Substring(0, space).Trim() == "." ? root : Child(root, left.Substring(0, space).Trim());
 						var type = TypeNamed(left.Substring(space + 1));
-						JsonConvert.PopulateObject(line.Substring(equals + 1), owner.GetComponent(type) ?? owner.AddComponent(type));
+						var component = owner.GetComponent(type) ?? owner.AddComponent(type);
+						JsonConvert.PopulateObject(line.Substring(equals + 1), component);
+						noneFields.AddRange(Newtonsoft.Json.Linq.JObject.Parse(line.Substring(equals + 1)).Properties()
+							.Where(p => p.Value.Type == Newtonsoft.Json.Linq.JTokenType.Null).Select(p => new KeyValuePair<Component, string>(component, p.Name)));
 						continue;
 					}
 					var colon = line.IndexOf(':');
@@ -135,6 +140,8 @@ namespace UnityEngine
 					}
 				}
 				EngineLoop.FillBlankFields(root);
+				foreach (var none in noneFields)
+					none.Key.GetType().GetField(none.Value, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(none.Key, null);
 				return root;
 			}
 			finally

@@ -28,6 +28,18 @@ static class GameStart
         Run(frames);
     }
 
+    // Brings a new player to the world map as the game does once the first level is won: a first
+    // start goes into that level, its objective is reached, the app goes to the background (the
+    // game saves) and is started again.
+    public static void StartOnWorldMap(string saveFolder)
+    {
+        Start(saveFolder, 60);
+        Pools.core.ReplaceGameOver(Outcome.Won);
+        Run(10);
+        EngineLoop.SendApplicationPause(true);
+        Start(saveFolder, 60);
+    }
+
     public static void Run(int frames)
     {
         for (var i = 0; i < frames; i++)
