@@ -29,8 +29,9 @@
  *       instance), strings "", arrays of components or GameObjects the children of the object
  *       named after the field, other arrays and lists empty, [Serializable] classes a new
  *       instance; of an engine component, the sprite it shows (an Image's) is a blank one, as its
- *       art is missing, and the RectTransform it works on (a ScrollRect's content) is found or made
- *       as for the game's fields. Prefabs get it on load.
+ *       art is missing, the RectTransform it works on (a ScrollRect's content) is found or made
+ *       as for the game's fields, and a Toggle's group is the ToggleGroup on its parent. Prefabs
+ *       get it on load.
  *   EngineLoop.SendApplicationPause(paused)            OnApplicationPause(bool) to all behaviours.
  *   EngineLoop.quitRequested                           set by Application.Quit (after
  *       OnApplicationQuit); the host stops then.
@@ -625,11 +626,14 @@ namespace UnityEngine
 						FillEngineFields(c, go);
 		}
 
-		// An engine component's sprite (its missing art) and the RectTransform it works on.
+		// An engine component's sprite (its missing art) and the RectTransform it works on; a Toggle
+		// joins the ToggleGroup on its parent.
 		static void FillEngineFields(Component c, GameObject go)
 		{
 			foreach (var f in SerializedFields(c.GetType()).Where(f => (f.FieldType == typeof(Sprite) || f.FieldType == typeof(RectTransform)) && f.GetValue(c) == null))
 				f.SetValue(c, Blank(f.FieldType, f.Name.StartsWith("<") ? f.Name.Substring(1, f.Name.IndexOf('>') - 1) : f.Name, go, new List<Type> { c.GetType() }, 0));
+			if (c is UI.Toggle toggle && toggle.group == null && go.transform.parent != null)
+				toggle.group = go.transform.parent.GetComponent<UI.ToggleGroup>();
 		}
 
 		internal static void FillBlankFields(ScriptableObject asset) { FillFields(asset, null, new List<Type> { asset.GetType() }, 0); }

@@ -1,0 +1,233 @@
+/*
+ * The game's screen jobs as a player meets them: the pause menu of a level, buying extra moves,
+ * the result of a level and the way back to the map, the HUDs and the inventory, the daily wheel,
+ * the options, the level feedback and the loading screen's hints.
+ */
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Engine")]
+public class ScreenJobTests
+{
+	static T Open<T>() where T : UIScreen
+	{
+		return Pools.meta.GetEntities(MetaMatcher.UIScreen).Select(e => e.uIScreen.instance).OfType<T>().SingleOrDefault();
+	}
+
+	static void Click(Component button, int frames = 10)
+	{
+		EventSystem.PointerClick(button.gameObject, new PointerEventData(null));
+		GameStart.Run(frames);
+	}
+
+	// Drags a gem of the level's first possible move onto its neighbour, as the host's swipe does.
+	static void PlayAMove()
+	{
+		var move = Pools.core.possibleMoves.moves[0];
+		var cam = Object.FindObjectOfType<CoreGameInputController>().cam;
+		EngineLoop.SetPointer(cam.WorldToScreenPoint(new Vector3(move.from.x, move.from.y)), true);
+		EngineLoop.RunFrame();
+		EngineLoop.SetPointer(cam.WorldToScreenPoint(new Vector3(move.to.x, move.to.y)), true);
+		EngineLoop.RunFrame();
+		EngineLoop.SetPointer(cam.WorldToScreenPoint(new Vector3(move.to.x, move.to.y)), false);
+		RunUntil(() => Pools.core.movesCount.made > 0);
+	}
+
+	static void RunUntil(System.Func<bool> done, int maxFrames = 2000)
+	{
+		for (var i = 0; i < maxFrames && !done(); i++)
+			EngineLoop.RunFrame();
+	}
+
+	static bool OnWorldMap()
+	{
+		return Pools.meta.sceneLoader.instance.activeSceneRoot.GetComponent<WorldMapController>() != null;
+	}
+
+	[Fact]
+	public void EscapePausesTheLevelAndQuitGoesBackToTheMap()
+	{
+		GameStart.Start(GameStart.NewSaveFolder());
+		var lives = Pools.meta.lives.value;
+
+		EngineLoop.PressKey(KeyCode.Escape);
+		GameStart.Run(10);
+		Click(Open<CoreGamePauseMenuController>().continueButton);
+		Assert.Null(Open<CoreGamePauseMenuController>());
+		PlayAMove();
+		Assert.Equal(1, Pools.core.movesCount.made);
+
+		EngineLoop.PressKey(KeyCode.Escape);
+		GameStart.Run(10);
+		Click(Open<CoreGamePauseMenuController>().quitButton, 1);
+		Assert.Equal(Outcome.OutOfMoves, Pools.core.gameOver.outcome);
+		RunUntil(OnWorldMap);
+
+		Assert.True(OnWorldMap());
+		Assert.Equal(lives - 1, Pools.meta.lives.value);
+	}
+
+	// The player is given a last move: played, it leaves none, without reaching the level's objective.
+	[Fact]
+	public void OutOfMovesBuysExtraMovesWithCoinsOrOpensTheShop()
+	{
+		GameStart.Start(GameStart.NewSaveFolder());
+		var config = ConfigService.GetConfig<MetaGameConfig>();
+		var moves = Pools.core.movesCount.max;
+		Pools.core.ReplaceMovesCount(moves, moves - 1);
+		PlayAMove();
+		RunUntil(() => Open<OutOfMovesPopupController>() != null);
+
+		Click(Open<OutOfMovesPopupController>().continueButton);
+		Click(Open<ShopController>().closeButton);
+		Assert.True(Pools.core.isOutOfMoves);
+
+		Pools.meta.AddCurrency(config.extra_moves_price);
+		Click(Open<OutOfMovesPopupController>().continueButton);
+
+		Assert.Null(Open<OutOfMovesPopupController>());
+		Assert.False(Pools.core.isOutOfMoves);
+		Assert.Equal(moves + config.extra_moves_amount, Pools.core.movesCount.max);
+		Assert.Equal(0, Pools.meta.GetResource(ResourceType.Currency));
+	}
+
+	// The pause menu's win button is the only way to win a level without playing it, and the menu
+	// offers it only in cheat mode, which no player path switches on (SetCheatModeSystem is never
+	// built). The moves left go to the last hurrah, whose score earns all three stars.
+	[Fact]
+	public void AWonLevelShowsItsStarsAndRewardsOnTheMap()
+	{
+		GameStart.Start(GameStart.NewSaveFolder());
+		var session = Pools.meta.gameSession;
+		Pools.meta.isCheatMode = true;
+		EngineLoop.PressKey(KeyCode.Escape);
+		GameStart.Run(10);
+		Click(Open<CoreGamePauseMenuController>().winButton, 1);
+		RunUntil(() => Open<GameResultPopupWonController>() != null);
+		var popup = Open<GameResultPopupWonController>();
+		GameStart.Run(160);
+
+		var state = Pools.meta.playerStateService.instance.GetPlayerState();
+		Assert.True(OnWorldMap());
+		Assert.Equal(3, session.level.GetMastery(Pools.meta.gameSession.result.score));
+		Assert.Equal(3, popup.stars.Count(s => s.activeSelf));
+		Assert.Equal(3, state.levelNodeStates[session.levelNode.nodeId].mastery);
+		Assert.Equal(LevelNodeState.States.Won, state.levelNodeStates[session.levelNode.nodeId].current);
+		foreach (var reward in session.rewards)
+		{
+			Assert.NotNull(popup.GetRewardPanel(reward.Key));
+			Assert.Equal(reward.Value, Pools.meta.GetResource(reward.Key));
+		}
+		Click(popup.continueButton);
+		Assert.Null(Open<GameResultPopupWonController>());
+	}
+
+	[Fact]
+	public void TheLoadingScreenShowsAHintOnceTheSecondLevelIsWon()
+	{
+		GameStart.Start(GameStart.NewSaveFolder());
+		Pools.meta.playerStateService.instance.GetPlayerState().levelNodeStates["w1_2a"] = new LevelNodeState { current = LevelNodeState.States.Won };
+		EngineLoop.PressKey(KeyCode.Escape);
+		GameStart.Run(10);
+		Click(Open<CoreGamePauseMenuController>().quitButton);
+		RunUntil(OnWorldMap);
+
+		var hint = Pools.meta.loadingScreen.controller.HintTextLocalizer;
+		Assert.StartsWith("loadingscreen.", hint.key);
+		Assert.Equal(Localization.GetContent(hint.key), hint.GetComponent<TMPro.TMP_Text>().text);
+		Assert.True(hint.gameObject.activeSelf);
+	}
+
+	// No class of the game opens the options or the feedback popup: the tests load them as their
+	// missing openers would.
+	[Fact]
+	public void OptionsSwitchSoundOffForGoodAndShowTheCredits()
+	{
+		var save = GameStart.NewSaveFolder();
+		GameStart.Start(save);
+		var options = UIScreenLoader.Load<OptionsMenuController>("Generated/UIScreens/Options");
+		Click(options.soundToggle);
+		Click(options.CreditsButton);
+		Click(Open<CreditsController>().Close);
+		Assert.Null(Open<CreditsController>());
+		Click(options.closeButton);
+		Assert.Null(Open<OptionsMenuController>());
+
+		GameStart.Start(save);
+		options = UIScreenLoader.Load<OptionsMenuController>("Generated/UIScreens/Options");
+		Assert.False(Pools.meta.audioSettings.soundEffectsEnabled);
+		Assert.True(Pools.meta.audioSettings.musicEnabled);
+		Assert.False(options.soundToggle.isOn);
+		Assert.True(options.musicToggle.isOn);
+	}
+
+	[Fact]
+	public void FeedbackIsTrackedAndItsLevelRemembered()
+	{
+		GameStart.Start(GameStart.NewSaveFolder());
+		var feedback = UIScreenLoader.Load<FeedbackPopupController>("Generated/UIScreens/Feedback");
+		feedback.difficultySlider.value = 0.8f;
+		feedback.remarks.text = "too many bushes";
+		Click(feedback.emotionsGroup.transform.Find("Fun"));
+		Click(feedback.submitButton);
+
+		var call = Alsanor.Tracking.Tracking.calls.Last(c => c.Key == "feedback").Value;
+		Assert.Equal("w1_1a", call["lvl"]);
+		Assert.Equal(0.8f, call["dif"]);
+		Assert.Equal("Fun", call["emo"]);
+		Assert.Equal("too many bushes", call["fb"]);
+		Assert.Equal(new[] { "w1_1a" }, FeedbackPopupController.ReadPlayerPrefs());
+		Assert.Null(Open<FeedbackPopupController>());
+	}
+
+	static string Amount(UIScreen screen, ResourceType type)
+	{
+		return screen.GetComponentsInChildren<ResourcePanelController>().Single(p => p.resourceType == type).amountLabel.text;
+	}
+
+	[Fact]
+	public void TheHudsAndTheInventoryShowWhatThePlayerHolds()
+	{
+		GameStart.StartOnWorldMap(GameStart.NewSaveFolder());
+		var wood = Pools.meta.GetResource(ResourceType.Resource1) + 7;
+		Pools.meta.AddResource(ResourceType.Resource1, 7);
+		Pools.meta.AddCurrency(30);
+		Pools.meta.AddResource(ResourceType.ItemC2, 3);
+		GameStart.Run(1);
+
+		Assert.Equal(wood.ToString(), Amount(Open<BasicResourcesHUDController>(), ResourceType.Resource1));
+		Assert.Equal("30", Amount(Open<CurrencyResourceHUDController>(), ResourceType.Currency));
+		Assert.Equal(Pools.meta.lives.value.ToString(), Open<LivesHUDController>().LivesDisplayPanel.livesLabel.text);
+		Click(Open<WorldMapHUDButtonsController>().GetComponentInChildren<InventoryButtonBehaviour>());
+		var inventory = Open<InventoryController>();
+		Assert.Equal(15, inventory.GetComponentsInChildren<ResourcePanelController>().Length);
+		Assert.Equal("3", Amount(inventory, ResourceType.ItemC2));
+		Assert.Equal("0", Amount(inventory, ResourceType.ItemM));
+		Click(inventory.closeButton);
+		Assert.Null(Open<InventoryController>());
+	}
+
+	// Offline (the stand-in network is unreachable, so ServerTimeService never gets the server's
+	// time) the daily wheel's button shows once its level is won, but stays disabled.
+	[Fact]
+	public void TheDailyWheelStaysShutWithoutTheServerTime()
+	{
+		var save = GameStart.NewSaveFolder();
+		GameStart.StartOnWorldMap(save);
+		var unlockLevel = ConfigService.GetConfig<MetaGameConfig>().daily_wheel_unlock_level;
+		Pools.meta.playerStateService.instance.GetPlayerState().levelNodeStates[unlockLevel] = new LevelNodeState { current = LevelNodeState.States.Won };
+		Pools.meta.playerStateService.instance.SavePlayerState();
+		GameStart.Start(save);
+
+		var button = Open<WorldMapHUDButtonsController>().GetComponentInChildren<DailyWheelButtonBehaviour>();
+		Assert.False(Pools.meta.hasServerTime);
+		Assert.True(button.icon.enabled);
+		Assert.False(button.GetComponent<Button>().interactable);
+		Assert.True(button.noConnectionImage.gameObject.activeSelf);
+		Click(button);
+		Assert.Null(Open<DailyWheelController>());
+	}
+}
