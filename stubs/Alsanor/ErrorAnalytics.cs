@@ -1,7 +1,7 @@
 // Stand-in for the maker SDK's Alsanor.Services.ErrorAnalytics: breadcrumbs, objects to attach and
-// the user's ids are kept in memory; a warning or error logged through Log becomes a report kept
-// in memory (with the breadcrumbs and the registered objects as JSON) and is written to Unity's
-// log. Nothing is sent anywhere.
+// the user's ids are kept in memory; a warning or error logged through Log becomes a report (with
+// the breadcrumbs and the registered objects as JSON) that is written to the SDK log. Nothing is
+// sent anywhere.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -15,14 +15,10 @@ namespace Alsanor.Services.ErrorAnalytics
 	{
 		static readonly Queue<string> _breadcrumbs = new Queue<string>();
 		static readonly Dictionary<string, object> _objectsToSerialize = new Dictionary<string, object>();
-		static readonly List<string> _reports = new List<string>();
 		static int _maxBreadcrumbs = int.MaxValue;
 		static string _environmentId;
 		static string _deviceId;
 		static string _userId;
-
-		// The reports made so far, newest last.
-		public static IList<string> reports { get { return _reports.AsReadOnly(); } }
 
 		// Nothing leaves this machine, so sendReports changes nothing here.
 		public static void Init(string environmentId, int maxBreadcrumbs, bool sendReports)
@@ -73,7 +69,6 @@ namespace Alsanor.Services.ErrorAnalytics
 			foreach (var entry in _objectsToSerialize)
 				report.Append("\n  ").Append(entry.Key).Append(": ").Append(ToJson(entry.Value));
 			report.Append("\n  breadcrumbs: ").Append(string.Join(" | ", _breadcrumbs));
-			_reports.Add(report.ToString());
 			SdkLog.Write(SeverityId.Debug, "ErrorAnalytics", "report: " + report);
 		}
 

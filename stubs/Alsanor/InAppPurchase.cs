@@ -12,9 +12,6 @@ namespace Alsanor.InAppPurchase
 {
 	public interface IStore
 	{
-		Product[] products { get; }
-		ProductQueryState queryState { get; }
-		void Purchase(string productId);
 	}
 }
 
@@ -80,22 +77,12 @@ namespace Alsanor.Services.InAppPurchase
 
 	public class Transaction
 	{
-		public Transaction(string productId)
-		{
-			this.productId = productId;
-		}
-
-		public string productId { get; private set; }
+		public string productId { get; }
 	}
 
 	public class PurchaseEventArgs
 	{
-		public PurchaseEventArgs(Transaction transaction)
-		{
-			this.transaction = transaction;
-		}
-
-		public Transaction transaction { get; private set; }
+		public Transaction transaction { get; }
 	}
 
 	public class PurchaseFailedEventArgs
@@ -122,8 +109,6 @@ namespace Alsanor.Services.InAppPurchase
 	public interface IStoreListener
 	{
 		void OnInitialized(IStoreController controller);
-		void OnInitializedFailed(InitializationFailureReason error);
-		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 		void OnPurchaseFailed(PurchaseFailedEventArgs e);
 	}
 

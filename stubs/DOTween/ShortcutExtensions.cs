@@ -47,7 +47,7 @@ namespace DG.Tweening
 
 		// Swings the scale by punch and back, in vibrato half-swings that shrink to nothing; the
 		// backward swings are scaled by elasticity (0 to 1).
-		public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
+		public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity)
 		{
 			var swings = Math.Max(1, vibrato);
 			return DOTween.Add(new ValueTweener<Vector3>(target, () => target.localScale, x => target.localScale = x, punch, duration, (start, p, r) =>
@@ -86,7 +86,7 @@ namespace DG.Tweening
 		// Shakes the camera in its x/y plane: vibrato shakes a second, each turned about half a turn
 		// from the last (give or take randomness degrees) and weaker as the shake ends, back home at
 		// the end.
-		public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f)
+		public static Tweener DOShakePosition(this Camera target, float duration, float strength, int vibrato, float randomness)
 		{
 			var transform = target.transform;
 			var shakes = Math.Max(1, (int)(vibrato * duration));

@@ -24,7 +24,6 @@ namespace DG.Tweening
 		internal int loops = 1;
 		internal LoopType loopType;
 		internal bool isRelative;
-		internal bool autoKill = true;
 		internal bool isSequenced;
 		internal bool active = true;
 		internal bool startupDone;
@@ -156,7 +155,7 @@ namespace DG.Tweening
 			_complete = true;
 			_playing = false;
 			Fire(onComplete);
-			if (autoKill && active && !isSequenced)
+			if (active && !isSequenced)
 				Despawn();
 		}
 

@@ -4,9 +4,9 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable }
 
 	public enum SystemLanguage { English = 10, French = 14, German = 15, Italian = 21, Spanish = 34 }
 
@@ -19,7 +19,7 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
-		public static string bundleIdentifier { get; set; } = "";
+		public static string bundleIdentifier { get; } = "";
 
 		public static bool CanStreamedLevelBeLoaded(string levelName) { return SceneManagement.SceneManager.HasBuilder(levelName); }
 
@@ -51,11 +51,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		static readonly string[] _builtinLayers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-
-		public int value;
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 
 		public static int NameToLayer(string layerName) { return System.Array.IndexOf(_builtinLayers, layerName); }
 	}

@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -122,10 +121,7 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public Dictionary<string, string> responseHeaders { get; private set; }
-		public byte[] bytes { get { return _bytes ?? new byte[0]; } }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public override bool keepWaiting { get { return false; } }
 
 		public AssetBundle assetBundle

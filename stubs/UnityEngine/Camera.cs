@@ -3,22 +3,18 @@
 // its transform. Nothing is rendered.
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
 
 	public class Camera : Behaviour
 	{
-		float? _aspect;
-
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
+		const float NearClipPlane = 0.3f;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public RenderingPath renderingPath;
 		public RenderTexture targetTexture;
-		Shader _replacementShader;
-		string _replacementTag;
 
 		// The first enabled camera on an active object tagged "MainCamera".
 		public static Camera main
@@ -34,23 +30,11 @@ namespace UnityEngine
 			}
 		}
 
-		public float aspect
-		{
-			get { return _aspect ?? (float)Screen.width / Screen.height; }
-			set { _aspect = value; }
-		}
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
-		public void SetReplacementShader(Shader shader, string replacementTag)
-		{
-			_replacementShader = shader;
-			_replacementTag = replacementTag;
-		}
+		public void SetReplacementShader(Shader shader, string replacementTag) { }
 
-		public void ResetReplacementShader()
-		{
-			_replacementShader = null;
-			_replacementTag = null;
-		}
+		public void ResetReplacementShader() { }
 
 		public void Render() { }
 
@@ -86,7 +70,7 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			var origin = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+			var origin = ScreenToWorldPoint(new Vector3(position.x, position.y, NearClipPlane));
 			return new Ray(origin, orthographic ? transform.forward : origin - transform.position);
 		}
 	}

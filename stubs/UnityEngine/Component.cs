@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Component and Behaviour: a component belongs to one GameObject and
-// forwards name, tag, transform and the GetComponent family to it; Behaviour.enabled drives
+// forwards name, transform and the GetComponent family to it; Behaviour.enabled drives
 // OnEnable/OnDisable through EngineLoop.
 using System;
 
@@ -12,19 +12,10 @@ namespace UnityEngine
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject.transform; } }
 
-		public string tag
-		{
-			get { return _gameObject.tag; }
-			set { _gameObject.tag = value; }
-		}
-
 		internal override string GetName() { return _gameObject != null ? _gameObject.name : base.GetName(); }
 		internal override void SetName(string value) { if (_gameObject != null) _gameObject.name = value; else base.SetName(value); }
 
-		public bool CompareTag(string tag) { return _gameObject.CompareTag(tag); }
-
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }

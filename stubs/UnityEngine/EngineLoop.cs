@@ -15,8 +15,8 @@
  *       WaitForEndOfFrame coroutines, end-of-frame destruction.
  *   EngineLoop.afterUpdate                             event raised once per frame after Update and
  *       coroutines, before LateUpdate (tweens, dispatchers subscribe to it).
- *   EngineLoop.PressKey(key) / SetKey(key, down)       keyboard; PressKey is down for one frame,
- *       then up on the next.
+ *   EngineLoop.PressKey(key)                           a key, down for one frame, then up on the
+ *       next.
  *   EngineLoop.SetPointer(screenPos, down)             the mouse (button 0) and one touch (finger 0).
  *       Changes queue up: each frame applies them up to the first press or release, so a
  *       SetPointer(p, true) + SetPointer(p, false) pair gives a Down frame and then an Up frame.
@@ -150,8 +150,6 @@ namespace UnityEngine
 		}
 
 		public static void PressKey(KeyCode key) { Input.Enqueue(key, true); Input.Enqueue(key, false); }
-
-		public static void SetKey(KeyCode key, bool down) { Input.Enqueue(key, down); }
 
 		public static void SetPointer(Vector2 screenPosition, bool down) { Input.EnqueuePointer(screenPosition, down); }
 

@@ -105,11 +105,11 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>() { return GetComponentsInParent<T>().FirstOrDefault(); }
 
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
+		public T[] GetComponentsInParent<T>()
 		{
 			var found = new List<T>();
 			for (var t = _transform; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy)
+				if (t.gameObject.activeInHierarchy)
 					found.AddRange(t.gameObject._components.OfType<T>());
 			return found.ToArray();
 		}

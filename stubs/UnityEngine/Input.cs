@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Space = 32,
 		UpArrow = 273,
 		DownArrow = 274,
@@ -18,7 +17,7 @@ namespace UnityEngine
 		Escape = 27,
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{

@@ -79,11 +79,6 @@ namespace UnityEngine
 			return (T)EngineLoop.Clone(original, null, false, tr => { tr.position = position; tr.rotation = rotation; });
 		}
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)EngineLoop.Clone(original, parent, false, tr => { tr.position = position; tr.rotation = rotation; });
-		}
-
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 
 		// Active GameObjects and the components on them, in creation order.

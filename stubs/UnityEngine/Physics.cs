@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Physics.Raycast, Ray, RaycastHit and the colliders src uses: each
-// collider is a box (its bounds in world space; a BoxCollider2D is flat); a raycast returns the
-// nearest enabled 3D collider on an active object that the ray enters.
+// collider is a box (its bounds in world space; a BoxCollider2D is a flat unit square); a raycast
+// returns the nearest 3D collider on an active object that the ray enters.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,10 +15,8 @@ namespace UnityEngine
 			_direction = direction.normalized;
 		}
 
-		public Vector3 origin { get; set; }
-		public Vector3 direction { get { return _direction; } set { _direction = value.normalized; } }
-
-		public override string ToString() { return string.Format("Origin: {0}, Dir: {1}", origin, _direction); }
+		public Vector3 origin { get; }
+		public Vector3 direction { get { return _direction; } }
 	}
 
 	public struct RaycastHit
@@ -29,8 +27,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
-
 		// The collider's box in its object's local space.
 		internal virtual Bounds LocalBox { get { return new Bounds(Vector3.zero, Vector3.one); } }
 
@@ -49,10 +45,7 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 offset;
-		public Vector2 size = Vector2.one;
-
-		internal override Bounds LocalBox { get { return new Bounds(offset, size); } }
+		internal override Bounds LocalBox { get { return new Bounds(Vector3.zero, Vector2.one); } }
 	}
 
 	public static class Physics
@@ -60,8 +53,6 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~4;
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
@@ -112,8 +103,7 @@ namespace UnityEngine
 			foreach (var go in EngineLoop.LiveGameObjects())
 				if (go.activeInHierarchy)
 					foreach (var collider in go.GetComponents<Collider>())
-						if (collider.enabled)
-							yield return collider;
+						yield return collider;
 		}
 	}
 }

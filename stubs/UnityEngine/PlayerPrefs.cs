@@ -28,7 +28,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 
-		public static int GetInt(string key, int defaultValue = 0)
+		public static int GetInt(string key, int defaultValue)
 		{
 			object value;
 			return _values.TryGetValue(key, out value) && (value is long || value is int) ? System.Convert.ToInt32(value) : defaultValue;

@@ -30,16 +30,11 @@ namespace UnityEngine
 
 		public Material() { _properties = new Dictionary<int, object>(); }
 
-		public Material(Shader shader) : this() { this.shader = shader; }
-
 		public Material(Material source)
 		{
 			_properties = new Dictionary<int, object>(source._properties);
-			shader = source.shader;
 			name = source.name;
 		}
-
-		public Shader shader { get; set; }
 
 		public float GetFloat(string name)
 		{

@@ -1,8 +1,8 @@
 // Stand-in for Unity's UnityEngine.Renderer, MeshRenderer, SpriteRenderer and ParticleSystem. Nothing
 // is drawn: renderers keep their materials and sorting, and their bounds are a unit box placed and
 // scaled by the transform. Reading Renderer.material gives this renderer its own copy of the shared
-// material, as in Unity. A particle system keeps its start size, its emission time (duration) and
-// particle lifetime (Unity's defaults: 5 s each) and its texture sheet settings.
+// material, as in Unity. A particle system keeps its start size and its texture sheet settings, and
+// has Unity's default emission time (duration) and particle lifetime, 5 s each.
 
 namespace UnityEngine
 {
@@ -72,8 +72,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public float startSize { get; set; } = 1f;
-		public float duration { get; set; } = 5f;
-		public float startLifetime { get; set; } = 5f;
+		public float duration { get; } = 5f;
+		public float startLifetime { get; } = 5f;
 
 		public TextureSheetAnimationModule textureSheetAnimation { get { return new TextureSheetAnimationModule(this); } }
 

@@ -24,7 +24,7 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(RectTransform))]
 	public class VerticalLayoutGroup : UIBehaviour
 	{
-		public RectOffset padding { get; set; } = new RectOffset();
+		public RectOffset padding { get; } = new RectOffset();
 	}
 
 	public static class LayoutRebuilder
@@ -43,9 +43,6 @@ namespace UnityEngine
 {
 	public class RectOffset
 	{
-		public int left { get; set; }
-		public int right { get; set; }
-		public int top { get; set; }
 		public int bottom { get; set; }
 	}
 }

@@ -2,7 +2,7 @@
 // A click sent by the host (EventSystem.PointerClick) presses a Button, invoking onClick, and flips a
 // Toggle, when the control is active and interactable (its own flag and every parent CanvasGroup's).
 // A toggle that is on in a group stays on when clicked, and turning one on turns the group's others
-// off. A slider's value is clamped to its range.
+// off. A slider's value is clamped to its default range, 0 to 1.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
@@ -21,14 +21,9 @@ namespace UnityEngine.UI
 		public Graphic targetGraphic
 		{
 			get { return _targetGraphic != null ? _targetGraphic : _targetGraphic = GetComponent<Graphic>(); }
-			set { _targetGraphic = value; }
 		}
 
-		public Image image
-		{
-			get { return targetGraphic as Image; }
-			set { targetGraphic = value; }
-		}
+		public Image image { get { return targetGraphic as Image; } }
 
 		public virtual bool IsInteractable() { return interactable && CanvasGroup.AllowInteraction(gameObject); }
 	}
@@ -37,7 +32,7 @@ namespace UnityEngine.UI
 	{
 		public class ButtonClickedEvent : UnityEvent { }
 
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
@@ -53,7 +48,7 @@ namespace UnityEngine.UI
 		bool _isOn;
 		ToggleGroup _group;
 
-		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+		public ToggleEvent onValueChanged { get; } = new ToggleEvent();
 
 		public ToggleGroup group
 		{
@@ -109,13 +104,10 @@ namespace UnityEngine.UI
 	{
 		float _value;
 
-		public float minValue { get; set; } = 0f;
-		public float maxValue { get; set; } = 1f;
-
 		public float value
 		{
 			get { return _value; }
-			set { _value = Mathf.Clamp(value, minValue, maxValue); }
+			set { _value = Mathf.Clamp01(value); }
 		}
 	}
 
