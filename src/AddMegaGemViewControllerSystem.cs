@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Entitas;
 using UnityEngine;
 
-public class AddMegaGemViewControllerSystem : ISetPool, IReactiveSystem
+public class AddMegaGemViewControllerSystem : ISetPool, IReactiveSystem, IEnsureComponents
 {
     public TriggerOnEvent trigger { get { return CoreMatcher.MegaGemViewControllerInfo.OnEntityAdded(); } }
 

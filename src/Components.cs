@@ -1,8 +1,12 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using DesignData;
 using Entitas;
 using Entitas.CodeGenerator;
+using Substance.Game;
 using UnityEngine;
+using Alsanor.MissionSystem;
+using Alsanor.UnityFramework.Storage;
 
 public class BridgeEndNode
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Entitas;
+using static LocalPosition;
 
 public class ItemLoverGotDestroyedSystem : IReactiveSystem, ISetPool, IEnsureComponents {
     private Pool _pool;

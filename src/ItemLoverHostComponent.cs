@@ -1,4 +1,5 @@
 using Entitas;
+using static LocalPosition;
 
 [Core]
 public class ItemLoverHostComponent : IComponent

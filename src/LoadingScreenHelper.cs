@@ -126,7 +126,7 @@ public class LoadingScreenHelper
 
 			foreach (var m in openMissions)
 			{
-				if (m.type == MissionType.UnlockCompanionNode)
+				if (m.type == MissionType.FinishCompanionNode || m.type == MissionType.UnlockCompanionNode)
 				{
 					var companionType = (CompanionType)Enum.Parse(typeof(CompanionType), m.additionalData["companion"]);
 					companions.Add(companionType);

@@ -2,6 +2,8 @@
  * The game's own namespaces that some files import, while the types they name are in the global
  * namespace: declared empty so those using lines compile.
  */
+namespace Cmd {}
+namespace DesignData {}
 namespace FabulousMatch {}
 namespace FabulousMatch.Debug {}
 namespace FabulousMatch.EntitasCode {}

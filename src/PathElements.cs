@@ -1,6 +1,3 @@
-/*
- * Kinds of map path element: segments and decorations, for main and side paths.
- */
 using UnityEngine;
 
 public enum PathElements

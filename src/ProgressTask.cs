@@ -30,13 +30,6 @@ public class HabitatProgressTask : ProgressTask
     public new bool IsFinished { get { return Level == MaxLevel;  } set { } }
 }
 
-public class FinishLevelStageTask : ProgressTask
-{
-    public FinishLevelStageTask(string id) : base(id, ProgressTaskType.FinishLevelStage)
-    {
-    }
-}
-
 public class FreeCompanionTask : ProgressTask
 {
     public FreeCompanionTask(string id) : base(id, ProgressTaskType.FreeCompanion)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Cmd;
 using Entitas;
 using Log = NLog.Log;
 

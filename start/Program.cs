@@ -195,5 +195,23 @@ static class Program
 			var buttons = screen.GetComponentsInChildren<Button>().Select(b => b.name).ToArray();
 			if (buttons.Length > 0) Console.WriteLine("  buttons: " + string.Join(", ", buttons));
 		}
+		PrintBoard();
+	}
+
+	// The board of the level being played, top row first: each cell's pieces as their level symbol
+	// and colour, e.g. "*3" for a gem of colour 3, so a swipe can be chosen.
+	static void PrintBoard()
+	{
+		if (UnityEngine.Object.FindObjectOfType<CoreGameInputController>() == null) return;
+		var pieces = Pools.core.GetEntities(CoreMatcher.GridPosition);
+		if (pieces.Length == 0) return;
+		Console.WriteLine("[board]");
+		for (var y = pieces.Max(e => e.gridPosition.position.y); y >= pieces.Min(e => e.gridPosition.position.y); y--)
+		{
+			var row = Enumerable.Range(0, pieces.Max(e => e.gridPosition.position.x) + 1).Select(x => string.Concat(pieces
+				.Where(e => e.gridPosition.position.x == x && e.gridPosition.position.y == y)
+				.Select(e => (e.hasDefinitionSymbol ? e.definitionSymbol.symbol.ToString() : "?") + (e.hasColorId ? e.colorId.value.ToString() : ""))).PadRight(4));
+			Console.WriteLine(y.ToString().PadLeft(4) + "  " + string.Concat(row));
+		}
 	}
 }

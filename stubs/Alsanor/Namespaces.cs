@@ -1,7 +1,9 @@
 // Stand-in for the maker SDK namespaces that src imports but takes nothing from (Alsanor.Unity,
 // .Unity.RuntimeTypes, .UIAutomation.PuzzleEngine, .Coroutines, .UnityFramework,
-// .Foundation.Assets, .Services.Configs, .DeviceInfo): each holds just a marker type that makes
-// the namespace exist (the marker in Alsanor.Unity.RuntimeTypes also makes Alsanor.Unity exist).
+// .UnityFramework.Storage, .Storage, .MissionSystem, .Foundation.Assets, .Services.Configs,
+// .DeviceInfo): each holds just a marker type that makes the namespace exist (the markers in
+// Alsanor.Unity.RuntimeTypes and Alsanor.UnityFramework.Storage also make Alsanor.Unity and
+// Alsanor.UnityFramework exist).
 namespace Alsanor.Unity.RuntimeTypes
 {
 	internal static class NamespaceMarker
@@ -23,7 +25,21 @@ namespace Alsanor.Coroutines
 	}
 }
 
-namespace Alsanor.UnityFramework
+namespace Alsanor.UnityFramework.Storage
+{
+	internal static class NamespaceMarker
+	{
+	}
+}
+
+namespace Alsanor.Storage
+{
+	internal static class NamespaceMarker
+	{
+	}
+}
+
+namespace Alsanor.MissionSystem
 {
 	internal static class NamespaceMarker
 	{

@@ -1,0 +1,88 @@
+/*
+ * Playing the first level's board through the game's own input (the core pool's Input, as a replay
+ * gives it): a swap that makes a match clears the matched gems, the board refills and the move is
+ * counted, move after move, and the moves score; a swap that makes no match is swapped back and
+ * costs no move.
+ */
+using System.Linq;
+using Entitas;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class PlayTests
+{
+    static void StartLevel()
+    {
+        GameStart.Start(GameStart.NewSaveFolder());
+        WaitForInput();
+    }
+
+    static void WaitForInput()
+    {
+        for (var i = 0; i < 3000 && (Pools.core == null || !Pools.core.hasState || Pools.core.state.value != State.WaitForInput || Pools.core.isAnimating); i++)
+            EngineLoop.RunFrame();
+    }
+
+    static void Swap(IntVector2 from, IntVector2 to)
+    {
+        Pools.core.SetInput(from, to);
+        EngineLoop.RunFrame();
+        WaitForInput();
+    }
+
+    static Entity GemAt(IntVector2 position)
+    {
+        return Pools.core.GetEntities(CoreMatcher.Gem).Single(e => e.gridPosition.position == position);
+    }
+
+    static void AssertBoardFull()
+    {
+        var level = Pools.core.level.instance;
+        var cells = Pools.core.GetEntities(Matcher.AllOf(CoreMatcher.DefinitionSymbol, CoreMatcher.GridPosition))
+            .Where(e => e.definitionSymbol.definitionLayer == DefinitionLayer.Gems).Select(e => e.gridPosition.position).Distinct();
+        Assert.Equal(level.columns * level.rows, cells.Count(p => p.x >= 0 && p.x < level.columns && p.y >= 0 && p.y < level.rows));
+    }
+
+    [Fact]
+    public void MatchingSwapsClearTheMatchRefillTheBoardAndCountAsMoves()
+    {
+        StartLevel();
+
+        for (var made = 1; made <= 3; made++)
+        {
+            var move = Pools.core.possibleMoves.moves[0];
+            var matched = move.matchedEntities.Select(e => new { entity = e, e.creationIndex }).ToList();
+            var score = Pools.core.score.value;
+
+            Swap(move.from, move.to);
+
+            Assert.Equal(made, Pools.core.movesCount.made);
+            Assert.True(Pools.core.score.value >= score);
+            Assert.All(matched, m => Assert.False(Pools.core.HasEntity(m.entity) && m.entity.creationIndex == m.creationIndex));
+            AssertBoardFull();
+        }
+        Assert.True(Pools.core.score.value > 0);
+    }
+
+    [Fact]
+    public void ASwapWithoutAMatchIsSwappedBackAndCostsNoMove()
+    {
+        StartLevel();
+        var moves = Pools.core.possibleMoves.moves;
+        var level = Pools.core.level.instance;
+        var from = Enumerable.Range(0, (level.columns - 1) * level.rows)
+            .Select(i => new IntVector2(i % (level.columns - 1), i / (level.columns - 1)))
+            .First(p => !moves.Any(m => m.from == p && m.to == p + IntVector2.right || m.to == p && m.from == p + IntVector2.right));
+        var to = from + IntVector2.right;
+        var gemFrom = GemAt(from);
+        var gemTo = GemAt(to);
+
+        Swap(from, to);
+
+        Assert.Same(gemFrom, GemAt(from));
+        Assert.Same(gemTo, GemAt(to));
+        Assert.Equal(new Vector3(from.x, from.y), gemFrom.pieceViewController.viewController.gameObject.transform.position);
+        Assert.Equal(0, Pools.core.movesCount.made);
+    }
+}
