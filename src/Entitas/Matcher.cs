@@ -43,29 +43,17 @@ namespace Entitas
             return matcher;
         }
 
-        public static IAnyOfMatcher AnyOf(params int[] indices)
-        {
-            return new Matcher { _anyOfIndices = Distinct(indices) };
-        }
-
         public static IAnyOfMatcher AnyOf(params IMatcher[] matchers)
         {
-            var matcher = (Matcher)AnyOf(IndicesOf(matchers));
-            matcher.componentNames = NamesOf(matchers);
-            return matcher;
-        }
-
-        IAnyOfMatcher IAllOfMatcher.AnyOf(params int[] indices)
-        {
-            _anyOfIndices = Distinct(indices);
-            _indices = null;
-            return this;
+            return new Matcher { _anyOfIndices = Distinct(IndicesOf(matchers)), componentNames = NamesOf(matchers) };
         }
 
         IAnyOfMatcher IAllOfMatcher.AnyOf(params IMatcher[] matchers)
         {
             componentNames = componentNames ?? NamesOf(matchers);
-            return ((IAllOfMatcher)this).AnyOf(IndicesOf(matchers));
+            _anyOfIndices = Distinct(IndicesOf(matchers));
+            _indices = null;
+            return this;
         }
 
         public INoneOfMatcher NoneOf(params int[] indices)

@@ -4,7 +4,7 @@
  * destroy strips the entity and keeps it aside until its last owner releases it, after which it
  * is handed out again. Groups are cached per matcher, entity indices are kept by name, and
  * CreateSystem gives a system its pool and wraps a reactive one in a ReactiveSystem.
- * PoolMetaData holds the pool's name and component tables; Entitas.Pools is the type ISetPools
+ * PoolMetaData holds the pool's name and component names; Entitas.Pools is the type ISetPools
  * receives.
  */
 using System;
@@ -198,11 +198,6 @@ namespace Entitas
             {
                 return new ReactiveSystem(this, multiReactiveSystem);
             }
-            var entityCollectorSystem = system as IEntityCollectorSystem;
-            if (entityCollectorSystem != null)
-            {
-                return new ReactiveSystem(entityCollectorSystem);
-            }
             return system;
         }
 
@@ -255,13 +250,12 @@ namespace Entitas
     {
         public readonly string poolName;
         public readonly string[] componentNames;
-        public readonly Type[] componentTypes;
 
+        // The game passes its component types as well; nothing reads them.
         public PoolMetaData(string poolName, string[] componentNames, Type[] componentTypes)
         {
             this.poolName = poolName;
             this.componentNames = componentNames;
-            this.componentTypes = componentTypes;
         }
     }
 

@@ -27,11 +27,6 @@ namespace Entitas
         {
         }
 
-        public ReactiveSystem(IEntityCollectorSystem subsystem)
-            : this(subsystem, subsystem.entityCollector)
-        {
-        }
-
         private ReactiveSystem(IReactiveExecuteSystem subsystem, EntityCollector collector)
         {
             _subsystem = subsystem;

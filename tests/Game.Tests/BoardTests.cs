@@ -1,20 +1,16 @@
 /*
  * The puzzle board and the end of a level: grids turn board positions into active-area cells and
- * back, a level's layers become core pool entities, and the game-over outcome decides whether the
- * game session records a won level.
+ * back, a level's layers become core pool entities, the core pool's position index follows a move,
+ * and the game-over outcome decides whether the game session records a won level.
  */
 using System.Collections.Generic;
 using System.Linq;
 using Entitas;
 using Xunit;
 
+[Collection("Engine")]
 public class BoardTests
 {
-    static Pool NewCorePool()
-    {
-        return new Pool(CoreComponentIds.TotalComponents, 0, new PoolMetaData("Core Pool", CoreComponentIds.componentNames, CoreComponentIds.componentTypes));
-    }
-
     static Pool NewMetaPool()
     {
         return new Pool(MetaComponentIds.TotalComponents, 0, new PoolMetaData("Meta Pool", MetaComponentIds.componentNames, MetaComponentIds.componentTypes));
@@ -44,7 +40,7 @@ public class BoardTests
             ""frosting"": { ""symbols"": ""      f  "", ""health"": ""      2  "" }
         }");
         Definitions.Initialize(level.colorWeights);
-        var pool = NewCorePool();
+        var pool = GameStart.NewCorePool();
 
         new GameBoardConverter(Definitions.map, pool).LevelToEntities(level);
 
@@ -57,12 +53,27 @@ public class BoardTests
         Assert.Equal(0, frostedCell.Single(e => e.isGem).colorId.value);
     }
 
+    // The lookup is a copy: CageSystem and others remove from it while they loop.
+    [Fact]
+    public void PositionIndexFollowsAMoveAndHandsOutCopies()
+    {
+        var pool = GameStart.NewCorePool();
+        pool.AddCorePoolEntityIndices();
+        var gem = pool.CreateEntity().AddGridPosition(new IntVector2(1, 2));
+
+        gem.ReplaceGridPosition(new IntVector2(1, 1));
+        pool.GetEntitiesWithPosition(new IntVector2(1, 1)).Remove(gem);
+
+        Assert.Empty(pool.GetEntitiesWithPosition(new IntVector2(1, 2)));
+        Assert.Same(gem, pool.GetEntitiesWithPosition(new IntVector2(1, 1)).Single());
+    }
+
     [Theory]
     [InlineData(Outcome.Won, 1500)]
     [InlineData(Outcome.OutOfMoves, 0)]
     public void GameOverRecordsTheOutcomeAndScoresOnlyAWin(Outcome outcome, int recordedScore)
     {
-        var core = NewCorePool();
+        var core = GameStart.NewCorePool();
         var session = NewMetaPool().SetGameSession(GameSessionState.Open, new Level { objective = new Objective() },
             null, null, null, null, null, null, null, 0, GameSessionSourceEvent.Unknown);
         var gameOverSystem = (IExecuteSystem)core.CreateSystem(new GameOverSystem(session));

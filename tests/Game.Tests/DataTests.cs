@@ -4,22 +4,12 @@
  * GameBoardConverter, with something for its objective to collect.
  */
 using System;
-using System.IO;
 using System.Linq;
-using Entitas;
-using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
 public class DataTests
 {
-    static void InitConfigs()
-    {
-        EngineLoop.Setup(SceneBuilders.FindProjectRoot(), Path.Combine(Path.GetTempPath(), "data-tests"));
-        Alsanor.Services.SBS.Init(BundleInfo.sbsEnvironmentId, true, ConfigVersion.GetConfigVersion());
-        ConfigService.Init();
-    }
-
     static WorldConfig[] Worlds()
     {
         return ConfigService.GetConfig<WorldUnlocksConfig>().Keys.Select(ConfigService.GetUncachedConfig<WorldConfig>).ToArray();
@@ -28,7 +18,7 @@ public class DataTests
     [Fact]
     public void EveryConfigLoadsThroughConfigService()
     {
-        InitConfigs();
+        GameStart.Start(GameStart.NewSaveFolder(), 0);
 
         Assert.False(ConfigService.GetConfig<GeneralConfig>().force_update);
         Assert.NotNull(ConfigService.GetConfig<MetaGameConfig>().level_node_ids_without_won_screen);
@@ -51,14 +41,14 @@ public class DataTests
     [Fact]
     public void EveryLevelOfTheWorldsLoadsIntoTheCorePool()
     {
-        InitConfigs();
+        GameStart.Start(GameStart.NewSaveFolder(), 0);
 
         foreach (var levelNode in Worlds().SelectMany(w => w.nodes.Values.OfType<LevelNode>()))
         {
             var level = Level.CreateLevelFromJson(ConfigService.GetUncachedConfigJson("level_" + levelNode.levelId));
             GameRandom.core = new Rand(1);
             Definitions.Initialize(level.colorWeights);
-            var pool = new Pool(CoreComponentIds.TotalComponents, 0, new PoolMetaData("Core Pool", CoreComponentIds.componentNames, CoreComponentIds.componentTypes));
+            var pool = GameStart.NewCorePool();
 
             new GameBoardConverter(Definitions.map, pool).LevelToEntities(level);
 

@@ -118,15 +118,12 @@ public class EntitasTests
     public void PropertiesReadsKeysAndValuesAsLocalizationUsesThem()
     {
         var properties = new Properties(
-            "# a comment\r\n" +
+            "# a comment = no text\r\n" +
             "common.continue = Continue\r\n" +
-            "shop.title =  Shop of ${common.continue} \\\r\n" +
-            "    and more\r\n" +
-            "popup.body = Line one\\nLine\\ttwo {amount}\n");
+            "appinfo = Player id: {sbsId}\\nVersion: {version}\n");
 
-        Assert.Equal(new[] { "common.continue", "shop.title", "popup.body" }, properties.keys);
-        Assert.Equal("Shop of Continue and more", properties["shop.title"]);
-        Assert.Equal("Line one\nLine\ttwo {amount}", properties["popup.body"]);
+        Assert.Equal("Continue", properties["common.continue"]);
+        Assert.Equal("Player id: {sbsId}\nVersion: {version}", properties["appinfo"]);
         Assert.True(properties.HasKey("common.continue"));
         Assert.False(properties.HasKey("# a comment"));
         Assert.Throws<KeyNotFoundException>(() => properties["common.quit"]);

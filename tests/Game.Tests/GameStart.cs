@@ -1,11 +1,14 @@
 /*
  * Starts the game as the host does, for the tests of its jobs: a fresh engine and pools, the
  * host's scene builders, the init scene, then frames. A save folder given again continues that
- * player's game, as a restart of the app does.
+ * player's game, as a restart of the app does. Then what the tests do as a player: click, wait,
+ * read the player state, hold the game's clock; and a new core pool for the board's rules.
  */
 using System;
 using System.IO;
+using Entitas;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 static class GameStart
@@ -23,14 +26,16 @@ static class GameStart
         Pools.meta = null;
         Pools.world = null;
         Pools.core = null;
+        // A new process: no shop of the last one listens to the store.
+        PaymentService.instance.listener = null;
         SceneBuilders.Register(projectRoot);
         SceneManager.LoadScene(Scenes.GetSceneName(Scenes.Init));
         Run(frames);
     }
 
     // Brings a new player to the world map as the game does once the first level is won: a first
-    // start goes into that level, its objective is reached, the app goes to the background (the
-    // game saves) and is started again.
+    // start goes into that level, the level ends won, the app goes to the background (the game
+    // saves) and is started again.
     public static void StartOnWorldMap(string saveFolder)
     {
         Start(saveFolder, 60);
@@ -46,5 +51,40 @@ static class GameStart
         {
             EngineLoop.RunFrame();
         }
+    }
+
+    public static void RunUntil(Func<bool> done, int maxFrames = 2000)
+    {
+        for (var i = 0; i < maxFrames && !done(); i++)
+        {
+            EngineLoop.RunFrame();
+        }
+    }
+
+    public static void Click(Component button, int frames = 10)
+    {
+        EventSystem.PointerClick(button.gameObject, new PointerEventData(null));
+        Run(frames);
+    }
+
+    public static PlayerState Player => Pools.meta.playerStateService.instance.GetPlayerState();
+
+    // TimeService's clock held still, the given seconds from now; a test moves it on.
+    public class Clock : TimeService
+    {
+        public DateTime now;
+        protected override DateTime utcNow => now;
+    }
+
+    public static Clock UseClock(int secondsLater = 0)
+    {
+        var clock = new Clock { now = DateTime.UtcNow.AddSeconds(secondsLater) };
+        TimeService.instance = clock;
+        return clock;
+    }
+
+    public static Pool NewCorePool()
+    {
+        return new Pool(CoreComponentIds.TotalComponents, 0, new PoolMetaData("Core Pool", CoreComponentIds.componentNames, CoreComponentIds.componentTypes));
     }
 }

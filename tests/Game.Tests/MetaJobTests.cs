@@ -13,34 +13,12 @@ using Area730.Notifications;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
+using static GameStart;
 
 [Collection("Engine")]
 public class MetaJobTests
 {
-    // The game's clock held still, moved on by the tests.
-    class Clock : TimeService
-    {
-        public DateTime now = DateTime.UtcNow;
-        protected override DateTime utcNow => now;
-    }
-
-    static Clock UseClock()
-    {
-        var clock = new Clock();
-        TimeService.instance = clock;
-        return clock;
-    }
-
-    static void Click(Component component)
-    {
-        EventSystem.PointerClick(component.gameObject, new PointerEventData(null));
-        GameStart.Run(2);
-    }
-
-    static PlayerState PlayerState => Pools.meta.playerStateService.instance.GetPlayerState();
-
     [Fact]
     public void AMoveCostsALifeThatComesBackAfterTheRefillTime()
     {
@@ -116,7 +94,7 @@ public class MetaJobTests
         GameStart.Start(folder);
 
         Assert.Equal(250, Pools.meta.resources.dict[ResourceType.Currency]);
-        Assert.Equal(3, PlayerState.additionalMoves);
+        Assert.Equal(3, Player.additionalMoves);
         Assert.Equal(2, Pools.meta.lives.value);
         // Signed out, no id matches: the reset is refused and the game goes on.
         Assert.False(EngineLoop.quitRequested);
@@ -158,7 +136,7 @@ public class MetaJobTests
         GameStart.Start(folder);
 
         // Format 0's FinishBridgeNode (4) is format 1's FinishBridgeNode (3); UnlockExitNode (5) is dropped.
-        var mission = Assert.Single(PlayerState.GetSyncedPlayerState().crossWorldMissions);
+        var mission = Assert.Single(Player.GetSyncedPlayerState().crossWorldMissions);
         Assert.Equal("m1", mission.id);
         Assert.Equal(MissionType.FinishBridgeNode, mission.type);
     }
@@ -187,7 +165,7 @@ public class MetaJobTests
         var pauseMenu = UnityEngine.Object.FindObjectOfType<CoreGamePauseMenuController>();
         Click(pauseMenu.musicToggle);
         Assert.True(audioPlayer.musicSource.mute);
-        Assert.False(PlayerState.musicEnabled);
+        Assert.False(Player.musicEnabled);
 
         Click(pauseMenu.continueButton);
         Assert.Empty(Pools.meta.GetEntities(MetaMatcher.SoundEffect));

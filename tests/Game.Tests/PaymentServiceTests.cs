@@ -1,46 +1,25 @@
 /*
- * A purchase through PaymentService: the store on this machine answers unpaid, so the purchase
- * fails and never succeeds.
+ * Buying coins in the shop opened from the world map: the store here answers unpaid, so the
+ * purchase fails, the shop says so and no coins are added.
  */
-using System.Collections.Generic;
-using System.Linq;
-using Alsanor.PaymentService;
 using Xunit;
+using static GameStart;
+using Object = UnityEngine.Object;
 
+[Collection("Engine")]
 public class PaymentServiceTests
 {
-    class RecordingListener : IPaymentServiceListener
-    {
-        public readonly List<PurchaseState> purchaseStates = new List<PurchaseState>();
-        public PaymentServiceState serviceState;
-
-        public void OnPaymentServiceStateChanged(PaymentServiceState state)
-        {
-            serviceState = state;
-        }
-
-        public void OnPurchaseStateChanged(PurchaseState state, string productId = null, string message = null)
-        {
-            purchaseStates.Add(state);
-        }
-    }
-
     [Fact]
-    public void PurchaseIsRefused()
+    public void ACoinPurchaseInTheShopIsRefused()
     {
-        var listener = new RecordingListener();
-        var service = PaymentService.instance;
-        service.listener = listener;
-        service.Init(new ShopConfig
-        {
-            new ShopProduct { productId = new PlatformSpecificString { Android = "coins.140", iOS = "coins.140" }, amount = 140 }
-        });
+        StartOnWorldMap(NewSaveFolder());
+        var coins = Pools.meta.GetResource(ResourceType.Currency);
 
-        service.Purchase("coins.140");
-        service.listener = null;
+        Click(Object.FindObjectOfType<CurrencyShopButtonBehaviour>());
+        var shop = Object.FindObjectOfType<ShopController>();
+        Click(shop.transform.Find(ConfigService.GetConfig<ShopConfig>()[0].productId.ForCurrentPlatform));
 
-        Assert.Equal(PaymentServiceState.Connected, listener.serviceState);
-        Assert.Equal(PurchaseState.Failed, listener.purchaseStates.Last());
-        Assert.DoesNotContain(PurchaseState.Successful, listener.purchaseStates);
+        Assert.Equal(Localization.shopPurchaseFailedText, shop.statusText.text);
+        Assert.Equal(coins, Pools.meta.GetResource(ResourceType.Currency));
     }
 }

@@ -20,8 +20,7 @@ public class PlayTests
 
     static void WaitForInput()
     {
-        for (var i = 0; i < 3000 && (Pools.core == null || !Pools.core.hasState || Pools.core.state.value != State.WaitForInput || Pools.core.isAnimating); i++)
-            EngineLoop.RunFrame();
+        GameStart.RunUntil(() => Pools.core.hasState && Pools.core.state.value == State.WaitForInput && !Pools.core.isAnimating, 3000);
     }
 
     static void Swap(IntVector2 from, IntVector2 to)

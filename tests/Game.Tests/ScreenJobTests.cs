@@ -5,9 +5,9 @@
  */
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static GameStart;
 
 [Collection("Engine")]
 public class ScreenJobTests
@@ -15,12 +15,6 @@ public class ScreenJobTests
 	static T Open<T>() where T : UIScreen
 	{
 		return Pools.meta.GetEntities(MetaMatcher.UIScreen).Select(e => e.uIScreen.instance).OfType<T>().SingleOrDefault();
-	}
-
-	static void Click(Component button, int frames = 10)
-	{
-		EventSystem.PointerClick(button.gameObject, new PointerEventData(null));
-		GameStart.Run(frames);
 	}
 
 	// Drags a gem of the level's first possible move onto its neighbour, as the host's swipe does.
@@ -34,12 +28,6 @@ public class ScreenJobTests
 		EngineLoop.RunFrame();
 		EngineLoop.SetPointer(cam.WorldToScreenPoint(new Vector3(move.to.x, move.to.y)), false);
 		RunUntil(() => Pools.core.movesCount.made > 0);
-	}
-
-	static void RunUntil(System.Func<bool> done, int maxFrames = 2000)
-	{
-		for (var i = 0; i < maxFrames && !done(); i++)
-			EngineLoop.RunFrame();
 	}
 
 	static bool OnWorldMap()
@@ -110,12 +98,11 @@ public class ScreenJobTests
 		var popup = Open<GameResultPopupWonController>();
 		GameStart.Run(160);
 
-		var state = Pools.meta.playerStateService.instance.GetPlayerState();
 		Assert.True(OnWorldMap());
 		Assert.Equal(3, session.level.GetMastery(Pools.meta.gameSession.result.score));
 		Assert.Equal(3, popup.stars.Count(s => s.activeSelf));
-		Assert.Equal(3, state.levelNodeStates[session.levelNode.nodeId].mastery);
-		Assert.Equal(LevelNodeState.States.Won, state.levelNodeStates[session.levelNode.nodeId].current);
+		Assert.Equal(3, Player.levelNodeStates[session.levelNode.nodeId].mastery);
+		Assert.Equal(LevelNodeState.States.Won, Player.levelNodeStates[session.levelNode.nodeId].current);
 		foreach (var reward in session.rewards)
 		{
 			Assert.NotNull(popup.GetRewardPanel(reward.Key));
@@ -129,7 +116,7 @@ public class ScreenJobTests
 	public void TheLoadingScreenShowsAHintOnceTheSecondLevelIsWon()
 	{
 		GameStart.Start(GameStart.NewSaveFolder());
-		Pools.meta.playerStateService.instance.GetPlayerState().levelNodeStates["w1_2a"] = new LevelNodeState { current = LevelNodeState.States.Won };
+		Player.levelNodeStates["w1_2a"] = new LevelNodeState { current = LevelNodeState.States.Won };
 		EngineLoop.PressKey(KeyCode.Escape);
 		GameStart.Run(10);
 		Click(Open<CoreGamePauseMenuController>().quitButton);
@@ -218,7 +205,7 @@ public class ScreenJobTests
 		var save = GameStart.NewSaveFolder();
 		GameStart.StartOnWorldMap(save);
 		var unlockLevel = ConfigService.GetConfig<MetaGameConfig>().daily_wheel_unlock_level;
-		Pools.meta.playerStateService.instance.GetPlayerState().levelNodeStates[unlockLevel] = new LevelNodeState { current = LevelNodeState.States.Won };
+		Player.levelNodeStates[unlockLevel] = new LevelNodeState { current = LevelNodeState.States.Won };
 		Pools.meta.playerStateService.instance.SavePlayerState();
 		GameStart.Start(save);
 

@@ -16,7 +16,6 @@ public class StartTests
 
         var metaPool = Pools.meta;
         var firstWorld = ConfigService.GetConfig<WorldUnlocksConfig>().Keys.First();
-        Assert.True(metaPool.hasPlayerStateService);
         Assert.True(metaPool.playerStateService.instance.GetPlayerState().worldProgresses.ContainsKey(firstWorld));
         Assert.Equal(firstWorld, metaPool.currentWorldConfig.config.worldId);
     }

@@ -1,9 +1,10 @@
 /*
  * The world map's jobs as a player meets them on a game started on the map: a level node's popup
- * and the Play buttons, repairing a habitat, freeing a companion, building a bridge, the exit node's
- * flight to the next world and the world browser, and the map's tutorials. A player further on is
- * put there as the operator's UnlockUntilLevel command does (WorldsProgressHelper) and the game is
- * started again; node timers run on TimeService's clock, which a test moves on.
+ * and the Play buttons, repairing a habitat (which ends the mission asking for it), freeing a
+ * companion, building a bridge, the exit node's flight to the next world and the world browser,
+ * and the map's tutorials. A player further on is put there as the operator's UnlockUntilLevel
+ * command does (WorldsProgressHelper) and the game is started again; node timers run on
+ * TimeService's clock, which a test moves on.
  */
 using System;
 using System.Linq;
@@ -12,26 +13,12 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static GameStart;
 using Object = UnityEngine.Object;
 
 [Collection("Engine")]
 public class WorldMapTests
 {
-    // TimeService's clock as a player finds it who comes back later.
-    class LaterClock : TimeService
-    {
-        readonly TimeSpan _later;
-
-        public LaterClock(int seconds)
-        {
-            _later = TimeSpan.FromSeconds(seconds);
-        }
-
-        protected override DateTime utcNow => DateTime.UtcNow + _later;
-    }
-
-    static PlayerState Player => Pools.meta.playerStateService.instance.GetPlayerState();
-
     static T Screen<T>() where T : Object => Object.FindObjectOfType<T>();
 
     static WorldNodeButton Node(string nodeId) => Object.FindObjectsOfType<WorldNodeButton>().Single(b => b.nodeId == nodeId);
@@ -63,19 +50,13 @@ public class WorldMapTests
         GameStart.Run(10);
     }
 
-    static void Click(Component button, int frames = 10)
-    {
-        EventSystem.PointerClick(button.gameObject, new PointerEventData(null));
-        GameStart.Run(frames);
-    }
-
     // Pays a timer node's costs, lets its time pass and finishes it from its popup.
     static void PayAndFinish(string nodeId, int seconds)
     {
         Click(Popup(nodeId).confirmButton, 100);
         Assert.Null(Screen<SpendItemAnimationController>());
         Assert.Equal(TimerNodeState.States.TimerRunning, Pools.world.GetEntities(WorldMatcher.TimerNodeState).Single(e => e.GetWorldNode().nodeId == nodeId).timerNodeState.nodeState.current);
-        TimeService.instance = new LaterClock(seconds);
+        UseClock(seconds);
         GameStart.Run(10);
         Click(Popup(nodeId).finishButton, 150);
     }
@@ -108,9 +89,10 @@ public class WorldMapTests
     }
 
     [Fact]
-    public void RepairingAHabitatTakesItsCostsAndGivesItsBonusOnceTheTimerIsUp()
+    public void RepairingAHabitatTakesItsCostsAndGivesItsBonusAndEndsItsMissionOnceTheTimerIsUp()
     {
         OnMapAt("w1_3b");
+        Assert.Equal("mission.finishhabitatnode.h1.1", Pools.world.GetEntities(WorldMatcher.Mission).Single().mission.id);
         var upgrade = ConfigService.GetConfig<HabitatConfig>()["habitat1"].upgrades[1];
 
         Tap("h1");
@@ -118,12 +100,13 @@ public class WorldMapTests
         Assert.Equal(0, Player.resources[ResourceType.ItemH1]);
         Assert.Equal(TimerNodeState.States.TimerRunning, Player.habitatNodeStates["h1"].current);
 
-        TimeService.instance = new LaterClock(upgrade.duration);
+        UseClock(upgrade.duration);
         Click(Screen<HabitatPopupController>().closeButton);
         Click(Popup("h1").finishButton, 150);
         Assert.Equal(1, Player.habitatNodeStates["h1"].upgradeLevel);
         Assert.Equal(TimerNodeState.States.Unlocked, Player.habitatNodeStates["h1"].current);
         Assert.True(Player.unlimitedLivesEndTime > DateTime.UtcNow.AddSeconds(upgrade.bonusValue));
+        Assert.Equal("mission.finishhabitatnode.h1.1", Assert.Single(Player.finishedMissions));
     }
 
     [Fact]
