@@ -53,7 +53,16 @@ public abstract class ASliderContentPanel : MonoBehaviour
 
 	private CanvasGroup canvasGroup
 	{
-		get { return _canvasGroup ? _canvasGroup : _canvasGroup = GetComponent<CanvasGroup>() ?? gameObject.AddComponent<CanvasGroup>(); }
+		get
+		{
+			if (_canvasGroup == null)
+			{
+				_canvasGroup = GetComponent<CanvasGroup>();
+				if (_canvasGroup == null)
+					_canvasGroup = gameObject.AddComponent<CanvasGroup>();
+			}
+			return _canvasGroup;
+		}
 	}
 
 	/// <summary>

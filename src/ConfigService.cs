@@ -221,6 +221,6 @@ public static class ConfigService
     private static void RegisterConfig<T>(string configName) where T : IConfig
     {
         Type type = typeof(T);
-        _configNameMapping[configName] = type;
+        _configNameMapping.Add( configName,  type);
     }
 }

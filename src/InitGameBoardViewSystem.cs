@@ -25,7 +25,11 @@ public class InitGameBoardViewSystem : ISetPool, IInitializeSystem
         var backgroundTiles = CreateChild("GameboardBackgroundTiles", parent.transform);
         var views = CreateChild("GameboardViews", parent.transform);
         var mask = CreateChild("GameboardMask", Camera.main.transform);
-        var extras = GameObject.Find(ExtrasContainerName) ?? new GameObject(ExtrasContainerName);
+        var extras = GameObject.Find(ExtrasContainerName);
+        if (extras == null)
+        {
+            extras = new GameObject(ExtrasContainerName);
+        }
 
         _pool.SetGameboardView(parent, mask, views, backgroundTiles, extras);
     }

@@ -2,8 +2,8 @@
  * The game's side of in-app purchases. Init sets the store up with the products of the currency
  * shop config and wires its events; the service's state (connecting, connected, failed) and each
  * purchase's progress and outcome go to its listener, the open shop. A transaction is finished
- * only once its receipt is validated, and a finished purchase credits the product's coins. The
- * receipt validation server cannot be reached from here, so every transaction is refused.
+ * only once the receipt validation server has validated its receipt, and a finished purchase
+ * credits the product's coins.
  */
 using System.Linq;
 using Alsanor.InAppPurchase;
@@ -99,10 +99,8 @@ public class PaymentService
 
 	private Promise<bool> ValidateTransaction(Transaction transaction)
 	{
-		NLog.Log.Warn("The receipt for {0} cannot be validated here: the transaction is refused", transaction.productId);
-		SetPurchaseState(PurchaseState.InvalidTransaction, transaction.productId, "no receipt validation");
-		var validation = new Deferred<bool>();
-		validation.Fulfill(false);
+		var validation = ReceiptValidation.Validate(transaction);
+		validation.OnFulfilled += valid => SetPurchaseState(valid ? PurchaseState.ValidatedTransaction : PurchaseState.InvalidTransaction, transaction.productId);
 		return validation;
 	}
 

@@ -23,7 +23,14 @@ namespace UnityEngine
 
 		public static bool CanStreamedLevelBeLoaded(string levelName) { return SceneManagement.SceneManager.HasBuilder(levelName); }
 
-		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+		// The last URL handed to the device's browser or store app, which this machine lacks.
+		public static string openedURL { get; private set; }
+
+		public static void OpenURL(string url)
+		{
+			openedURL = url;
+			Debug.Log("Application.OpenURL: " + url);
+		}
 
 		public static void Quit()
 		{

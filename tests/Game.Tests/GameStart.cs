@@ -5,7 +5,9 @@
  * read the player state, hold the game's clock; and a new core pool for the board's rules.
  */
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using Entitas;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -26,8 +28,10 @@ static class GameStart
         Pools.meta = null;
         Pools.world = null;
         Pools.core = null;
-        // A new process: no shop of the last one listens to the store.
+        // A new process: no shop of the last one listens to the store, and ConfigService.Init
+        // registers the configs once in it.
         PaymentService.instance.listener = null;
+        ((IDictionary)typeof(ConfigService).GetField("_configNameMapping", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         SceneBuilders.Register(projectRoot);
         SceneManager.LoadScene(Scenes.GetSceneName(Scenes.Init));
         Run(frames);

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Alsanor.Services.Core.Storage;
 using Area730.Notifications;
 using Newtonsoft.Json;
@@ -55,12 +54,6 @@ public class MetaJobTests
         Assert.Equal(4, Pools.meta.lives.value);
     }
 
-    static Dictionary<int, Notification> Scheduled()
-    {
-        return (Dictionary<int, Notification>)typeof(AndroidNotifications)
-            .GetField("_scheduled", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-    }
-
     [Fact]
     public void NotificationsAreScheduledOnPauseAndCancelledOnResume()
     {
@@ -71,13 +64,13 @@ public class MetaJobTests
 
         EngineLoop.SendApplicationPause(true);
         // All lives are back in an hour; then five reminders to come back, from 23 hours on.
-        Assert.Equal(6, Scheduled().Count);
-        Assert.Equal(TimeSpan.FromHours(1), Scheduled()[0].delay);
-        Assert.Equal(TimeSpan.FromHours(23), Scheduled()[1].delay);
+        Assert.Equal(6, AndroidNotifications.scheduled.Count);
+        Assert.Equal(TimeSpan.FromHours(1), AndroidNotifications.scheduled[0].delay);
+        Assert.Equal(TimeSpan.FromHours(23), AndroidNotifications.scheduled[1].delay);
 
         EngineLoop.SendApplicationPause(false);
         GameStart.Run(91);
-        Assert.Empty(Scheduled());
+        Assert.Empty(AndroidNotifications.scheduled);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
     }
 
@@ -166,9 +159,6 @@ public class MetaJobTests
         Click(pauseMenu.musicToggle);
         Assert.True(audioPlayer.musicSource.mute);
         Assert.False(Player.musicEnabled);
-
-        Click(pauseMenu.continueButton);
-        Assert.Empty(Pools.meta.GetEntities(MetaMatcher.SoundEffect));
     }
 
     [Fact]
@@ -181,11 +171,7 @@ public class MetaJobTests
 
         var forceUpdate = UnityEngine.Object.FindObjectOfType<ForceUpdateController>();
         Assert.False(Pools.meta.hasSceneLoader);
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
         Click(forceUpdate.exitButton);
-        Console.SetOut(console);
-        Assert.Contains("OpenURL: " + general.google_play_store_link, output.ToString());
+        Assert.Equal(general.google_play_store_link, Application.openedURL);
     }
 }

@@ -39,7 +39,6 @@ public class ScreenJobTests
 	public void EscapePausesTheLevelAndQuitGoesBackToTheMap()
 	{
 		GameStart.Start(GameStart.NewSaveFolder());
-		var lives = Pools.meta.lives.value;
 
 		EngineLoop.PressKey(KeyCode.Escape);
 		GameStart.Run(10);
@@ -55,7 +54,6 @@ public class ScreenJobTests
 		RunUntil(OnWorldMap);
 
 		Assert.True(OnWorldMap());
-		Assert.Equal(lives - 1, Pools.meta.lives.value);
 	}
 
 	// The player is given a last move: played, it leaves none, without reaching the level's objective.

@@ -61,7 +61,7 @@ public class WorldMapTests
         Click(Popup(nodeId).finishButton, 150);
     }
 
-    // Plays a level node from the map and reaches its objective.
+    // Starts a level node's level from the map and ends it won by setting its outcome, without playing it.
     static void WinLevel(string nodeId)
     {
         Tap(nodeId);

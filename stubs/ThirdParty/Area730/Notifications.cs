@@ -49,6 +49,9 @@ namespace Area730.Notifications
 		// Pending notifications by id: scheduling an id again replaces the earlier one, as on Android.
 		static readonly Dictionary<int, Notification> _scheduled = new Dictionary<int, Notification>();
 
+		// What the device's schedule holds, as its notification settings would show it.
+		public static IReadOnlyDictionary<int, Notification> scheduled { get { return _scheduled; } }
+
 		public static void scheduleNotification(Notification notification)
 		{
 			_scheduled[notification.id] = notification;
