@@ -1,8 +1,9 @@
 /*
  * Leaves a finished level: once the core pool has its GameOver, and after the level's last
  * animations and AnimationDurations.delayToQuitCoreGame seconds in which the result is shown, goes
- * back to the world map the level was started from. Runs in the WaitForInput phase, where a
- * finished level stays, as no more input comes.
+ * back to the world map the level was started from; when MetaGameConfig.show_level_feedback_popup
+ * is set and the level has no feedback yet, first through the feedback popup, once it is closed.
+ * Runs in the WaitForInput phase, where a finished level stays, as no more input comes.
  */
 using Entitas;
 using UnityEngine;
@@ -41,7 +42,11 @@ public class QuitCoreGameSystem : ISetPool, IExecuteSystem
         {
             _quitting = true;
             ErrorAnalytics.AddBreadcrumb("Quit core game to world " + _worldId);
-            Pools.meta.sceneLoader.instance.GoToWorldMap();
+            var levelId = Pools.meta.playerStateService.instance.GetPlayerState().lastPlayedLevelId;
+            if (ConfigService.GetConfig<MetaGameConfig>().show_level_feedback_popup && !FeedbackPopupController.ReadPlayerPrefs().Contains(levelId))
+                UIScreenLoader.Load("Generated/UIScreens/Feedback").onClose += Pools.meta.sceneLoader.instance.GoToWorldMap;
+            else
+                Pools.meta.sceneLoader.instance.GoToWorldMap();
         }
     }
 }

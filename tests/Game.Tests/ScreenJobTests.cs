@@ -128,14 +128,13 @@ public class ScreenJobTests
 		Assert.True(hint.gameObject.activeSelf);
 	}
 
-	// No class of the game opens the options or the feedback popup: the tests load them as their
-	// missing openers would.
 	[Fact]
 	public void OptionsSwitchSoundOffForGoodAndShowTheCredits()
 	{
 		var save = GameStart.NewSaveFolder();
-		GameStart.Start(save);
-		var options = UIScreenLoader.Load<OptionsMenuController>("Generated/UIScreens/Options");
+		GameStart.StartOnWorldMap(save);
+		Click(Open<WorldMapHUDButtonsController>().GetComponentInChildren<OptionsButtonBehaviour>());
+		var options = Open<OptionsMenuController>();
 		Click(options.soundToggle);
 		Click(options.CreditsButton);
 		Click(Open<CreditsController>().Close);
@@ -144,18 +143,23 @@ public class ScreenJobTests
 		Assert.Null(Open<OptionsMenuController>());
 
 		GameStart.Start(save);
-		options = UIScreenLoader.Load<OptionsMenuController>("Generated/UIScreens/Options");
+		Click(Open<WorldMapHUDButtonsController>().GetComponentInChildren<OptionsButtonBehaviour>());
+		options = Open<OptionsMenuController>();
 		Assert.False(Pools.meta.audioSettings.soundEffectsEnabled);
 		Assert.True(Pools.meta.audioSettings.musicEnabled);
 		Assert.False(options.soundToggle.isOn);
 		Assert.True(options.musicToggle.isOn);
 	}
 
+	// The shipped meta_game.json has the feedback popup switched off; the test switches it on.
 	[Fact]
-	public void FeedbackIsTrackedAndItsLevelRemembered()
+	public void AFinishedLevelAsksForFeedbackWhichIsTrackedAndRemembered()
 	{
 		GameStart.Start(GameStart.NewSaveFolder());
-		var feedback = UIScreenLoader.Load<FeedbackPopupController>("Generated/UIScreens/Feedback");
+		ConfigService.GetConfig<MetaGameConfig>().show_level_feedback_popup = true;
+		Pools.core.ReplaceGameOver(Outcome.Won);
+		RunUntil(() => Open<FeedbackPopupController>() != null);
+		var feedback = Open<FeedbackPopupController>();
 		feedback.difficultySlider.value = 0.8f;
 		feedback.remarks.text = "too many bushes";
 		Click(feedback.emotionsGroup.transform.Find("Fun"));
@@ -168,6 +172,8 @@ public class ScreenJobTests
 		Assert.Equal("too many bushes", call["fb"]);
 		Assert.Equal(new[] { "w1_1a" }, FeedbackPopupController.ReadPlayerPrefs());
 		Assert.Null(Open<FeedbackPopupController>());
+		RunUntil(OnWorldMap);
+		Assert.True(OnWorldMap());
 	}
 
 	static string Amount(UIScreen screen, ResourceType type)
