@@ -115,6 +115,14 @@ static class Program
 			Console.WriteLine("no active object named " + name);
 			return;
 		}
+		// As Unity's raycast: a UI object whose graphics are all off, or under a CanvasGroup that
+		// blocks no raycasts, is not hit.
+		if (target.GetComponent<Graphic>() != null && !target.GetComponentsInChildren<Graphic>().Any(g => g.enabled)
+			|| target.GetComponentsInParent<CanvasGroup>().Any(g => g.enabled && !g.blocksRaycasts))
+		{
+			Console.WriteLine("tap " + name + ": nothing was hit");
+			return;
+		}
 
 		var pointer = new PointerEventData(null);
 		var handled = Send(() => EventSystem.PointerDown(target, pointer));

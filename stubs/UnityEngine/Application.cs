@@ -1,12 +1,13 @@
 // Stand-in for Unity's UnityEngine.Application, Screen, SleepTimeout, LayerMask, Social and the
-// enums they use. This is a desktop player without network: data paths come from EngineLoop.Setup.
+// enums they use. This is a desktop player whose network reaches only the stand-in servers in
+// process (see WWW): data paths come from EngineLoop.Setup.
 using System.IO;
 
 namespace UnityEngine
 {
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-	public enum NetworkReachability { NotReachable }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
 	public enum SystemLanguage { English = 10, French = 14, German = 15, Italian = 21, Spanish = 34 }
 
@@ -18,7 +19,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static string bundleIdentifier { get; } = "";
 
 		public static bool CanStreamedLevelBeLoaded(string levelName) { return SceneManagement.SceneManager.HasBuilder(levelName); }

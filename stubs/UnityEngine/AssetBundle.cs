@@ -4,8 +4,8 @@
 // Instantiate clones). A line "path: TypeA, TypeB" gives a prefab asset's root those components, as
 // a prefab's "." line does, and the indented lines after it are further lines of that prefab (see
 // Resources); for a ScriptableObject asset, "path: Type" and indented lines holding a JSON object
-// give it that type and those field values. WWW reads file:// URLs; any other URL fails with "no
-// network".
+// give it that type and those field values. WWW reads file:// URLs and hands the time server's ping
+// to its stand-in (stubs/TimeServer); any other URL fails with "no network".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -114,6 +114,8 @@ namespace UnityEngine
 				else
 					error = "Couldn't open file " + _path;
 			}
+			else if (url == TimeServer.Server.PingUrl)
+				responseHeaders = TimeServer.Server.Ping();
 			else
 				error = "no network";
 		}

@@ -197,10 +197,11 @@ public class ScreenJobTests
 		Assert.Null(Open<InventoryController>());
 	}
 
-	// Offline (the stand-in network is unreachable, so ServerTimeService never gets the server's
-	// time) the daily wheel's button shows once its level is won, but stays disabled.
+	// Once its level is won, the daily wheel's button opens the wheel with the time server's time;
+	// the first visit's bubble is dismissed, the spin grants the introduction reward and sets the
+	// next spin a day ahead, so a second spin is refused.
 	[Fact]
-	public void TheDailyWheelStaysShutWithoutTheServerTime()
+	public void TheDailyWheelSpinsOnceADay()
 	{
 		var save = GameStart.NewSaveFolder();
 		GameStart.StartOnWorldMap(save);
@@ -209,12 +210,17 @@ public class ScreenJobTests
 		Pools.meta.playerStateService.instance.SavePlayerState();
 		GameStart.Start(save);
 
-		var button = Open<WorldMapHUDButtonsController>().GetComponentInChildren<DailyWheelButtonBehaviour>();
-		Assert.False(Pools.meta.hasServerTime);
-		Assert.True(button.icon.enabled);
-		Assert.False(button.GetComponent<Button>().interactable);
-		Assert.True(button.noConnectionImage.gameObject.activeSelf);
-		Click(button);
-		Assert.Null(Open<DailyWheelController>());
+		Click(Open<WorldMapHUDButtonsController>().GetComponentInChildren<DailyWheelButtonBehaviour>(), 30);
+		var wheel = Open<DailyWheelController>();
+		Click(wheel.GetComponentInChildren<DailyWheelSpeechbubble>()._speechbubble, 30);
+		var spin = wheel.GetComponentInChildren<DailyWheelSpinButton>();
+		Click(spin);
+		RunUntil(() => Open<GrantBonusScreenController>() != null);
+		Assert.Equal(BonusType.ExtraMoves.GetNameText(), Open<GrantBonusScreenController>().bonusNameLabel.text);
+		var local = Player.GetLocalPlayerState();
+		Assert.Equal(local.lastDailySpinAt.AddDays(1), local.nextDailySpinAt);
+		GameStart.Run(100);
+		Click(spin, 300);
+		Assert.Equal(1, local.dailySpinAmountTotal);
 	}
 }
