@@ -6,7 +6,8 @@
  *     tap NAME                click the active object of that name (the one made last): a UI
  *                             object through the EventSystem, else a world object by pressing the
  *                             pointer on its screen position (the world map's input screen gets
- *                             the pointer events)
+ *                             the pointer events); as Unity's raycast, a UI object with its
+ *                             graphics off or under a CanvasGroup blocking no raycasts is not hit
  *     swipe X1 Y1 X2 Y2       drag on the level's board from cell (X1,Y1) towards (X2,Y2)
  *     key NAME                press a key (a KeyCode name, e.g. Escape)
  *     screen                  print the open UI screens with their texts and buttons
