@@ -161,7 +161,7 @@ public class GameSessionSystem : ISetPool, IInitializeSystem, IClearReactiveSyst
                     {                 
                         var habitatNodeState = playerState.habitatNodeStates[nodeId];             
                         habitatNodeEntity.ReplacePreviousHabitatNodeState(new HabitatNodeState(habitatNodeEntity.habitatNodeState.nodeState));            
-                        habitatNodeEntity.ReplaceTimerNodeState(habitatNodeState);
+                        habitatNodeEntity.ReplaceHabitatNodeState(habitatNodeState);
                     }
                     break;
             }

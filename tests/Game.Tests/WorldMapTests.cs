@@ -158,6 +158,15 @@ public class WorldMapTests
     }
 
     [Fact]
+    public void WinningTheLevelBeforeAHabitatUnlocksIt()
+    {
+        OnMapAt("w1_2a");
+
+        WinLevel("w1_3a");
+        Assert.Equal(TimerNodeState.States.Unlocked, Player.habitatNodeStates["h1"].current);
+    }
+
+    [Fact]
     public void TheFirstHabitatItemWonIsExplainedAndItsHabitatShownWhenItUnlocks()
     {
         OnMapAt("w1_3a");
