@@ -7,9 +7,12 @@
  *                             object through the EventSystem, else a world object by pressing the
  *                             pointer on its screen position (the world map's input screen gets
  *                             the pointer events)
- *     swipe X1 Y1 X2 Y2       drag on the level's board from cell (X1,Y1) towards (X2,Y2)
+ *     swipe X1 Y1 X2 Y2       drag on the level's board from cell (X1,Y1) towards (X2,Y2); on
+ *                             the world map, drag the map from screen pixel (X1,Y1) to (X2,Y2)
+ *     scroll D                a mouse wheel scroll of D to the world map's input (D > 0 zooms in)
  *     key NAME                press a key (a KeyCode name, e.g. Escape)
- *     screen                  print the open UI screens with their texts and buttons
+ *     screen                  print the open UI screens with their texts and buttons (on the
+ *                             world map also the map camera's position and zoom)
  *     quit                    close the game
  * Text after a # is a comment.
  * The game's log goes to standard output. At the end of the input the game is closed as an app
@@ -58,7 +61,7 @@ static class Program
 			}
 			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
 			{
-				Console.WriteLine("? " + line + " (commands: run N, tap NAME, swipe X1 Y1 X2 Y2, key NAME, screen, quit)");
+				Console.WriteLine("? " + line + " (commands: run N, tap NAME, swipe X1 Y1 X2 Y2, scroll D, key NAME, screen, quit)");
 			}
 		}
 
@@ -94,6 +97,9 @@ static class Program
 				break;
 			case "swipe":
 				Swipe(new Vector3(float.Parse(words[1]), float.Parse(words[2])), new Vector3(float.Parse(words[3]), float.Parse(words[4])));
+				break;
+			case "scroll":
+				Scroll(float.Parse(words[1]));
 				break;
 			case "key":
 				EngineLoop.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
@@ -170,7 +176,7 @@ static class Program
 		var input = UnityEngine.Object.FindObjectOfType<CoreGameInputController>();
 		if (input == null)
 		{
-			Console.WriteLine("no level is being played");
+			SwipeMap(from, to);
 			return;
 		}
 		EngineLoop.SetPointer(input.cam.WorldToScreenPoint(from), true);
@@ -178,6 +184,41 @@ static class Program
 		EngineLoop.SetPointer(input.cam.WorldToScreenPoint(to), true);
 		EngineLoop.RunFrame();
 		EngineLoop.SetPointer(input.cam.WorldToScreenPoint(to), false);
+		Run(FramesPerCommand);
+	}
+
+	// The map's input: pressed and drag begun at a screen pixel, the pointer held at the other
+	// while the camera follows, then released and the drag ended there.
+	static void SwipeMap(Vector3 from, Vector3 to)
+	{
+		var mapInput = UnityEngine.Object.FindObjectOfType<WorldMapInputController>();
+		if (mapInput == null)
+		{
+			Console.WriteLine("no level is being played and no map shown");
+			return;
+		}
+		var pointer = new PointerEventData(null) { position = from };
+		EngineLoop.SetPointer(from, true);
+		EngineLoop.RunFrame();
+		Send(() => EventSystem.PointerDown(mapInput.gameObject, pointer));
+		Send(() => EventSystem.BeginDrag(mapInput.gameObject, pointer));
+		EngineLoop.SetPointer(to, true);
+		Run(FramesPerCommand);
+		pointer.position = to;
+		EngineLoop.SetPointer(to, false);
+		EngineLoop.RunFrame();
+		Send(() => EventSystem.PointerUp(mapInput.gameObject, pointer));
+		Send(() => EventSystem.EndDrag(mapInput.gameObject, pointer));
+		Run(FramesPerCommand);
+	}
+
+	// A wheel scroll at the middle of the screen, to the map's input.
+	static void Scroll(float delta)
+	{
+		var mapInput = UnityEngine.Object.FindObjectOfType<WorldMapInputController>();
+		var pointer = new PointerEventData(null) { position = new Vector2(Screen.width / 2, Screen.height / 2), scrollDelta = new Vector2(0, delta) };
+		if (mapInput == null || !Send(() => EventSystem.Scroll(mapInput.gameObject, pointer)))
+			Console.WriteLine("no map shown");
 		Run(FramesPerCommand);
 	}
 
@@ -196,6 +237,9 @@ static class Program
 			if (buttons.Length > 0) Console.WriteLine("  buttons: " + string.Join(", ", buttons));
 		}
 		PrintBoard();
+		var map = UnityEngine.Object.FindObjectOfType<WorldMapCameraController>();
+		if (map != null && UnityEngine.Object.FindObjectOfType<WorldMapInputController>() != null)
+			Console.WriteLine("[map camera] x " + map.x.ToString("0.000") + ", y " + map.y.ToString("0.000") + ", zoom " + map.zoom.ToString("0.000") + " (each 0 to 1 within the camera's bounds)");
 	}
 
 	// The board of the level being played, top row first: each cell's pieces as their level symbol

@@ -83,8 +83,10 @@ public static class SceneBuilders
 		Wire(controller, "_sceneRootObject", root);
 		root.AddComponent<WorldMapStateController>();
 
-		// The camera rig looks down on the map at 45 degrees; the nodes stand on the ground in its range.
+		// The camera rig looks down on the map at 45 degrees; the nodes stand on the ground in its range,
+		// which zoomed out keeps 5 units from its sides (the default 20 is the whole width of the range).
 		var cameraController = Child(root.transform, "WorldMapCameraController").AddComponent<WorldMapCameraController>();
+		cameraController.maxZoomPadding = 5f;
 		cameraController.gameObject.tag = "CameraController";
 		cameraController.transform.localEulerAngles = new Vector3(45f, 0f, 0f);
 		cameraController.camera = Child(cameraController.transform, "WorldMapCamera").AddComponent<Camera>();
