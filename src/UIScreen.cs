@@ -2,8 +2,8 @@
  * Base of every UI screen controller. A screen is a prefab under Resources/Generated/UIScreens that
  * UIScreenLoader puts under the UI root and records in the meta pool; it calls Init once the screen
  * is loaded. Subclasses say whether they are popups, open or opening, or dropped when the scene
- * switches. CloseScreen drops the screen's meta entity (CloseUIScreenSystem then destroys its
- * GameObject) and calls onClose. The back button goes to the top-most screen that listens on
+ * switches. CloseScreen destroys the screen's GameObject (CloseUIScreenSystem then drops its meta
+ * entity) and calls onClose. The back button goes to the top-most screen that listens on
  * onAndroidBackButton, whose handler asks IsBackButtonReciever. The constants are the paths of the
  * screens that subclasses open or look up by name.
  */
@@ -52,11 +52,10 @@ public class UIScreen : MonoBehaviour
 			return;
 		_closed = true;
 
-		var entity = UIScreenLoader.FindEntity(this);
-		if (entity != null)
-			Pools.meta.DestroyEntity(entity);
-		else
-			Destroy(gameObject);
+		// As in Unity the GameObject goes at the end of the frame, so the screen still counts as open
+		// for the rest of this frame (a back button press that closed it opens nothing else);
+		// CloseUIScreenSystem then drops its meta entity.
+		Destroy(gameObject);
 
 		onClose();
 	}

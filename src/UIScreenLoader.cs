@@ -91,14 +91,4 @@ public static class UIScreenLoader
 		}
 		return null;
 	}
-
-	internal static Entity FindEntity(UIScreen screen)
-	{
-		foreach (var entity in Pools.meta.GetEntities(MetaMatcher.UIScreen))
-		{
-			if (ReferenceEquals(entity.uIScreen.instance, screen))
-				return entity;
-		}
-		return null;
-	}
 }

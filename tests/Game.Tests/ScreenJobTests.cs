@@ -43,6 +43,11 @@ public class ScreenJobTests
 
 		EngineLoop.PressKey(KeyCode.Escape);
 		GameStart.Run(10);
+		EngineLoop.PressKey(KeyCode.Escape);
+		GameStart.Run(10);
+		Assert.Null(Open<CoreGamePauseMenuController>());
+		EngineLoop.PressKey(KeyCode.Escape);
+		GameStart.Run(10);
 		Click(Open<CoreGamePauseMenuController>().continueButton);
 		Assert.Null(Open<CoreGamePauseMenuController>());
 		PlayAMove();
