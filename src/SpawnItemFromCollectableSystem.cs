@@ -53,7 +53,7 @@ public class SpawnItemFromCollectableSystem : ISetPool, IInitializeSystem
             {
                 var spawnList = new ResourceType[collected];
 
-                var resItem = _rewards.Select(r => r.Key).SingleOrDefault(r => r.IsItemResource());
+                var resItem = _rewards.Select(r => r.Key).FirstOrDefault(r => r.IsItemResource());
                 bool collectResourceItem = resItem != ResourceType.Undefined;
                 int index = 0;
 
