@@ -52,7 +52,8 @@ public static class SceneBuilders
 
 	// CoreGameController hides the scene's root in its Awake and builds the level when the root is
 	// shown again; the objects it then needs (the cameras) come before it, so they have woken up,
-	// and the companion panel, set up once the level is built, after it.
+	// and the companion panel, set up once the level is built, and the position highlight, which
+	// watches the level's pool, after it.
 	static void BuildCoreGameScene()
 	{
 		var root = new GameObject("CoreGame");
@@ -73,6 +74,8 @@ public static class SceneBuilders
 		var companionPanel = Child(root.transform, "CompanionPanel").AddComponent<CompanionPanelController>();
 		Wire(companionPanel, "companionSlots", Enumerable.Range(0, 8).Select(i => Child(companionPanel.transform, "Slot" + i).transform).ToArray());
 		Wire(controller, "_companionPanelController", companionPanel);
+		var positionHighlight = Child(root.transform, "PositionHighlightController").AddComponent<PositionHighlightController>();
+		positionHighlight._positionHighlightMaskPrefab = Resources.Load<GameObject>("CoreGame/PositionHighlightMask");
 	}
 
 	static void BuildWorldScene(string worldId)

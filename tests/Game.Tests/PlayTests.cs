@@ -2,7 +2,7 @@
  * Playing the first level's board through the game's own input (the core pool's Input, as a replay
  * gives it): a swap that makes a match clears the matched gems, the board refills and the move is
  * counted, move after move, and the moves score; a swap that makes no match is swapped back and
- * costs no move.
+ * costs no move. A companion's first attack waits at its target until the player taps the mask.
  */
 using System.Linq;
 using Entitas;
@@ -83,5 +83,32 @@ public class PlayTests
         Assert.Same(gemTo, GemAt(to));
         Assert.Equal(new Vector3(from.x, from.y), gemFrom.pieceViewController.viewController.gameObject.transform.position);
         Assert.Equal(0, Pools.core.movesCount.made);
+    }
+
+    // Level 2 (from the map's Play button) is played until its companion attacks: the attack is
+    // explained, stopped at its target under the highlight mask, and goes on once the mask is tapped.
+    [Fact]
+    public void TheFirstCompanionAttackGoesOnOnceTheMaskIsTapped()
+    {
+        GameStart.StartOnWorldMap(GameStart.NewSaveFolder());
+        GameStart.Click(Object.FindObjectOfType<PlayButtonBehaviour>(), 60);
+        GameRandom.meta = new Rand(1); // the level's seed, for a board whose companion attacks at the third move
+        GameStart.Click(Object.FindObjectOfType<LevelInfoPopupController>().playButton, 60);
+        WaitForInput();
+        while (!Pools.core.hasScreenPositionHighlight && Pools.core.movesCount.made < 10)
+        {
+            var mandatory = Pools.core.GetEntities(CoreMatcher.MandatoryMove).SingleOrDefault()?.mandatoryMove.move;
+            var move = Pools.core.possibleMoves.moves[0];
+            Pools.core.SetInput(mandatory != null ? mandatory.from : move.from, mandatory != null ? mandatory.to : move.to);
+            EngineLoop.RunFrame();
+            GameStart.RunUntil(() => Pools.core.hasScreenPositionHighlight || Pools.core.state.value == State.WaitForInput && !Pools.core.isAnimating);
+        }
+        GameStart.Run(200);
+        Assert.Equal(State.CompanionAttack, Pools.core.state.value);
+
+        GameStart.Click(Object.FindObjectOfType<HighlightMask>().GetComponent<UnityEngine.UI.Button>());
+        WaitForInput();
+        Assert.False(Pools.core.hasScreenPositionHighlight);
+        Assert.True(Pools.meta.playerStateService.instance.GetPlayerState().companionAttackExplained.Values.Single());
     }
 }

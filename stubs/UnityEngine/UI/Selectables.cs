@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.UI.Selectable, Button, Toggle, ToggleGroup, Slider and InputField.
-// A click sent by the host (EventSystem.PointerClick) presses a Button, invoking onClick, and flips a
-// Toggle, when the control is active and interactable (its own flag and every parent CanvasGroup's).
+// A click sent by the host (EventSystem.PointerClick) presses a Button, making the calls a prefab wires
+// to it (m_OnClick) and invoking onClick, and flips a Toggle, when the control is active and
+// interactable (its own flag and every parent CanvasGroup's).
 // A toggle that is on in a group stays on when clicked, and turning one on turns the group's others
 // off. A slider's value is clamped to its default range, 0 to 1.
 using System.Collections.Generic;
@@ -34,10 +35,19 @@ namespace UnityEngine.UI
 
 		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
+		// The calls the editor wires to onClick, as a prefab gives them ("m_OnClick": method names):
+		// each goes to the behaviours on the button's object that have the method, before the
+		// listeners added by code.
+		[Newtonsoft.Json.JsonProperty("m_OnClick")] string[] _persistentCalls;
+
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
-			if (IsActive() && IsInteractable())
-				onClick.Invoke();
+			if (!IsActive() || !IsInteractable())
+				return;
+			foreach (var method in _persistentCalls ?? new string[0])
+				foreach (var behaviour in GetComponents<MonoBehaviour>())
+					behaviour.GetType().GetMethod(method, System.Type.EmptyTypes)?.Invoke(behaviour, null);
+			onClick.Invoke();
 		}
 	}
 
