@@ -33,9 +33,10 @@ static class GameStart
         Run(frames);
     }
 
-    // Brings a new player to the world map as the game does once the first level is won: a first
-    // start goes into that level, the level ends won, the app goes to the background (the game
-    // saves) and is started again.
+    // A shortcut for the map tests' setup: brings a new player to the world map as the game does
+    // once the first level is won. A first start goes into that level, which is ended won at once
+    // (its GameOver set, nothing played), the app goes to the background (the game saves) and is
+    // started again.
     public static void StartOnWorldMap(string saveFolder)
     {
         Start(saveFolder, 60);

@@ -87,26 +87,31 @@ public class ScreenJobTests
 		Assert.Equal(0, Pools.meta.GetResource(ResourceType.Currency));
 	}
 
-	// The pause menu's win button is the only way to win a level without playing it, and the menu
-	// offers it only in cheat mode, which no player path switches on (SetCheatModeSystem is never
-	// built). The moves left go to the last hurrah, whose score earns all three stars.
+	// The first level is won by play: each move clears frost, its objective, where one can. The moves
+	// left go to the last hurrah, and the popup shows the stars its score earns.
 	[Fact]
 	public void AWonLevelShowsItsStarsAndRewardsOnTheMap()
 	{
 		GameStart.Start(GameStart.NewSaveFolder());
 		var session = Pools.meta.gameSession;
-		Pools.meta.isCheatMode = true;
-		EngineLoop.PressKey(KeyCode.Escape);
-		GameStart.Run(10);
-		Click(Open<CoreGamePauseMenuController>().winButton, 1);
+		System.Func<bool> waitsForInput = () => Pools.core.hasGameOver || Pools.core.state.value == State.WaitForInput && !Pools.core.isAnimating;
+		for (RunUntil(waitsForInput); !Pools.core.hasGameOver; RunUntil(waitsForInput))
+		{
+			var frost = Pools.core.GetEntities(CoreMatcher.Collectable).Where(e => e.collectable.type == CollectableType.Frost).Select(e => e.gridPosition.position).ToList();
+			var moves = Pools.core.possibleMoves.moves;
+			var move = moves.FirstOrDefault(m => m.matchedEntities.Any(e => frost.Contains(e.gridPosition.position))) ?? moves[0];
+			Pools.core.SetInput(move.from, move.to);
+			GameStart.Run(1);
+		}
+		Assert.Equal(Outcome.Won, Pools.core.gameOver.outcome);
 		RunUntil(() => Open<GameResultPopupWonController>() != null);
 		var popup = Open<GameResultPopupWonController>();
 		GameStart.Run(160);
 
+		var mastery = session.level.GetMastery(Pools.meta.gameSession.result.score);
 		Assert.True(OnWorldMap());
-		Assert.Equal(3, session.level.GetMastery(Pools.meta.gameSession.result.score));
-		Assert.Equal(3, popup.stars.Count(s => s.activeSelf));
-		Assert.Equal(3, Player.levelNodeStates[session.levelNode.nodeId].mastery);
+		Assert.Equal(mastery, popup.stars.Count(s => s.activeSelf));
+		Assert.Equal(mastery, Player.levelNodeStates[session.levelNode.nodeId].mastery);
 		Assert.Equal(LevelNodeState.States.Won, Player.levelNodeStates[session.levelNode.nodeId].current);
 		foreach (var reward in session.rewards)
 		{
