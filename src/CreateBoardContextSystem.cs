@@ -20,11 +20,14 @@ public class CreateBoardContextSystem : ISetPool, IMultiReactiveSystem, IClearRe
         var allGems = _core.GetGroup(CoreMatcher.Gem);
         var allColorBlobs = _core.GetGroup(CoreMatcher.ColorBlob);
         var allSuperGems = _core.GetGroup(CoreMatcher.SuperGem);
+        // pieces without a colour that can be swapped (bring-downs, movable blockers) are part of possible moves too
+        var allSwappables = _core.GetGroup(CoreMatcher.Swappable);
 
         _groupsWithBoardContext = new List<Group>();
         _groupsWithBoardContext.Add(allGems);
         _groupsWithBoardContext.Add(allColorBlobs);
         _groupsWithBoardContext.Add(allSuperGems);
+        _groupsWithBoardContext.Add(allSwappables);
 
         foreach (var contextGroup in _groupsWithBoardContext)
         {

@@ -2,7 +2,8 @@
  * Playing the first level's board through the game's own input (the core pool's Input, as a replay
  * gives it): a swap that makes a match clears the matched gems, the board refills and the move is
  * counted, move after move, and the moves score; a swap that makes no match is swapped back and
- * costs no move. A companion's first attack waits at its target until the player taps the mask.
+ * costs no move. A companion's first attack waits at its target until the player taps the mask, and
+ * on level 3 the possible moves kept move by move hold the swaps with a bring-down piece.
  */
 using System.Linq;
 using Entitas;
@@ -110,5 +111,29 @@ public class PlayTests
         WaitForInput();
         Assert.False(Pools.core.hasScreenPositionHighlight);
         Assert.True(Pools.meta.playerStateService.instance.GetPlayerState().companionAttackExplained.Values.Single());
+    }
+
+    // Level 3 is played until, after a move, the board's finder offers a swap of a gem with a
+    // bring-down piece that lines up three: the possible moves the game keeps hold it too.
+    [Fact]
+    public void OnLevel3TheKeptPossibleMovesHoldASwapWithABringDown()
+    {
+        var save = GameStart.NewSaveFolder();
+        GameStart.StartOnWorldMap(save);
+        new WorldsProgressHelper(Pools.meta, ConfigService.GetConfig<WorldUnlocksConfig>(), GameStart.Player).UnlockLevel("w1_3a");
+        Pools.meta.playerStateService.instance.SavePlayerState();
+        GameStart.Start(save, 60);
+        GameStart.Click(Object.FindObjectOfType<PlayButtonBehaviour>(), 60);
+        GameRandom.meta = new Rand(1); // the level's seed, so the board repeats
+        GameStart.Click(Object.FindObjectOfType<LevelInfoPopupController>().playButton, 60);
+        WaitForInput();
+        PossibleMove found = null;
+        while (Pools.core.movesCount.made == 0 || (found = PossibleMoveFinder.FindPossibleMoves(Pools.core).FirstOrDefault(m => m.otherSwappedEntity.isBringDown || m.swappedEntity.isBringDown)) == null)
+        {
+            var move = Pools.core.possibleMoves.moves[0];
+            Swap(move.from, move.to);
+        }
+
+        Assert.Contains(Pools.core.possibleMoves.moves, m => new[] { m.swappedEntity, m.otherSwappedEntity }.All(new[] { found.swappedEntity, found.otherSwappedEntity }.Contains));
     }
 }
