@@ -128,12 +128,13 @@ public class PlayTests
         GameStart.Click(Object.FindObjectOfType<LevelInfoPopupController>().playButton, 60);
         WaitForInput();
         PossibleMove found = null;
-        while (Pools.core.movesCount.made == 0 || (found = PossibleMoveFinder.FindPossibleMoves(Pools.core).FirstOrDefault(m => m.otherSwappedEntity.isBringDown || m.swappedEntity.isBringDown)) == null)
+        while (Pools.core.movesCount.made < 20 && (Pools.core.movesCount.made == 0 || (found = PossibleMoveFinder.FindPossibleMoves(Pools.core).FirstOrDefault(m => m.otherSwappedEntity.isBringDown || m.swappedEntity.isBringDown)) == null))
         {
             var move = Pools.core.possibleMoves.moves[0];
             Swap(move.from, move.to);
         }
 
+        Assert.NotNull(found);
         Assert.Contains(Pools.core.possibleMoves.moves, m => new[] { m.swappedEntity, m.otherSwappedEntity }.All(new[] { found.swappedEntity, found.otherSwappedEntity }.Contains));
     }
 }

@@ -93,13 +93,15 @@ public class ScreenJobTests
 		GameStart.Start(GameStart.NewSaveFolder());
 		var session = Pools.meta.gameSession;
 		System.Func<bool> waitsForInput = () => Pools.core.hasGameOver || Pools.core.state.value == State.WaitForInput && !Pools.core.isAnimating;
-		for (RunUntil(waitsForInput); !Pools.core.hasGameOver; RunUntil(waitsForInput))
+		RunUntil(waitsForInput);
+		for (var turn = 0; !Pools.core.hasGameOver && turn < 100; turn++)
 		{
 			var frost = Pools.core.GetEntities(CoreMatcher.Collectable).Where(e => e.collectable.type == CollectableType.Frost).Select(e => e.gridPosition.position).ToList();
 			var moves = Pools.core.possibleMoves.moves;
 			var move = moves.FirstOrDefault(m => m.matchedEntities.Any(e => frost.Contains(e.gridPosition.position))) ?? moves[0];
 			Pools.core.SetInput(move.from, move.to);
 			GameStart.Run(1);
+			RunUntil(waitsForInput);
 		}
 		Assert.Equal(Outcome.Won, Pools.core.gameOver.outcome);
 		RunUntil(() => Open<GameResultPopupWonController>() != null);
