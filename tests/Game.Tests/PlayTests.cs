@@ -128,7 +128,7 @@ public class PlayTests
         GameStart.Click(Object.FindObjectOfType<LevelInfoPopupController>().playButton, 60);
         WaitForInput();
         PossibleMove found = null;
-        while (Pools.core.movesCount.made < 20 && (Pools.core.movesCount.made == 0 || (found = PossibleMoveFinder.FindPossibleMoves(Pools.core).FirstOrDefault(m => m.otherSwappedEntity.isBringDown || m.swappedEntity.isBringDown)) == null))
+        for (var turn = 0; turn < 40 && (Pools.core.movesCount.made == 0 || (found = PossibleMoveFinder.FindPossibleMoves(Pools.core).FirstOrDefault(m => m.otherSwappedEntity.isBringDown || m.swappedEntity.isBringDown)) == null); turn++)
         {
             var move = Pools.core.possibleMoves.moves[0];
             Swap(move.from, move.to);
