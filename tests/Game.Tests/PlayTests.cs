@@ -21,7 +21,7 @@ public class PlayTests
 
     static void WaitForInput()
     {
-        GameStart.RunUntil(() => Pools.core.hasState && Pools.core.state.value == State.WaitForInput && !Pools.core.isAnimating, 3000);
+        GameStart.RunUntil(() => Pools.core.hasGameOver || Pools.core.hasState && Pools.core.state.value == State.WaitForInput && !Pools.core.isAnimating, 3000);
     }
 
     static void Swap(IntVector2 from, IntVector2 to)
@@ -49,7 +49,8 @@ public class PlayTests
     {
         StartLevel();
 
-        for (var made = 1; made <= 3; made++)
+        // A board whose cascades clear the objective ends the level early.
+        for (var made = 1; made <= 3 && !Pools.core.hasGameOver; made++)
         {
             var move = Pools.core.possibleMoves.moves[0];
             var matched = move.matchedEntities.Select(e => new { entity = e, e.creationIndex }).ToList();

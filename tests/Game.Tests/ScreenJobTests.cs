@@ -106,9 +106,9 @@ public class ScreenJobTests
 		Assert.Equal(Outcome.Won, Pools.core.gameOver.outcome);
 		RunUntil(() => Open<GameResultPopupWonController>() != null);
 		var popup = Open<GameResultPopupWonController>();
+		var mastery = session.level.GetMastery(Pools.meta.gameSession.result.score);
 		GameStart.Run(160);
 
-		var mastery = session.level.GetMastery(Pools.meta.gameSession.result.score);
 		Assert.True(OnWorldMap());
 		Assert.Equal(mastery, popup.stars.Count(s => s.activeSelf));
 		Assert.Equal(mastery, Player.levelNodeStates[session.levelNode.nodeId].mastery);
