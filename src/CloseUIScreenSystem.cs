@@ -1,8 +1,7 @@
 /*
- * Ends closed UI screens. When a screen's meta entity loses its UIScreen component (the screen
- * called CloseScreen, or SceneLoader dropped its scene's screens) the screen's GameObject is
- * destroyed, and each frame the entity of a screen whose GameObject other code destroyed is
- * removed. The back button (Escape) goes to the top-most screen listening for it.
+ * Ends closed UI screens. When a screen's meta entity loses its UIScreen component (SceneLoader
+ * dropped its scene's screens) the screen's GameObject is destroyed, and each frame the entity of
+ * a screen whose GameObject was destroyed (by its CloseScreen or other code) is removed. The back button (Escape) goes to the top-most screen listening for it.
  */
 using Entitas;
 using UnityEngine;
