@@ -6,8 +6,9 @@
  *
  * InternalGrid holds, per cell of the active area, every entity whose grid position lies there
  * (filtered by GridFillOption), or null for an empty cell. InternalFlatGrid keeps one entity per
- * cell of such a grid: among the entities that match its matcher, the one with the highest
- * (Top) or lowest (Bottom) grid layer priority.
+ * cell of such a grid: the cell's top entity, the one with the highest grid layer priority, when
+ * it matches its matcher (Top), so a cage or an oil cover hides the gem under it; or, among the
+ * entities that match, the one with the lowest priority (Bottom).
  */
 using System;
 using System.Collections.Generic;
@@ -191,6 +192,10 @@ public struct LocalPosition
 				{
 					chosen = entity;
 				}
+			}
+			if (chosen != null && matchMode == MatchMode.Top && cell.Exists(entity => Priority(entity) > Priority(chosen)))
+			{
+				return null;
 			}
 			return chosen;
 		}

@@ -52,8 +52,9 @@ public static class SceneBuilders
 
 	// CoreGameController hides the scene's root in its Awake and builds the level when the root is
 	// shown again; the objects it then needs (the cameras) come before it, so they have woken up,
-	// and the companion panel, set up once the level is built, and the position highlight, which
-	// watches the level's pool, after it.
+	// and the time controller and the position highlight, which watch the level's pool, and the
+	// companion panel, set up once the level is built, after it, so they wake once, when the root
+	// is shown.
 	static void BuildCoreGameScene()
 	{
 		var root = new GameObject("CoreGame");
@@ -67,10 +68,10 @@ public static class SceneBuilders
 		var input = Child(root.transform, "CoreGameInputController").AddComponent<CoreGameInputController>();
 		input.cam = mainCamera;
 		input.dragThreshold = 0.5f;
-		Child(root.transform, "CoreGameTimeController").AddComponent<CoreGameTimeController>();
 
 		var controller = Child(root.transform, "CoreGameController").AddComponent<CoreGameController>();
 		Wire(controller, "_sceneRootObject", root);
+		Child(root.transform, "CoreGameTimeController").AddComponent<CoreGameTimeController>();
 		var companionPanel = Child(root.transform, "CompanionPanel").AddComponent<CompanionPanelController>();
 		Wire(companionPanel, "companionSlots", Enumerable.Range(0, 8).Select(i => Child(companionPanel.transform, "Slot" + i).transform).ToArray());
 		Wire(controller, "_companionPanelController", companionPanel);

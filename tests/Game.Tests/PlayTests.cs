@@ -3,7 +3,8 @@
  * gives it): a swap that makes a match clears the matched gems, the board refills and the move is
  * counted, move after move, and the moves score; a swap that makes no match is swapped back and
  * costs no move. A companion's first attack waits at its target until the player taps the mask, and
- * on level 3 the possible moves kept move by move hold the swaps with a bring-down piece.
+ * the level then ends cleanly; on level 3 the possible moves kept move by move hold the swaps with a
+ * bring-down piece, and a caged gem can't be swiped.
  */
 using System.Linq;
 using Entitas;
@@ -112,12 +113,34 @@ public class PlayTests
         WaitForInput();
         Assert.False(Pools.core.hasScreenPositionHighlight);
         Assert.True(Pools.meta.playerStateService.instance.GetPlayerState().companionAttackExplained.Values.Single());
+
+        // The level is played to its end and left for the map: the core pool resets with no entity retained.
+        var log = new System.IO.StringWriter();
+        var stdout = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            for (var turn = 0; turn < 40 && !Pools.core.hasGameOver; turn++)
+            {
+                var giveUp = Pools.meta.GetEntities(MetaMatcher.UIScreen).Select(e => e.uIScreen.instance).OfType<OutOfMovesPopupController>().SingleOrDefault()?.giveUpButton;
+                if (giveUp != null)
+                {
+                    GameStart.Click(giveUp);
+                    continue;
+                }
+                Swap(Pools.core.possibleMoves.moves[0].from, Pools.core.possibleMoves.moves[0].to);
+            }
+            GameStart.RunUntil(() => Pools.meta.sceneLoader.instance.activeSceneRoot.GetComponent<WorldMapController>() != null);
+        }
+        finally
+        {
+            System.Console.SetOut(stdout);
+        }
+        Assert.NotNull(Pools.meta.sceneLoader.instance.activeSceneRoot.GetComponent<WorldMapController>());
+        Assert.DoesNotContain("PoolStillHasRetainedEntitiesException", log.ToString());
     }
 
-    // Level 3 is played until, after a move, the board's finder offers a swap of a gem with a
-    // bring-down piece that lines up three: the possible moves the game keeps hold it too.
-    [Fact]
-    public void OnLevel3TheKeptPossibleMovesHoldASwapWithABringDown()
+    static void StartLevel3()
     {
         var save = GameStart.NewSaveFolder();
         GameStart.StartOnWorldMap(save);
@@ -128,6 +151,14 @@ public class PlayTests
         GameRandom.meta = new Rand(1); // the level's seed, so the board repeats
         GameStart.Click(Object.FindObjectOfType<LevelInfoPopupController>().playButton, 60);
         WaitForInput();
+    }
+
+    // Level 3 is played until, after a move, the board's finder offers a swap of a gem with a
+    // bring-down piece that lines up three: the possible moves the game keeps hold it too.
+    [Fact]
+    public void OnLevel3TheKeptPossibleMovesHoldASwapWithABringDown()
+    {
+        StartLevel3();
         PossibleMove found = null;
         for (var turn = 0; turn < 40 && (Pools.core.movesCount.made == 0 || (found = PossibleMoveFinder.FindPossibleMoves(Pools.core).FirstOrDefault(m => m.otherSwappedEntity.isBringDown || m.swappedEntity.isBringDown)) == null); turn++)
         {
@@ -137,5 +168,24 @@ public class PlayTests
 
         Assert.NotNull(found);
         Assert.Contains(Pools.core.possibleMoves.moves, m => new[] { m.swappedEntity, m.otherSwappedEntity }.All(new[] { found.swappedEntity, found.otherSwappedEntity }.Contains));
+    }
+
+    // The gems in level 3's cages are held there: a swipe from each to each side moves nothing.
+    [Fact]
+    public void OnLevel3ACagedGemCannotBeSwiped()
+    {
+        StartLevel3();
+        var board = Pools.core.GetEntities(CoreMatcher.GridPosition).ToDictionary(e => e, e => e.gridPosition.position);
+
+        foreach (var cage in Pools.core.GetEntities(CoreMatcher.Cage).Select(e => e.gridPosition.position).ToList())
+        {
+            foreach (var neighbour in cage.GetNeighbors())
+            {
+                Swap(cage, neighbour);
+            }
+        }
+
+        Assert.Equal(0, Pools.core.movesCount.made);
+        Assert.All(board, cell => Assert.Equal(cell.Value, cell.Key.gridPosition.position));
     }
 }
