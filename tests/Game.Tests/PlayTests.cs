@@ -122,12 +122,6 @@ public class PlayTests
         {
             for (var turn = 0; turn < 40 && !Pools.core.hasGameOver; turn++)
             {
-                var giveUp = Pools.meta.GetEntities(MetaMatcher.UIScreen).Select(e => e.uIScreen.instance).OfType<OutOfMovesPopupController>().SingleOrDefault()?.giveUpButton;
-                if (giveUp != null)
-                {
-                    GameStart.Click(giveUp);
-                    continue;
-                }
                 Swap(Pools.core.possibleMoves.moves[0].from, Pools.core.possibleMoves.moves[0].to);
             }
             GameStart.RunUntil(() => Pools.meta.sceneLoader.instance.activeSceneRoot.GetComponent<WorldMapController>() != null);
