@@ -34,9 +34,9 @@ public abstract class ABridgeView : MonoBehaviour
     public void LockSideSegments()
     {
         SwitchTransformEnable(pathMainSegRoot.transform, true);
-        SwitchTransformEnable(pathSideSegRoot.transform, true);
+        SwitchTransformEnable(pathSideSegRoot.transform, false);
         SwitchTransformEnable(pathMainDecoRoot.transform, true);
-        SwitchTransformEnable(pathSideDecoRoot.transform, true);
+        SwitchTransformEnable(pathSideDecoRoot.transform, false);
     }
 
     public void ClearMeshes()
