@@ -45,6 +45,10 @@ public class AnimateObjectiveToHudSystem : ISetPool, IReactiveSystem, IEnsureCom
     {
         GameObject originalStagedObject = e.pieceViewController.viewController.gameObject;
         CollectablePanel collectablePanel = GetTargetPanel(e.collectable.type);
+        if (collectablePanel == null)
+        {
+            return null;
+        }
         GameObject targetObject = collectablePanel.gameObject;
         GameObject go = GameObject.Instantiate(originalStagedObject);
         go.name = "aaa";
@@ -60,7 +64,7 @@ public class AnimateObjectiveToHudSystem : ISetPool, IReactiveSystem, IEnsureCom
         Camera cameraProp = GameObject.Find("Camera").GetComponent<Camera>();
         Camera CameraLM = GameObject.Find("Main Camera").GetComponent<Camera>();
 
-        pos = Vector3.zero;
+        pos = targetObject.transform.position;
         Sequence seq = DOTween.Sequence();
 
         seq.Append(go.transform.DOMoveY(pos.y,jumpPower));
@@ -69,6 +73,7 @@ public class AnimateObjectiveToHudSystem : ISetPool, IReactiveSystem, IEnsureCom
 
         seq.AppendCallback(()=>
         {
+            GameObject.Destroy(go);
         });
         return go;
     }
