@@ -47,7 +47,7 @@ public class AnimationTimeController : ITimeController
 
         if (Mathf.Abs(_animator.speed) > float.Epsilon)
         {
-            return _originalSpeed / _animator.speed;
+            return _animator.speed / _originalSpeed;
         }
 
         return 0;
