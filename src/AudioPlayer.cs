@@ -283,7 +283,7 @@ public class AudioPlayer : MonoBehaviour, IAudioPlayer
         {
             musicSource.Stop();
         }
-        else
+        else if (_musicState == MusicState.Playing && !musicSource.isPlaying)
         {
             musicSource.Play();
         }
