@@ -22,7 +22,7 @@ public class CameraAnimation : TweenAnimation
 	{
 		Vector3 newPosition = CameraPosition.GetCameraTransformPosition(_toPosition, _transformOffset);
 		Vector3 newPosition2d = new Vector3(newPosition.x, newPosition.y);
-		float distanceBetweenPositions = Vector3.Distance(Camera.main.transform.position, newPosition2d);
+		float distanceBetweenPositions = Vector2.Distance(Camera.main.transform.position, newPosition2d);
 		float animDuration =
 			distanceBetweenPositions * AnimationDurations.instance.cameraMovementFactor;
 		return Camera.main.transform.DOMove(newPosition, animDuration)

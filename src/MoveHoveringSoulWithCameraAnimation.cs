@@ -22,7 +22,7 @@ public class MoveHoveringSoulWithCameraAnimation : TweenAnimation
     protected override Tween CreateTweenerImpl()
     {
         var startPosition = view.transform.position;
-        var distanceBetweenPositions = Vector3.Distance(Camera.main.transform.position, _newCameraPosition);
+        var distanceBetweenPositions = Vector2.Distance(Camera.main.transform.position, CameraPosition.GetCameraTransformPosition(_newCameraPosition, Pools.core.cameraTransformOffset.value));
         var animDuration = distanceBetweenPositions*AnimationDurations.instance.cameraMovementFactor;
         return view.transform.DOMove(
             new Vector3(startPosition.x, startPosition.y + _relativeYPosition, startPosition.z),
