@@ -15,7 +15,7 @@ public class CheatMenuController : MonoBehaviour {
 		});
 		resetPlayerStateButton.onClick.AddListener(ResetPlayerState);
 		addUnlimitedLivesButton.onClick.AddListener(() => AddUnlimitedLives(30 * 60));
-		substractUnlimitedLivesButton.onClick.AddListener(() => AddUnlimitedLives(30 * 60));
+		substractUnlimitedLivesButton.onClick.AddListener(() => AddUnlimitedLives(-30 * 60));
 	}
 
 	private void AddUnlimitedLives(float seconds) {
