@@ -54,6 +54,10 @@ public class ColorRemoverHandler: ISupergemHandler
             {
                 var localPos = grid.grid.GlobalToLocalUnsafe(c.gridPosition.position);
                 var target = grid[localPos];
+                if (target == null)
+                {
+                    continue;
+                }
 
                 if(!target.isCage)
                 {
