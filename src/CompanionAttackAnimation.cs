@@ -80,6 +80,7 @@ public class CompanionAttackAnimation : TweenAnimation
 		if (description == null)
 		{
 			Log.Error("Could not find animation data for companion: " + _companionType);
+			UnityEngine.Object.Destroy(particleContainer);
 			return sequence;
 		}
 
