@@ -30,7 +30,7 @@ public class CompanionSoundEventHandler : MonoBehaviour
 
         foreach(int enumValue in values)
         { 
-            string stateName = _animator.GetLayerName(LAYER_INDEX) + "." + enumValue;
+            string stateName = _animator.GetLayerName(LAYER_INDEX) + "." + ((CompanionState)enumValue).ToString();
             int hash = Animator.StringToHash(stateName);
             _hashes[hash] = (CompanionState)enumValue;
         }
