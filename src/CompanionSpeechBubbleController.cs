@@ -15,6 +15,11 @@ public class CompanionSpeechBubbleController : MonoBehaviour
             this.bubbleBackground.transform.localScale = new Vector3(-1f, 1f, 1f);
             this.textMesh.transform.localScale = new Vector3(-1f, 1f, 1f);
         }
+        else
+        {
+            this.bubbleBackground.transform.localScale = Vector3.one;
+            this.textMesh.transform.localScale = Vector3.one;
+        }
 			
 		this.textMesh.text = Localization.GetContent(text);
     }
