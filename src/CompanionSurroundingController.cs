@@ -13,7 +13,7 @@ public class CompanionSurroundingController : MonoBehaviour
 		var surroundings = GetComponentsInChildren<SurroundingSlot>();
 		foreach (var surrounding in surroundings)
 		{
-			var spriteRenderers = GetComponentsInChildren<SpriteRenderer>(true);
+			var spriteRenderers = surrounding.GetComponentsInChildren<SpriteRenderer>(true);
 			foreach (var spriteRenderer in spriteRenderers)
 			{
 				spriteRenderer.sortingLayerName = "Default";
