@@ -130,7 +130,7 @@ public class CoreGameLevelDepthIndicator : UIScreen {
         enabled = false;
         Sequence sequence = DOTween.Sequence();
         sequence.AppendInterval(1.5f);
-        sequence.Append(gameObject.transform.DOMoveX(gameObject.transform.localPosition.x + 20, 2f));
+        sequence.Append(gameObject.transform.DOLocalMoveX(gameObject.transform.localPosition.x + 20, 2f));
         sequence.Play();
     }
 }

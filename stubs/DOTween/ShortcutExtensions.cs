@@ -35,6 +35,11 @@ namespace DG.Tweening
 			return To(target, () => target.localPosition, x => target.localPosition = x, endValue, duration);
 		}
 
+		public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
+		{
+			return To(target, () => target.localPosition.x, x => { var p = target.localPosition; p.x = x; target.localPosition = p; }, endValue, duration);
+		}
+
 		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
 		{
 			return To(target, () => target.localPosition.y, y => { var p = target.localPosition; p.y = y; target.localPosition = p; }, endValue, duration);
