@@ -12,6 +12,16 @@ public class CoreGameTimeController : MonoBehaviour
 
     private Group _timeControllers;
 
+    private Dictionary<ITimeController, Coroutine> _activeLerps = new Dictionary<ITimeController, Coroutine>();
+
+    void OnDisable()
+    {
+        if (_lerpTimeScaleCollector != null)
+        {
+            _lerpTimeScaleCollector.Deactivate();
+        }
+    }
+
     void OnEnable()
     {
         _corePool = Pools.core;
@@ -54,17 +64,23 @@ public class CoreGameTimeController : MonoBehaviour
         {
             if (entity.timeController.timeGroup == timeGroup)
             {
-                StartCoroutine(LerpTimeScale(entity.timeController.timeController, delay, targetTimeScale, lerpDuration, onFinished, onFinishedArgs));
+                var controller = entity.timeController.timeController;
+                Coroutine running;
+                if (_activeLerps.TryGetValue(controller, out running) && running != null)
+                {
+                    StopCoroutine(running);
+                }
+                _activeLerps[controller] = StartCoroutine(LerpTimeScale(controller, delay, targetTimeScale, lerpDuration, onFinished, onFinishedArgs));
             }
         }
     }
 
     private IEnumerator LerpTimeScaleFrames(ITimeController timeController, float delay, float targetTimeScale, float lerpDuration, Action<object> onFinished, object onFinishedArgs)
     {
-        float baseTimeScale = timeController.GetTimeScale();
-
         for (int i = 0; i < delay; ++i)
             yield return null;
+
+        float baseTimeScale = timeController.GetTimeScale();
         
         int framesCounted   = 0;
 
@@ -92,9 +108,9 @@ public class CoreGameTimeController : MonoBehaviour
     {
         float timeElapsed   = 0f;
 
-        float baseTimeScale = timeController.GetTimeScale();
-
         yield return new WaitForSeconds(delay);
+
+        float baseTimeScale = timeController.GetTimeScale();
         
         while (timeElapsed < lerpDuration)
         {
