@@ -38,6 +38,7 @@ public class DailyWheelController : UIScreen
     private Pool _metaPool;
     private bool _isFirstTime;
     private int _rewardID;
+    private List<GameObject> _hiddenScreens = new List<GameObject>();
 
     static string[] VISIBLE_UI = new string[] { "Generated/UIScreens/WorldMapHUDButtons",
 												"Generated/UIScreens/WorldMapHUDSlider",
@@ -395,7 +396,10 @@ public class DailyWheelController : UIScreen
         {
             if (uiScreenEntity.uIScreen.instance != null && uiScreenEntity.uIScreen.instance.gameObject.activeSelf &&
                 VISIBLE_UI.Contains(uiScreenEntity.uIScreenConfiguration.path))
+            {
                 uiScreenEntity.uIScreen.instance.gameObject.SetActive(false);
+                _hiddenScreens.Add(uiScreenEntity.uIScreen.instance.gameObject);
+            }
         }
     }
 
@@ -405,9 +409,10 @@ public class DailyWheelController : UIScreen
 
         foreach (var uiScreenEntity in uiScreenEntities)
         {
-            if (VISIBLE_UI.Contains(uiScreenEntity.uIScreenConfiguration.path))
+            if (uiScreenEntity.uIScreen.instance != null && _hiddenScreens.Contains(uiScreenEntity.uIScreen.instance.gameObject))
                 uiScreenEntity.uIScreen.instance.gameObject.SetActive(true);
         }
+        _hiddenScreens.Clear();
     }
 
 }
