@@ -49,7 +49,7 @@ public class DistanceEnable : MonoBehaviour
         // there too, in the Scene view.
         if (Application.isEditor && DebugDistanceConnection && orderedList != null && orderedList.Length > 0)
         {
-            for (int i = 0; i < _orderedLeft.Length; i++)
+            for (int i = 0; i < posLeft.Length; i++)
             {
                 if (i + 1 < posLeft.Length)
                 {
@@ -61,7 +61,7 @@ public class DistanceEnable : MonoBehaviour
                 }
             }
 
-            for (int i = 0; i < _orderedRight.Length; i++)
+            for (int i = 0; i < posRight.Length; i++)
             {
                 if (i + 1 < posRight.Length)
                 {
@@ -94,8 +94,9 @@ public class DistanceEnable : MonoBehaviour
                 if (obj != null)
                 {
                     obj.SetActive(true);
-                    _counter++;
                 }
+
+                _counter++;
             }
 
             // Once the last entry is on, the flags stop Update from calling this again and mark
