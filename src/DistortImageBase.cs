@@ -24,6 +24,8 @@ public class DistortImageBase: MonoBehaviour {
 			grabbedTexture.Apply();
 			RenderTexture.active = null;
 			Camera.main.targetTexture = null;
+			grabTexture.Release();
+			Destroy(grabTexture);
 
 			targetMaterial.SetTexture("_GrabTexture", grabbedTexture);
 		}

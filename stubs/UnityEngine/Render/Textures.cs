@@ -43,6 +43,8 @@ namespace UnityEngine
 		public static RenderTexture active { get; set; }
 
 		public bool useMipMap { get; set; }
+
+		public void Release() { }
 	}
 
 	public class Sprite : Object
