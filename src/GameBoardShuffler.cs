@@ -315,10 +315,15 @@ public class GameBoardShuffler
         var weightsArray = colorWeights.weights;
         for (var i = 0; i < weightsArray.Length; i++)
         {
-            if (weightsArray[i] > 0)
+            if (weightsArray[i] > 0 && i != color)
             {
                 possibleColors.AddIfNotAlreadyPresent(i);
             }
+        }
+
+        if (possibleColors.Count == 0)
+        {
+            return color;
         }
 
         var valuesArray = possibleColors.ToArray();
