@@ -72,8 +72,8 @@ public class GaussianDistributor : MonoBehaviour
         // from x2 is not used.
         w = Mathf.Sqrt(-2f * Mathf.Log(w) / w);
 
-        mean      = (mean * -1 + mean) / 2;
-        deviation = (deviation - mean) / 3f;
+        mean      = (mean + mean) / 2;
+        deviation = deviation / 3f;
 
         return x1 * w * deviation + mean;
     }
