@@ -94,7 +94,7 @@ public static class GemMatcher
 
 				var color = e1.colorId.value;
 				if (color == e3.colorId.value && color == e4.colorId.value && color == e5.colorId.value) {
-					squareMatches.Add(new RegularMatch(0, new Entity[] { e1, e3, e4, e5 }));
+					squareMatches.Add(new RegularMatch(color, new Entity[] { e1, e3, e4, e5 }));
 				}
 			}
 		}
