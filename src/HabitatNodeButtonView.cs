@@ -71,6 +71,7 @@ public class HabitatNodeButtonView : MonoBehaviour
     /// destroyed at the start of each HammerSpawner call.
     /// </summary>
     private GameObject[]    _activeUpgradeHammers = new GameObject[2];
+    private int             _hammerSpawnGeneration;
 
     /// <summary>
     /// Pending activations, applied and emptied every LateUpdate.
@@ -198,9 +199,23 @@ public class HabitatNodeButtonView : MonoBehaviour
                     }
 
                     // Stored before painting, so the snapshot keeps the original materials that
-                    // the restore branch applies later.
-                    _curMeshRenderers = meshesToSwitch;
-                    _curMaterialAssigments = meshMaterials;
+                    // the restore branch applies later; an already painted set keeps the old one.
+                    bool alreadyPainted = false;
+                    for (int i = 0; i < meshMaterials.Length; i++)
+                    {
+                        if (meshMaterials[i] != null &&
+                            Array.IndexOf(meshMaterials[i], habitatUpgradeVisuals.underConstructionMat) >= 0)
+                        {
+                            alreadyPainted = true;
+                            break;
+                        }
+                    }
+
+                    if (!alreadyPainted)
+                    {
+                        _curMeshRenderers = meshesToSwitch;
+                        _curMaterialAssigments = meshMaterials;
+                    }
 
                     for (int i = 0; i < meshMaterials.Length; i++)
                     {
@@ -263,6 +278,7 @@ public class HabitatNodeButtonView : MonoBehaviour
     /// </summary>
     private void HammerSpawner(int level, bool deleteOnly)
     {
+        int spawnGeneration = ++_hammerSpawnGeneration;
         if (habitatUpgradeVisuals.upgradeHammers != null &&
             constructionHammerPositions.transform.childCount > 0)
         {
@@ -285,7 +301,7 @@ public class HabitatNodeButtonView : MonoBehaviour
                 for (int j = 0; j < children.childCount; j++)
 				{
 				    Transform curTransform = children.GetChild(j);
-                    Destroy(curTransform);
+                    Destroy(curTransform.gameObject);
 				}
 			}
 
@@ -302,6 +318,11 @@ public class HabitatNodeButtonView : MonoBehaviour
 					{
                         DelayHelper.DelayCall(.5f, delegate
                         {
+                            if (spawnGeneration != _hammerSpawnGeneration)
+                            {
+                                return;
+                            }
+
                             GameObject tmpHammer = Instantiate(habitatUpgradeVisuals.upgradeHammers, curSpawnPos.position, Quaternion.identity) as GameObject;
                             Vector3 tmpRotVec = tmpHammer.transform.rotation.eulerAngles;
 
