@@ -35,7 +35,11 @@ public class HabitatNodeState : TimerNodeState
 
     public override bool Equals(object obj)
     {
-        return obj != null && GetHashCode().Equals(obj.GetHashCode());
+        HabitatNodeState other = obj as HabitatNodeState;
+        return other != null && other.GetType() == GetType()
+            && object.Equals(current, other.current)
+            && object.Equals(completeTime, other.completeTime)
+            && upgradeLevel == other.upgradeLevel;
     }
 
     public override int GetHashCode()
