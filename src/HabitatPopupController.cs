@@ -91,7 +91,7 @@ public class HabitatPopupController : UIScreen
         _worldPool
             .GetGroup(WorldMatcher.HabitatNodeState)
             .AddObserver(this, GroupEventType.OnEntityAdded)
-            .OnChange += e => SetState(e.habitatNodeState.nodeState.current);
+            .OnChange += e => { if (e == _habitatNodeEntity) SetState(e.habitatNodeState.nodeState.current); };
 
         _metaPool.GetGroup(MetaMatcher.Resources).OnEntityAdded -= OnResources;
         _metaPool.GetGroup(MetaMatcher.Resources).OnEntityAdded += OnResources;
@@ -219,6 +219,7 @@ public class HabitatPopupController : UIScreen
         showMeButton.gameObject.SetActive(!canUpgrade);
 
         SetupUpgradeButtonListener(upgrade);
+        showMeButton.onClick.RemoveListener(OnShowMeButtonClicked);
         showMeButton.onClick.AddListener(OnShowMeButtonClicked);
 
         ShowTimer(upgrade.duration);
@@ -271,7 +272,7 @@ public class HabitatPopupController : UIScreen
     {
         foreach (KeyValuePair<ResourceType, ResourceRequirementPanel> panel in _resourcePanels)
         {
-            Destroy(panel.Value);
+            Destroy(panel.Value.gameObject);
         }
 
         _resourcePanels.Clear();
