@@ -54,7 +54,12 @@ public class HighLightMaskRender : MonoBehaviour
     /// </summary>
     private void RenderMask(float fadeTime, Vector3 position, Tween resizeMaskTween)
     {
+        if (_sequenceOut != null)
+        {
+            _alreadyFadedIn = false;
+        }
         InterruptSequence(_sequenceOut);
+        InterruptSequence(_sequenceIn);
         _sequenceIn = DOTween.Sequence();
 
         if (_alreadyFadedIn == false)
@@ -98,7 +103,7 @@ public class HighLightMaskRender : MonoBehaviour
 
     public bool IsTweening()
     {
-        return _sequenceIn == null && _sequenceOut == null;
+        return _sequenceIn != null || _sequenceOut != null;
     }
 
     private void InterruptSequence(Sequence sequence)
