@@ -63,7 +63,7 @@ public class ItemAnimationController : UIScreen
         }
 
         var to = _missionPanelController.GetResourceRequirementPanel(_item).resourceIcon.GetComponent<RectTransform>().position;
-        animation[moveItemAnimationClip.name].speed = tweenTime / animation[moveItemAnimationClip.name].length;
+        animation[moveItemAnimationClip.name].speed = animation[moveItemAnimationClip.name].length / tweenTime;
         animation.Play(moveItemAnimationClip.name);
         innerContainer.DOMoveY(to.y, tweenTime);
 
