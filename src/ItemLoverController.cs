@@ -20,7 +20,7 @@ public class ItemLoverController : PieceController, IAnticipationController, IDa
     {
         while (true)
         {
-            var blinkDuration = minBlinkInterval + 3F*GameRandom.view.RandomFloat()*maxBlinkInterval;
+            var blinkDuration = minBlinkInterval + GameRandom.view.RandomFloat()*(maxBlinkInterval - minBlinkInterval);
             yield return new WaitForSeconds(blinkDuration);
 
             var blinkIndex = GameRandom.view.RandomInt(1, _health);
