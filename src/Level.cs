@@ -58,25 +58,25 @@ public class Level
         ValidateSymbols(gems.health, "Gem Health", symbolCount);
         ValidateSymbols(gems.colors, "Gem Colors", symbolCount);
 
-        ValidateSymbols(itemLovers.symbols, "ItemLovers Symbols", symbolCount);
-        ValidateSymbols(itemLovers.health, "ItemLovers Health", symbolCount);
-        ValidateSymbols(bandits.symbols, "Bandits Symbols", symbolCount);
-        ValidateSymbols(bandits.health, "Bandits Health", symbolCount);
-        ValidateSymbols(superGemEaters.symbols, "SuperGemEaters Symbols", symbolCount);
-        ValidateSymbols(superGemEaters.health, "SuperGemEaters Health", symbolCount);
+        ValidateSymbols(itemLovers?.symbols, "ItemLovers Symbols", symbolCount);
+        ValidateSymbols(itemLovers?.health, "ItemLovers Health", symbolCount);
+        ValidateSymbols(bandits?.symbols, "Bandits Symbols", symbolCount);
+        ValidateSymbols(bandits?.health, "Bandits Health", symbolCount);
+        ValidateSymbols(superGemEaters?.symbols, "SuperGemEaters Symbols", symbolCount);
+        ValidateSymbols(superGemEaters?.health, "SuperGemEaters Health", symbolCount);
 
-        ValidateSymbols(boss.symbols, "Boss Symbols", symbolCount);
-        ValidateSymbols(boss.health, "Boss Health", symbolCount);
-        ValidateSymbols(boss.bossIds, "Boss Ids", symbolCount);
-        ValidateSymbols(boss.bossViews, "Boss Views", symbolCount);
+        ValidateSymbols(boss?.symbols, "Boss Symbols", symbolCount);
+        ValidateSymbols(boss?.health, "Boss Health", symbolCount);
+        ValidateSymbols(boss?.bossIds, "Boss Ids", symbolCount);
+        ValidateSymbols(boss?.bossViews, "Boss Views", symbolCount);
 
-        ValidateSymbols(cages.symbols, "Cage Symbols", symbolCount);
-        ValidateSymbols(cages.health, "Cage Health", symbolCount);
+        ValidateSymbols(cages?.symbols, "Cage Symbols", symbolCount);
+        ValidateSymbols(cages?.health, "Cage Health", symbolCount);
 
-        ValidateSymbols(frosting.symbols, "Frosting Symbols", symbolCount);
-        ValidateSymbols(frosting.health, "Frosting Health", symbolCount);
+        ValidateSymbols(frosting?.symbols, "Frosting Symbols", symbolCount);
+        ValidateSymbols(frosting?.health, "Frosting Health", symbolCount);
 
-        ValidateSymbols(oil.symbols, "Oil Symbols", symbolCount);
+        ValidateSymbols(oil?.symbols, "Oil Symbols", symbolCount);
 
         ValidateObjective(objective);
     }
@@ -174,8 +174,8 @@ public class Level
     {
         return string.Format(@"[Level:
 symbols={0},
-health={2},
-colors={1}
+health={1},
+colors={2}
 prefilled={3},
 itemlovers={4}
 boss={5}
@@ -184,7 +184,7 @@ companions={6}]",
         PrettyLayer(gems.health),
         PrettyLayer(gems.colors),
         PrettyLayer(predefinedFills),
-        PrettyLayer(itemLovers.symbols),
+        PrettyLayer(itemLovers?.symbols),
         boss,
         PrettyLayer(companionGems));
     }
