@@ -55,19 +55,18 @@ public class MissionPanel : Button {
                 for (int i = 0; i < _requirementPanels.Length; i++) {
                     _requirementPanels[i].panel.gameObject.SetActive(false);
                 }
-            } else {
-                _requirementPanels = new ResourcePanelAndType[requirements.Length];
-                for (int i = 0; i < requirements.Length; i++) {
-                    KeyValuePair<ResourceType, int> pair = requirements[i];
-                    ResourceType resourceType = pair.Key;
-                    ResourceRequirementPanel panel = resourcePanelPefab.CloneInHierarchy();
-                    panel.showCurrentAmount = !showTotalAmountOnly && !resourceType.IsCurrencyResource();
-                    panel.SetupResource(resourceType.GetAsset(), pair.Value);
+            }
+            _requirementPanels = new ResourcePanelAndType[requirements.Length];
+            for (int i = 0; i < requirements.Length; i++) {
+                KeyValuePair<ResourceType, int> pair = requirements[i];
+                ResourceType resourceType = pair.Key;
+                ResourceRequirementPanel panel = resourcePanelPefab.CloneInHierarchy();
+                panel.showCurrentAmount = !showTotalAmountOnly && !resourceType.IsCurrencyResource();
+                panel.SetupResource(resourceType.GetAsset(), pair.Value);
 
-                    _requirementPanels[i] = new ResourcePanelAndType(panel, resourceType);
-                    if (showTotalAmountOnly) {
-                        panel.SetCurrentAmount(0);
-                    }
+                _requirementPanels[i] = new ResourcePanelAndType(panel, resourceType);
+                if (showTotalAmountOnly) {
+                    panel.SetCurrentAmount(0);
                 }
             }
         }
@@ -135,10 +134,12 @@ public class MissionPanel : Button {
         }
     }
     protected override void OnEnable() {
+        base.OnEnable();
         SetTimerRunning(_completeTime);
     }
 
     protected override void OnDisable() {
+        base.OnDisable();
         OnSliderClosed();
     }
 

@@ -2,9 +2,9 @@
  * The world map's jobs as a player meets them on a game started on the map: a level node's popup
  * and the Play buttons, repairing a habitat (which ends the mission asking for it), freeing a
  * companion, building a bridge, the exit node's flight to the next world and the world browser,
- * and the map's tutorials. A player further on is put there as the operator's UnlockUntilLevel
- * command does (WorldsProgressHelper) and the game is started again; node timers run on
- * TimeService's clock, which a test moves on.
+ * the mission to win the levels that give resources, and the map's tutorials. A player further on
+ * is put there as the operator's UnlockUntilLevel command does (WorldsProgressHelper) and the game
+ * is started again; node timers run on TimeService's clock, which a test moves on.
  */
 using System;
 using System.Linq;
@@ -155,6 +155,23 @@ public class WorldMapTests
         Click(firstWorld, 100);
         Assert.Equal("world_1", Pools.meta.currentWorldConfig.config.worldId);
         Assert.Equal("world_1", Player.currentWorld);
+    }
+
+    // Once the boss level is won, the map's mission asks for the resources that the unwon levels
+    // give; winning one of them leaves the mission's requirement shown for the rest.
+    [Fact]
+    public void TheMissionToWinTheResourceLevelsKeepsShowingWhatIsLeft()
+    {
+        var save = GameStart.NewSaveFolder();
+        GameStart.StartOnWorldMap(save);
+        Player.levelNodeStates["w1_4a"] = new LevelNodeState { current = LevelNodeState.States.Won };
+        Player.levelNodeStates["w1_3a"] = new LevelNodeState { current = LevelNodeState.States.Unlocked };
+        Pools.meta.playerStateService.instance.SavePlayerState();
+        GameStart.Start(save, 60);
+        var panel = Object.FindObjectsOfType<MissionPanel>().Single(p => p.GetComponentsInChildren<ResourceRequirementPanel>().Length > 0);
+
+        WinLevel("w1_1a");
+        Assert.NotEmpty(panel.GetComponentsInChildren<ResourceRequirementPanel>());
     }
 
     [Fact]
