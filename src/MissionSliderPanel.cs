@@ -22,6 +22,7 @@ public class MissionSliderPanel : ASliderContentPanel
     private MissionPanel _animatedPanel;
 	private float _elementHeight;
     private bool _interactable;
+    private Coroutine _missionAnimationCoroutine;
 
     public bool isAnimating
     {
@@ -121,8 +122,8 @@ public class MissionSliderPanel : ASliderContentPanel
             {
                 if(noAction)
                 {
-                    StopCoroutine(MissionAnimationRoutine());
-                    StartCoroutine(MissionAnimationRoutine(isTinySlider));
+                    if(_missionAnimationCoroutine != null) StopCoroutine(_missionAnimationCoroutine);
+                    _missionAnimationCoroutine = StartCoroutine(MissionAnimationRoutine(isTinySlider));
                 }
             }
         }
@@ -140,8 +141,8 @@ public class MissionSliderPanel : ASliderContentPanel
             {
                 if(noAction)
                 {
-                    StopCoroutine(MissionAnimationRoutine());
-                    StartCoroutine(MissionAnimationRoutine(isTinySlider));                
+                    if(_missionAnimationCoroutine != null) StopCoroutine(_missionAnimationCoroutine);
+                    _missionAnimationCoroutine = StartCoroutine(MissionAnimationRoutine(isTinySlider));
                 }
             }
         }
@@ -250,11 +251,8 @@ public class MissionSliderPanel : ASliderContentPanel
         {
             AMissionPanelController element = _missionsToRemove[0];
 
-            Tracker.instance.TrackEvent("end_mission", element.missionComponent.id);
-
             _animatedPanel = element.view;
             UpdateInteractableState();
-            _missionsToRemove.RemoveAt(0);
 
             // tiny sliders don't scroll to removed missions
             // all missions are removed at once and removal anims are played in parallel
@@ -262,6 +260,10 @@ public class MissionSliderPanel : ASliderContentPanel
             {
                 yield return StartCoroutine(ScrollToRoutine(_animatedPanel));
             }
+
+            // taken off the queue once scrolled to, so a restarted routine still handles it
+            Tracker.instance.TrackEvent("end_mission", element.missionComponent.id);
+            _missionsToRemove.Remove(element);
 
             _metaPool.AddSoundEffect(SoundEffectName.MissionSolved);
             RemoveMissionPanel(element, isTinySlider);
@@ -279,16 +281,18 @@ public class MissionSliderPanel : ASliderContentPanel
         {
             while(_missionsToAdd.Count > 0)
             {
-                string missionId = _missionsToAdd[0].missionComponent.observedWorldNodeId;
-                Tracker.instance.FunnelTracker().TrackMissionBridge("mission_{bridge}_start", missionId);
-                Tracker.instance.TrackEvent("start_mission", missionId);
+                AMissionPanelController element = _missionsToAdd[0];
 
-                _animatedPanel = _missionsToAdd[0].view;
-                _missionsToAdd[0].missionComponent.changed = MissionChangedState.None;
+                _animatedPanel = element.view;
                 UpdateInteractableState();
-                _missionsToAdd.RemoveAt(0);
 
                 yield return StartCoroutine(ScrollToRoutine(_animatedPanel));
+
+                string missionId = element.missionComponent.observedWorldNodeId;
+                Tracker.instance.FunnelTracker().TrackMissionBridge("mission_{bridge}_start", missionId);
+                Tracker.instance.TrackEvent("start_mission", missionId);
+                element.missionComponent.changed = MissionChangedState.None;
+                _missionsToAdd.Remove(element);
 
                 _metaPool.AddSoundEffect(SoundEffectName.MissionAppear);
                 _animatedPanel.gameObject.SetActive(true);
@@ -373,8 +377,8 @@ public class MissionSliderPanel : ASliderContentPanel
 
     public override void OnOpen()
     {
-        StopCoroutine(MissionAnimationRoutine());
-        StartCoroutine(MissionAnimationRoutine(isTinySlider));
+        if(_missionAnimationCoroutine != null) StopCoroutine(_missionAnimationCoroutine);
+        _missionAnimationCoroutine = StartCoroutine(MissionAnimationRoutine(isTinySlider));
     }
 
     public override void OnClose()
