@@ -85,15 +85,15 @@ public class MovesPanel : MonoBehaviour
 	{
 		SetCountsLabel(displayedMoves);
 
-		if (moves < _moves && moves < petalAnimations.Length)
+		if (displayedMoves < _moves && displayedMoves < petalAnimations.Length)
 		{
 			Pools.meta.AddSoundEffect(SoundEffectName.RemoveMoveCountPetal);
-			petalAnimations[moves].Play();
+			petalAnimations[displayedMoves].Play();
 		}
 
-		if (moves > _moves && moves < petalAnimations.Length)
+		if (displayedMoves > _moves && displayedMoves < petalAnimations.Length)
 		{
-			StartCoroutine(AddMovesAnimationRoutine(moves));
+			StartCoroutine(AddMovesAnimationRoutine(displayedMoves));
 		}
 
         _moves = displayedMoves;
