@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Entitas;
 
 public class Objective {
@@ -14,6 +15,13 @@ public class Objective {
 		{
 			score = pool.score.value;
 		}
-		return new ObjectiveResult(outcome, type, score, pool.movesCount.made, pool.movesCount.max, pool.collectCollectables.collect, pool.collectCollectables.collected);
+		Dictionary<CollectableType, int> collect = null;
+		Dictionary<CollectableType, int> collected = null;
+		if (pool.hasCollectCollectables)
+		{
+			collect = pool.collectCollectables.collect;
+			collected = pool.collectCollectables.collected;
+		}
+		return new ObjectiveResult(outcome, type, score, pool.movesCount.made, pool.movesCount.max, collect, collected);
 	}
 }
