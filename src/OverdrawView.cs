@@ -59,6 +59,7 @@ public class OverdrawView : MonoBehaviour
 	void OnPostRender()
 	{
 		if (!enabled) return;
+		if (replacementShader == null) return;
 		if (cam != null) {
 			cam.ResetReplacementShader();
 			
