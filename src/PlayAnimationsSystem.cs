@@ -94,6 +94,7 @@ public class PlayAnimationsSystem : ISetPool, IReactiveSystem
             {
                 FinishAnimation(ref completedTweensInGroup, totalTweensInGroup, groups, groupIds, groupIndex, timeControllerEntity);
                 Log.Error(exc.ToString());
+                continue;
             }
 
             if (tw.isFireAndForget)
