@@ -54,8 +54,11 @@ namespace PocketShooter
 			_timeleft -= Time.deltaTime;
 
 			// Accumulate FPS
-			_accum += Time.timeScale / Time.deltaTime;
-    	++_frames;
+			if (Time.deltaTime > 0f)
+			{
+				_accum += Time.timeScale / Time.deltaTime;
+				++_frames;
+			}
 
     	// Update interval
     	if (_timeleft <= 0.0f)
