@@ -56,6 +56,10 @@ public class PositionHighlightController : MonoBehaviour {
 
     yield return new WaitForSeconds(delay);
 
+    if (!_positionHighlights.ContainsEntity(entity)) {
+      yield break;
+    }
+
     maskInstance.SetActive(true);
     highlight.size = new Vector2(250f, 250f);
     highlight.center = highlightCenter;

@@ -39,6 +39,11 @@ namespace Entitas
             return _entitiesCache;
         }
 
+        public bool ContainsEntity(Entity entity)
+        {
+            return _entities.Contains(entity);
+        }
+
         // Null for an empty group; more than one member is an error.
         public Entity GetSingleEntity()
         {
