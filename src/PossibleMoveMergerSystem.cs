@@ -100,7 +100,7 @@ public class PossibleMoveMergerSystem : ISetPool, IReactiveSystem, IEnsureCompon
 
         if (_partialPossibleMoves.count > 0)
         {
-            MergePartialPossibleMoves(_partialPossibleMoves.GetEntities(), completedPossibleMoves, recCount++);
+            MergePartialPossibleMoves(_partialPossibleMoves.GetEntities(), completedPossibleMoves, recCount + 1);
         }
     }
 
