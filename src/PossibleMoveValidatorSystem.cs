@@ -80,7 +80,10 @@ public class PossibleMoveValidatorSystem : ISetPool, IReactiveSystem
             foreach (var combination in combinations)
             {
                 if (CanBeMatched(combination))
+                {
+                    SagaPool.entityArrayLists.Push(combinations);
                     return true;
+                }
             }
 
             SagaPool.entityArrayLists.Push(combinations);
