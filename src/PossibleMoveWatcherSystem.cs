@@ -99,7 +99,10 @@ public class PossibleMoveWatcherSystem : ISetPool, IMultiReactiveSystem, IEnsure
                 list.Add(neighbor);
             }
             else
+            {
+                SagaPool.entityLists.Push(list);
                 return null;
+            }
         }
 
         var entities = list.ToArray();
