@@ -8,7 +8,7 @@ public class ProgressTask : IProgressTask
 
 	public string Id {get; set;}
 	public ProgressTaskType Type{ get; set;}
-	public bool IsFinished{get; set;}
+	public virtual bool IsFinished{get; set;}
 
 
     public override string ToString()
@@ -27,7 +27,7 @@ public class HabitatProgressTask : ProgressTask
 
     public int Level {get; set;}
     public int MaxLevel{ get; set;}
-    public new bool IsFinished { get { return Level == MaxLevel;  } set { } }
+    public override bool IsFinished { get { return Level == MaxLevel;  } set { } }
 }
 
 public class FreeCompanionTask : ProgressTask
