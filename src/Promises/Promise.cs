@@ -86,9 +86,7 @@ namespace Promises
                 var promise = promises[i];
                 promise.OnFulfilled += (result) => {
                     results[localIndex] = result;
-                    Interlocked.Increment(ref done);
-
-                    if (done == promises.Length)
+                    if (Interlocked.Increment(ref done) == promises.Length)
                     {
                         deferred.Fulfill(results);
                     }
@@ -101,9 +99,7 @@ namespace Promises
                     }
                     deferred.Progress(p / promises.Length);
 
-                    Interlocked.Increment(ref done);
-
-                    if (done == promises.Length)
+                    if (Interlocked.Increment(ref done) == promises.Length)
                     {
                         deferred.Fulfill(results);
                     }
@@ -134,9 +130,7 @@ namespace Promises
                     if (deferred.state == PromiseState.Pending)
                     {
                         results[localIndex] = result;
-                        Interlocked.Increment(ref done);
-
-                        if (done == promises.Length)
+                        if (Interlocked.Increment(ref done) == promises.Length)
                         {
                             deferred.Fulfill(results);
                         }
@@ -179,8 +173,7 @@ namespace Promises
                 promise.OnFailed += (error) => {
                     if (deferred.state == PromiseState.Pending)
                     {
-                        Interlocked.Increment(ref failed);
-                        if (failed == promises.Length)
+                        if (Interlocked.Increment(ref failed) == promises.Length)
                         {
                             deferred.Fail(new PromiseAnyException());
                         }
