@@ -51,6 +51,7 @@ public class SceneLoader : MonoBehaviour
 		var startCoreGame = !startLevelId.IsNullOrEmpty();
 		if (startCoreGame)
 			PrepareGameSession(GameSessionSourceEvent.Automatic, startLevelId);
+		startCoreGame = startCoreGame && _metaPool.hasGameSession;
 		StartCoroutine(LoadInitialScenesRoutine(worldId, startCoreGame));
 	}
 
