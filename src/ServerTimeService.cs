@@ -32,15 +32,22 @@ public class ServerTimeService : MonoBehaviour {
 
 		if(!www.responseHeaders.Any()) 
 		{
+			www.Dispose();
 			pingIsRunning = false;
 			yield break;
 		}
 
-		string rfc822Timestamp = www.responseHeaders[DATE];
+		string rfc822Timestamp;
+		www.responseHeaders.TryGetValue(DATE, out rfc822Timestamp);
 
 		www.Dispose();
 
-		DateTime time = DateTime.Parse(rfc822Timestamp).ToUniversalTime();
+		DateTime time;
+		if (!DateTime.TryParse(rfc822Timestamp, out time)) {
+			pingIsRunning = false;
+			yield break;
+		}
+		time = time.ToUniversalTime();
 
 		metaPool.SetServerTime(time);
 
