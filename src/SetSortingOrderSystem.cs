@@ -15,7 +15,7 @@ public class SetSortingOrderSystem : IReactiveSystem
                 viewController.SetSortingOrderForSpecificLayer(e.gridPosition.position.y, "Piece");
             }
 
-            if (e.isBringDown && e.gridPosition.position.y == 0 && !e.isOccupiedByBandit)
+            if (viewController != null && e.isBringDown && e.gridPosition.position.y == 0 && !e.isOccupiedByBandit)
             {
                 var meshRenderer = viewController.gameObject.GetComponent<UnityEngine.MeshRenderer>();
                 meshRenderer.sortingLayerName = "Bringdown";
