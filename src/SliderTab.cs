@@ -27,6 +27,7 @@ public class SliderTab : PointerListenerBehaviour, IBeginDragHandler, IDragHandl
     private bool _expanded;
     private CanvasGroup _canvasGroup;
     private bool _animating = false;
+    private Coroutine _fadeRoutine;
 
     public float animationSpeed = 3.5f;
 
@@ -52,15 +53,16 @@ public class SliderTab : PointerListenerBehaviour, IBeginDragHandler, IDragHandl
     {
         if (!visible)
         {
+            if (_fadeRoutine != null) StopCoroutine(_fadeRoutine);
             canvasGroup.alpha = 0;
             enabled = false;
         }
         else
         {
-            StopCoroutine(FadeInRoutine());
+            if (_fadeRoutine != null) StopCoroutine(_fadeRoutine);
             if (gameObject.activeInHierarchy)
             {
-                StartCoroutine(FadeInRoutine());
+                _fadeRoutine = StartCoroutine(FadeInRoutine());
             }
 
             enabled = interactable;
