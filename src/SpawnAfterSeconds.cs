@@ -14,6 +14,6 @@ public class SpawnAfterSeconds : MonoBehaviour
 
 		var finalScale = target.localScale;
 		target.localScale = Vector3.one * 0.01f;
-		target.DOScale(finalScale, duration);
+		target.DOScale(finalScale, duration).SetDelay(delay);
 	}
 }
