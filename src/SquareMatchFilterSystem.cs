@@ -36,8 +36,9 @@ public class SquareMatchFilterSystem :  ISetPool, IReactiveSystem,  IEnsureCompo
             {
                 var otherMatch = matches[j];
                 if (j == i) continue;
-                intersection |= currentMatch.Intersects(otherMatch);
-                if (intersection)
+                bool pairIntersects = currentMatch.Intersects(otherMatch);
+                intersection |= pairIntersects;
+                if (pairIntersects)
                 {
                     AddStronger(currentMatch, otherMatch, uniqueStrongerMatches);
                 }
