@@ -295,7 +295,7 @@ public static class SuperGemHelper
         {
             combinationHandler = new MegaGemLineBombDefinition();
         }
-        else if((sg2 == SuperGemType.Bomb && sg2 == SuperGemType.Bomb))
+        else if((sg1 == SuperGemType.Bomb && sg2 == SuperGemType.Bomb))
         {
             combinationHandler = new MegaGemBombBombDefinition();
         }
