@@ -28,7 +28,8 @@ public class TimerNodeState
 
     public override bool Equals(object obj)
     {
-        return obj != null && GetHashCode().Equals(obj.GetHashCode());
+        var other = obj as TimerNodeState;
+        return other != null && current == other.current && completeTime.Equals(other.completeTime);
     }
 
     public override int GetHashCode()
