@@ -507,7 +507,7 @@ public class TrickleSystem : ISetPool, IExecuteSystem
 				}
 				
 				var firstNotBridgeTile = GetPiece(nextBelowBridge.Value, flatGrid);
-				return firstNotBridgeTile != null && !IsMovable(piece);
+				return firstNotBridgeTile != null && !IsMovable(firstNotBridgeTile);
 			}
 		}
 
