@@ -42,6 +42,11 @@ public class TriggerFogSettings : MonoBehaviour {
 			fogState = Mathf.Clamp01(fogState);
 
 			FadeIn();
+		} else if(!triggered && retriggerable && fogState > 0f) {
+			fogState -= Time.deltaTime / triggerInOutTime.y;
+			fogState = Mathf.Clamp01(fogState);
+
+			FadeOut();
 		}
 	}
 
@@ -66,9 +71,9 @@ public class TriggerFogSettings : MonoBehaviour {
 	}
 
 	void FadeOut () {
-		RenderSettings.fogColor = Color.Lerp(triggeredFogColor, initialFogColor, fogState);
-		RenderSettings.fogStartDistance = Mathf.Lerp(fogStartEndDistances.x, initialFogStartEndDistances.x, fogState);
-		RenderSettings.fogEndDistance = Mathf.Lerp(fogStartEndDistances.y, initialFogStartEndDistances.y, fogState);
+		RenderSettings.fogColor = Color.Lerp(initialFogColor, triggeredFogColor, fogState);
+		RenderSettings.fogStartDistance = Mathf.Lerp(initialFogStartEndDistances.x, fogStartEndDistances.x, fogState);
+		RenderSettings.fogEndDistance = Mathf.Lerp(initialFogStartEndDistances.y, fogStartEndDistances.y, fogState);
 
 		if(triggerSkyboxFogBlend) {
 			RenderSettings.skybox.SetFloat("_fogBlend", Mathf.Lerp(initialFogBlendAmount, skyboxFogBlendAmount, fogState));
