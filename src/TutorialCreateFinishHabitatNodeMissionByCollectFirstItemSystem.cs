@@ -89,7 +89,15 @@ public class TutorialCreateFinishHabitatNodeMissionByCollectFirstItemSystem : II
 		if (shouldTrigger)
 		{
 			var habitatWithResourceReward = GetHabitatFromLevelReward(gameSessionEntity.gameSession.rewards);
+			if (habitatWithResourceReward.Key == null)
+			{
+				return;
+			}
 			var habitatEntity = GetHabitatEntity(habitatWithResourceReward.Key);
+			if (habitatEntity == null)
+			{
+				return;
+			}
 
 			string habitatId = habitatEntity.habitatNode.instance.habitatId;
 			string nodeId = GetWorldNodeIdToObserve(habitatId);
@@ -124,7 +132,7 @@ public class TutorialCreateFinishHabitatNodeMissionByCollectFirstItemSystem : II
 
 			if (habitatResourceType != ResourceType.Undefined && !_habitatResourcesAtStart.Contains(habitatResourceType))
 			{
-				_habitatResourcesAtStart.Remove(habitatResourceType);
+				_habitatResourcesAtStart.Add(habitatResourceType);
 				return true;
 			}
 		}
