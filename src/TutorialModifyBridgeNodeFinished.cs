@@ -132,7 +132,10 @@ public class TutorialModifyBridgeNodeFinished : ISetPool, IReactiveSystem, IEnsu
         }
 
         var poiSize = Vector2.one * 2 * 500;
-        _worldPool.ReplaceWorldPointer(nodeEntityToFocus.worldNodeButtonLink.instance, Vector2.zero, poiSize, .5f, false, true);
+        if (nodeEntityToFocus != null)
+        {
+            _worldPool.ReplaceWorldPointer(nodeEntityToFocus.worldNodeButtonLink.instance, Vector2.zero, poiSize, .5f, false, true);
+        }
 
         companionDialog = UIScreenLoader.Load<CompanionDialogController>(
             "Generated/UIScreens/CompanionDialog");
@@ -151,7 +154,10 @@ public class TutorialModifyBridgeNodeFinished : ISetPool, IReactiveSystem, IEnsu
             yield return null;
         }
 
-        _worldPool.RemoveWorldPointer();
+        if (nodeEntityToFocus != null)
+        {
+            _worldPool.RemoveWorldPointer();
+        }
 
         nodeEntityToFocus = _worldPool.GetEntities(WorldMatcher.WorldNodeButtonLink).FirstOrDefault(e =>
             e.GetWorldNode().nodeId == config.last_focus_node_id);
