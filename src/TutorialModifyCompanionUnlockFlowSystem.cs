@@ -31,6 +31,12 @@ public class TutorialModifyCompanionUnlockFlowSystem : AWorldMapAnimationStepSys
 	/// </summary>
 	private Queue<WorldMapAnimationState> _interruptedAnimationFlow;
 
+	/// <summary>
+	/// Slider category modifier of the running flow; destroyed when the UnlockCompanionFlow
+	/// entity is removed.
+	/// </summary>
+	private Entity _tabModifierEntity;
+
 	public TutorialModifyCompanionUnlockFlowSystem( Pool metaPool, Dictionary<string, string[]> modifications )
 	: base( metaPool )
 	{
@@ -136,11 +142,15 @@ public class TutorialModifyCompanionUnlockFlowSystem : AWorldMapAnimationStepSys
 
 		// When the unlock flow entity leaves the group, the navigation block ends and the saved
 		// map queue restarts.
-		worldPool.GetGroup( WorldMatcher.UnlockCompanionFlow ).OnEntityRemoved += ( group, entity, index, component ) =>
-		{
-			worldPool.DestroyEntity( tabModifierEntity );
-			ResumeFlow();
-		};
+		_tabModifierEntity = tabModifierEntity;
+		worldPool.GetGroup( WorldMatcher.UnlockCompanionFlow ).OnEntityRemoved += EndCompanionFlow;
+	}
+
+	private void EndCompanionFlow( Group group, Entity entity, int index, IComponent component )
+	{
+		worldPool.GetGroup( WorldMatcher.UnlockCompanionFlow ).OnEntityRemoved -= EndCompanionFlow;
+		worldPool.DestroyEntity( _tabModifierEntity );
+		ResumeFlow();
 	}
 
 	/// <summary>
