@@ -183,7 +183,7 @@ public class TutorialUpgradeHabitatSystem : AWorldMapAnimationStepSystem, ISetPo
 				.FindUIScreen<CurrencyResourceHUDController>("Generated/UIScreens/CurrencyResourcesHUD")
 				.GetComponentInChildren<ResourcePanelController>();
 
-			var amountOfItems = 5;
+			var amountOfItems = Math.Min(5, missingCoins);
 			var coinsExceedItems = missingCoins > amountOfItems;
 			var remainder = coinsExceedItems ? missingCoins % amountOfItems : 0;
 			var amountPerStep = coinsExceedItems ? (missingCoins - remainder) / amountOfItems : 1;
@@ -294,7 +294,8 @@ public class TutorialUpgradeHabitatSystem : AWorldMapAnimationStepSystem, ISetPo
 		companionDialogController.Next();
 
 		var didDialogClose = false;
-		metaPool.GetGroup(MetaMatcher.UIScreenConfiguration).OnEntityRemoved += (@group, entity, index, component) =>
+		var screenGroup = metaPool.GetGroup(MetaMatcher.UIScreenConfiguration);
+		Group.GroupChanged onScreenRemoved = (@group, entity, index, component) =>
 		{
 			var c = (UIScreenConfigurationComponent) component;
 			if (c.path == "Generated/UIScreens/CompanionDialog")
@@ -302,11 +303,14 @@ public class TutorialUpgradeHabitatSystem : AWorldMapAnimationStepSystem, ISetPo
 				didDialogClose = true;
 			}
 		};
+		screenGroup.OnEntityRemoved += onScreenRemoved;
 
 		while (!didDialogClose)
 		{
 			yield return null;
 		}
+
+		screenGroup.OnEntityRemoved -= onScreenRemoved;
 
 		habitatPopupController.SkipTimerForFree();
 
