@@ -7,7 +7,7 @@ public class UnlockExitNodeMissionPanelController : AMissionPanelController
 
     public UnlockExitNodeMissionPanelController(MissionComponent mission, MissionPanel view, Entitas.Pool metaPool, Entitas.Pool worldPool) : base(mission, view, metaPool, worldPool)
     {   
-        _exitNodeEntity = worldPool.GetEntities(WorldMatcher.ExitNode).First(e => e.exitNode.instance.nodeId == mission.observedWorldNodeId);
+        _exitNodeEntity = worldPool.GetEntities(WorldMatcher.ExitNode).FirstOrDefault(e => e.exitNode.instance.nodeId == mission.observedWorldNodeId);
 
         string title = Localization.missionUnlockexitnodeTitle;
         var icon = Assets.GetAsset<Sprite>("assets/assetbundlesources/worldmap/sprites_missions/ui_tex_imgiconmission_hotairballoon.png");
@@ -25,10 +25,9 @@ public class UnlockExitNodeMissionPanelController : AMissionPanelController
 
     protected override sealed void UpdatePointsOfInterest()
     {
-        var poiList = new System.Collections.Generic.List<WorldNodeButton>
-        {
-            _exitNodeEntity.worldNodeButtonLink.instance
-        };
+        var poiList = new System.Collections.Generic.List<WorldNodeButton>();
+        if (_exitNodeEntity != null)
+            poiList.Add(_exitNodeEntity.worldNodeButtonLink.instance);
 
         UpdatePoiList(poiList);
         UpdateOverridePoiSize(GetOverridePoiSizesForPois(poiList));
@@ -36,7 +35,7 @@ public class UnlockExitNodeMissionPanelController : AMissionPanelController
 
     protected override sealed void UpdateProgress(bool markChanges = true)
     {
-        bool fullfilled = _exitNodeEntity.timerNodeState.nodeState.current == TimerNodeState.States.Unlocked;
+        bool fullfilled = _exitNodeEntity != null && _exitNodeEntity.timerNodeState.nodeState.current == TimerNodeState.States.Unlocked;
         UpdateFulfilled(fullfilled, fullfilled, false);
     }
 }
