@@ -14,7 +14,7 @@ public class WorldBrowserButtonBehaviour : MonoBehaviour {
              .AddObserver(this, GroupEventType.OnEntityAddedOrRemoved)
              .OnChange += entity =>
              {
-                gameObject.SetActive(true);
+                UpdateVisibility();
              };
 
         meta.GetGroup(MetaMatcher.Resources)
