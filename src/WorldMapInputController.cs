@@ -100,7 +100,7 @@ public class WorldMapInputController : UIScreen, IBeginDragHandler, IDragHandler
     {
       Pools.world.worldPointerLink.instance.TriggerWorldMapInteraction();
     }
-    WorldNodeButton clickedOn = GetComponentAtPosition<WorldNodeButton>(Input.mousePosition);
+    WorldNodeButton clickedOn = GetComponentAtPosition<WorldNodeButton>(eventData.position);
 
     if (Input.mousePresent)
     {
@@ -163,7 +163,7 @@ public class WorldMapInputController : UIScreen, IBeginDragHandler, IDragHandler
     }
     else
     {
-      foreach (Touch touch in Input.touches.Where(t => t.phase == TouchPhase.Ended && _activeTouches.ContainsKey(t.fingerId)).ToArray())
+      foreach (Touch touch in Input.touches.Where(t => (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) && _activeTouches.ContainsKey(t.fingerId)).ToArray())
       {
         WorldNodeButton targetButton = _activeTouches[touch.fingerId];
         _activeTouches.Remove(touch.fingerId);
@@ -176,7 +176,7 @@ public class WorldMapInputController : UIScreen, IBeginDragHandler, IDragHandler
           if (interactable)
           {
 
-            if (targetButton == clickedOn)
+            if (touch.phase == TouchPhase.Ended && targetButton == clickedOn)
             {
               clickedOn.OnClick();
               CloseMissionSliderAndWorldMapPopups(clickedOn);
