@@ -128,7 +128,7 @@ public class WorldMapUnlockSet
         AddMatchers(world, component, _observers, WorldMatcher.BridgeNode, WorldMatcher.TimerNodeState, WorldMatcher.PreviousTimerNodeState);
         break;
       case UnlockConditionType.AllZoneHabitatNodesFinishedOnce:
-        AddMatchers(world, component, _observers, WorldMatcher.HabitatNodeState, WorldMatcher.PreviousTimerNodeState);
+        AddMatchers(world, component, _observers, WorldMatcher.HabitatNodeState, WorldMatcher.PreviousHabitatNodeState);
         break;
     }
   }
