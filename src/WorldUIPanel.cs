@@ -8,6 +8,7 @@ public class WorldUIPanel : UIScreen {
     private Vector3 _worldPosition;
     private Vector3 _previousCameraPosition;
     private Vector3 _previousScale;
+    private bool _worldPositionChanged;
 
     private float screenToCanvas
     {
@@ -24,6 +25,7 @@ public class WorldUIPanel : UIScreen {
     public void SetWorldPosition(Vector3 worldPosition)
     {
         _worldPosition = worldPosition;
+        _worldPositionChanged = true;
     }
 
     public void SetupZoom(Pool worldPool)
@@ -56,7 +58,7 @@ public class WorldUIPanel : UIScreen {
     private void LateUpdate()
     {
         if (Camera.main == null
-         || _previousCameraPosition == Camera.main.transform.position)
+         || (!_worldPositionChanged && _previousCameraPosition == Camera.main.transform.position))
         {
             return;
         }
@@ -64,6 +66,7 @@ public class WorldUIPanel : UIScreen {
         floatingPanel.anchoredPosition = (Vector2)Camera.main.WorldToScreenPoint(_worldPosition) / screenToCanvas;
 
         _previousCameraPosition = Camera.main.transform.position;
+        _worldPositionChanged = false;
 
         OnMove();
     }
