@@ -199,6 +199,7 @@ public class ZoneController : MonoBehaviour
             Array.Copy(_staticMeshRenderers, fullSegmentMeshRenderer, _staticMeshRenderers.Length);
 
             Array.Copy(_levelNodeMeshRenderers, 0, fullSegmentMeshRenderer, _staticMeshRenderers.Length, _levelNodeMeshRenderers.Length);
+            _staticMeshRenderers = fullSegmentMeshRenderer;
           }
         }
       }
