@@ -72,7 +72,6 @@ public class GaussianDistributor : MonoBehaviour
         // from x2 is not used.
         w = Mathf.Sqrt(-2f * Mathf.Log(w) / w);
 
-        mean      = (mean + mean) / 2;
         deviation = deviation / 3f;
 
         return x1 * w * deviation + mean;
