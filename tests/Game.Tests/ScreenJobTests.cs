@@ -90,7 +90,9 @@ public class ScreenJobTests
 	[Fact]
 	public void AWonLevelShowsItsStarsAndRewardsOnTheMap()
 	{
-		GameStart.Start(GameStart.NewSaveFolder());
+		GameStart.Start(GameStart.NewSaveFolder(), 1);
+		GameRandom.meta = new Rand(1); // the level's seed, for a board that these moves win within its moves
+		GameStart.Run(149);
 		var session = Pools.meta.gameSession;
 		System.Func<bool> waitsForInput = () => Pools.core.hasGameOver || Pools.core.state.value == State.WaitForInput && !Pools.core.isAnimating;
 		RunUntil(waitsForInput);
