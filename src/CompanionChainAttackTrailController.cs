@@ -54,11 +54,11 @@ public class CompanionChainAttackTrailController : TrailController, ICompanionCh
         for (int i = 0; i < _materialMappings.Length; i++)
         {
             var mapping = _materialMappings[i];
-            if (mapping.pieceType == type)
-                return mapping.material;
-
             if (type == PieceType.Gem)
                 animated = true;
+
+            if (mapping.pieceType == type)
+                return mapping.material;
         }
 
         return null;

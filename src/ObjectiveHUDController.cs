@@ -50,10 +50,10 @@ public class ObjectiveHUDController : MonoBehaviour
 		        _corePool.GetGroup(Entitas.Matcher.AllOf(CoreMatcher.Boss, CoreMatcher.Health)).AddObserver(this, GroupEventType.OnEntityAdded)
 		            .OnChange += OnBossChange;
             }
-			
-			collectablePanelPrefab.gameObject.SetActive (false);
-		    bossCollectablePanelPrefab.gameObject.SetActive(false);
 		}
+			
+		collectablePanelPrefab.gameObject.SetActive (false);
+	    bossCollectablePanelPrefab.gameObject.SetActive(false);
 	}
 
     private void OnDisable()

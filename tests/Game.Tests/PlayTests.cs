@@ -4,7 +4,8 @@
  * counted, move after move, and the moves score; a swap that makes no match is swapped back and
  * costs no move. A companion's first attack waits at its target until the player taps the mask, and
  * the level then ends cleanly; on level 3 the possible moves kept move by move hold the swaps with a
- * bring-down piece, and a caged gem can't be swiped.
+ * bring-down piece, and a caged gem can't be swiped. A level with nothing to collect shows no
+ * objective panel in its HUD.
  */
 using System.Linq;
 using Entitas;
@@ -181,5 +182,22 @@ public class PlayTests
 
         Assert.Equal(0, Pools.core.movesCount.made);
         Assert.All(board, cell => Assert.Equal(cell.Value, cell.Key.gridPosition.position));
+    }
+
+    // A level whose objective is None (the level 1 node's level, its objective made None as it is
+    // loaded) has nothing to collect: the HUD's two objective panel templates are left hidden.
+    [Fact]
+    public void ALevelWithNothingToCollectShowsNoObjectivePanel()
+    {
+        GameStart.StartOnWorldMap(GameStart.NewSaveFolder());
+        GameStart.Click(Object.FindObjectOfType<PlayButtonBehaviour>(), 60);
+        GameStart.Click(Object.FindObjectOfType<LevelInfoPopupController>().playButton, 0);
+        Pools.meta.gameSession.level.objective = new Objective();
+        WaitForInput();
+
+        var hud = Object.FindObjectOfType<ObjectiveHUDController>();
+        Assert.False(Pools.core.hasCollectCollectables);
+        Assert.False(hud.collectablePanelPrefab.gameObject.activeSelf);
+        Assert.False(hud.bossCollectablePanelPrefab.gameObject.activeSelf);
     }
 }
